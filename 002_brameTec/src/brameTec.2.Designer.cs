@@ -1,0 +1,5 @@
+namespace brameTec {
+    partial class brameTec : System.Windows.Forms.Form {
+        private FastPanel pnlMain;
+    }
+}
