@@ -27,7 +27,7 @@ namespace brameTec
 			
 				tbxDOS.AppendText("  Internet Address      Physical Address      Type"+System.Environment.NewLine);
 			
-				for(int i=0;i<brameTec.Global.MAX_ARP_ENTRIES;i++)
+				for(int i=0;i<Global.MAX_ARP_ENTRIES;i++)
 				{
 					// Check if the arp entry is not empty
 					if(pComputer.ArpTable[i].IPAddress!="")
@@ -53,9 +53,9 @@ namespace brameTec
 		/// </summary>
 		public void AddHost(Computer pComputer,string pIP,string pMAC)
 		{
-			if(brameTec.CustomFunction.IsValidIP(pIP)==true)
+			if(CustomFunction.IsValidIP(pIP)==true)
 			{
-				if(brameTec.CustomFunction.isValidMAC(pMAC)==true)
+				if(CustomFunction.isValidMAC(pMAC)==true)
 				{
 					// Add in IP Address and MAC Address in the ARP table
 					pComputer.AddToARPTable(pIP,pMAC,"static");
@@ -82,7 +82,7 @@ namespace brameTec
 		/// </summary>
 		public void DeleteHost(Computer pComputer,string pIP)
 		{
-			if(brameTec.CustomFunction.IsValidIP(pIP)==true)
+			if(CustomFunction.IsValidIP(pIP)==true)
 			{
 				if(pComputer.RemoveFromARPTable(pIP)==false)
 					tbxDOS.AppendText(System.Environment.NewLine+"The specified entry was not found"+System.Environment.NewLine);
@@ -99,7 +99,7 @@ namespace brameTec
 		/// </summary>
 		private bool CheckARPEntries(Computer pComputer)
 		{
-			for(int i=0;i<brameTec.Global.MAX_ARP_ENTRIES;i++)
+			for(int i=0;i<Global.MAX_ARP_ENTRIES;i++)
 			{
 				if(pComputer.ArpTable[i].IPAddress!="")
 					return true;

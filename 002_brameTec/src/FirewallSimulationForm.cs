@@ -20,9 +20,9 @@ namespace brameTec {
 		private System.Windows.Forms.Label DestinationPortLabel;
 		private System.Windows.Forms.TextBox DestinationPortTextBox;
 		private System.Windows.Forms.TextBox SourcePortTextBox;
-		private brameTec.CustomControls.IPTextBox DestinationIPAddressTextBox;
+		private CustomControls.IPTextBox DestinationIPAddressTextBox;
 		private System.Windows.Forms.Label DestinationIPAddressLabel;
-		private brameTec.CustomControls.IPTextBox SourceIPAddressTextBox;
+		private CustomControls.IPTextBox SourceIPAddressTextBox;
 		private System.Windows.Forms.Label SourceIPAddressLabel;
 
 		/// <summary>
@@ -72,9 +72,9 @@ namespace brameTec {
 			this.DestinationPortTextBox = new System.Windows.Forms.TextBox();
 			this.SourcePortLabel = new System.Windows.Forms.Label();
 			this.SourcePortTextBox = new System.Windows.Forms.TextBox();
-			this.DestinationIPAddressTextBox = new brameTec.CustomControls.IPTextBox();
+			this.DestinationIPAddressTextBox = new CustomControls.IPTextBox();
 			this.DestinationIPAddressLabel = new System.Windows.Forms.Label();
-			this.SourceIPAddressTextBox = new brameTec.CustomControls.IPTextBox();
+			this.SourceIPAddressTextBox = new CustomControls.IPTextBox();
 			this.SourceIPAddressLabel = new System.Windows.Forms.Label();
 			this.SendPacketButton = new System.Windows.Forms.Button();
 			this.CloseButton = new System.Windows.Forms.Button();

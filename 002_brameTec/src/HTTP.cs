@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
-using Libraries.HtmlLib.Mshtml;
 using HtmlApp;
 using System.Net;
 using System.IO;

@@ -17,7 +17,7 @@ namespace brameTec
         public SMTPServer(int pID, int pServerType)
         {
             this.serverType = pServerType;
-            this.DeviceOnChange += new brameTec.NetworkDevice.DeviceOnChangeHandler(this.DeviceOnChanged);
+            this.DeviceOnChange += new NetworkDevice.DeviceOnChangeHandler(this.DeviceOnChanged);
             this.DeviceID = pID;
             this.DeviceType = "SMTPServer";
             this.SetImage();

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
-using HtmlLib;
 
 namespace brameTec
 {

@@ -1,5 +1,4 @@
 namespace brameTec {
     partial class brameTec : System.Windows.Forms.Form {
-        private FastPanel pnlMain;
     }
 }

@@ -4,9 +4,5 @@ namespace brameTec {
         /// Set by right-click; the handlers read DeviceType and DeviceID from it.
         /// </summary>
         private NetworkDevice selectedDevice; //Device not cable
-        /// <summary>
-        /// Index into Global.oCable, or -1 once the cable is removed.
-        /// </summary>
-        private int selectedCable; //To check if a cable is clicked on
     }
 }

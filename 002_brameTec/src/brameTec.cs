@@ -1,12 +1,5 @@
 using System;
 using System.Windows.Forms;
-using brameTec.ActiveConnection;
-using brameTec.CableConnection;
-using brameTec.Intermediary;
-using brameTec.Server;
-using brameTec.User;
-using brameTec.Wired;
-using brameTec.Wireless;
 
 namespace brameTec
 {

@@ -45,7 +45,6 @@ namespace brameTec
         /// This starts false, so mouse moves draw no cable until something sets it.
         /// </summary>
         private bool drawCable = false;
-        private NetworkDevice selectedDevice;
         /// <summary>
         /// This starts at -1, which is below any valid list index, before any cable has been
         /// selected.
