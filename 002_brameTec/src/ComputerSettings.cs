@@ -1,0 +1,345 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace brameTec
+{
+	/// <summary>
+	/// The settings pages that the dialogs of every computer share: "Configure Client/Server" (name,
+	/// domain and MAC), "Configure IP" (addresses, DHCP and DNS) and "Configure Routing" (the routing
+	/// table). Each dialog adds its own pages and shows the one asked for; OK and Apply write the
+	/// values straight to the device, refusing bad input with a message.
+	/// </summary>
+	public class ComputerSettings : System.Windows.Forms.Form
+	{
+		protected Computer device;
+		protected System.Windows.Forms.TabControl tabSettings;
+		protected System.Windows.Forms.TabPage tabGeneral;
+		protected System.Windows.Forms.TabPage tabIP;
+		protected System.Windows.Forms.TabPage tabRouting;
+		private System.Windows.Forms.TextBox txtComputerName;
+		private System.Windows.Forms.TextBox txtDomainName;
+		private System.Windows.Forms.TextBox txtMACAddress;
+		private System.Windows.Forms.CheckBox chkIPDHCP;
+		private CustomControls.IPTextBox ipAddress;
+		private CustomControls.IPTextBox ipSubnetMask;
+		private CustomControls.IPTextBox ipGateway;
+		private System.Windows.Forms.CheckBox chkDNSDHCP;
+		private CustomControls.IPTextBox ipPrimaryDNS;
+		private CustomControls.IPTextBox ipSecondaryDNS;
+		private System.Windows.Forms.ListView lvwRoutes;
+		private CustomControls.IPTextBox ipRouteDestination;
+		private CustomControls.IPTextBox ipRouteNetmask;
+		private CustomControls.IPTextBox ipRouteGateway;
+		private CustomControls.IPTextBox ipRouteInterface;
+		private System.Windows.Forms.Button btnOK;
+		private System.Windows.Forms.Button btnApply;
+		private System.Windows.Forms.Button btnCancel;
+
+		public ComputerSettings()
+		{
+		}
+
+		/// <param name="pDevice">The computer whose settings are shown and written</param>
+		/// <param name="pKind">"Client", "Server", "Proxy" or "Gateway": the first page's title</param>
+		/// <param name="pClient">Whether the lease that a DHCP server gave is shown</param>
+		protected ComputerSettings(Computer pDevice, string pKind, bool pClient)
+		{
+			device = pDevice;
+
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.ClientSize = new System.Drawing.Size(472, 392);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+			this.MaximizeBox = false;
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+			this.Text = device.ComputerName + " Settings";
+
+			this.tabSettings = new System.Windows.Forms.TabControl();
+			this.tabSettings.Location = new System.Drawing.Point(8, 8);
+			this.tabSettings.Size = new System.Drawing.Size(456, 336);
+			this.Controls.Add(this.tabSettings);
+
+			this.btnOK = AddButton("&OK", 224, new EventHandler(btnOK_Click));
+			this.btnApply = AddButton("&Apply", 304, new EventHandler(btnApply_Click));
+			this.btnCancel = AddButton("&Cancel", 384, new EventHandler(btnCancel_Click));
+			this.AcceptButton = this.btnOK;
+			this.CancelButton = this.btnCancel;
+
+			// Configure Client/Server
+			this.tabGeneral = AddPage("Configure " + pKind);
+			this.txtComputerName = (TextBox)AddField(tabGeneral, "Computer name:", new TextBox());
+			this.txtDomainName = (TextBox)AddField(tabGeneral, "Domain name:", new TextBox());
+			this.txtMACAddress = (TextBox)AddField(tabGeneral, "MAC address:", new TextBox());
+			txtComputerName.Text = device.ComputerName;
+			txtDomainName.Text = device.DomainName;
+			txtMACAddress.Text = device.MACAddress;
+
+			// Configure IP
+			this.tabIP = AddPage("Configure IP");
+			this.chkIPDHCP = (CheckBox)AddField(tabIP, "", new CheckBox());
+			chkIPDHCP.Text = "Obtain an IP address automatically (DHCP)";
+			this.ipAddress = (CustomControls.IPTextBox)AddField(tabIP, "IP address:", new CustomControls.IPTextBox());
+			this.ipSubnetMask = (CustomControls.IPTextBox)AddField(tabIP, "Subnet mask:", new CustomControls.IPTextBox());
+			ipSubnetMask.SubnetIP = true;
+			this.ipGateway = (CustomControls.IPTextBox)AddField(tabIP, "Default gateway:", new CustomControls.IPTextBox());
+			this.chkDNSDHCP = (CheckBox)AddField(tabIP, "", new CheckBox());
+			chkDNSDHCP.Text = "Obtain DNS server addresses automatically (DHCP)";
+			this.ipPrimaryDNS = (CustomControls.IPTextBox)AddField(tabIP, "Primary DNS:", new CustomControls.IPTextBox());
+			this.ipSecondaryDNS = (CustomControls.IPTextBox)AddField(tabIP, "Secondary DNS:", new CustomControls.IPTextBox());
+			chkIPDHCP.Checked = device.EnableIPDHCP;
+			ipAddress.Text = device.IPAddress;
+			ipSubnetMask.Text = device.SubnetMask;
+			ipGateway.Text = device.GatewayAddress;
+			chkDNSDHCP.Checked = device.EnableDNSDHCP;
+			ipPrimaryDNS.Text = device.PrimaryDNS;
+			ipSecondaryDNS.Text = device.SecondaryDNS;
+			chkIPDHCP.CheckedChanged += new EventHandler(chkDHCP_CheckedChanged);
+			chkDNSDHCP.CheckedChanged += new EventHandler(chkDHCP_CheckedChanged);
+			chkDHCP_CheckedChanged(null, null);
+			if (pClient)
+			{
+				AddField(tabIP, "DHCP server:", new Label()).Text = device.DHCPServerIP;
+				AddField(tabIP, "Lease obtained:", new Label()).Text = device.DHCPLeaseDate;
+				AddField(tabIP, "Lease expires:", new Label()).Text = device.DHCPExpiryDate;
+			}
+
+			// Configure Routing
+			this.tabRouting = AddPage("Configure Routing");
+			this.lvwRoutes = AddList(tabRouting, 120, "Destination", "Netmask", "Gateway", "Interface");
+			this.ipRouteDestination = (CustomControls.IPTextBox)AddField(tabRouting, "Destination:", new CustomControls.IPTextBox());
+			this.ipRouteNetmask = (CustomControls.IPTextBox)AddField(tabRouting, "Netmask:", new CustomControls.IPTextBox());
+			ipRouteNetmask.SubnetIP = true;
+			this.ipRouteGateway = (CustomControls.IPTextBox)AddField(tabRouting, "Gateway:", new CustomControls.IPTextBox());
+			this.ipRouteInterface = (CustomControls.IPTextBox)AddField(tabRouting, "Interface:", new CustomControls.IPTextBox());
+			AddRowButtons(tabRouting, new EventHandler(btnAddRoute_Click), null, new EventHandler(btnRemoveRoute_Click));
+			ShowRoutes();
+		}
+
+		#region Page building
+		private Button AddButton(string pText, int pLeft, EventHandler pClick)
+		{
+			Button button = new Button();
+			button.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+			button.Location = new System.Drawing.Point(pLeft, 356);
+			button.Size = new System.Drawing.Size(75, 24);
+			button.Text = pText;
+			button.Click += pClick;
+			this.Controls.Add(button);
+			return button;
+		}
+
+		/// <summary>
+		/// Adds a tab page after those already there.
+		/// </summary>
+		protected TabPage AddPage(string pTitle)
+		{
+			TabPage page = new TabPage(pTitle);
+			page.AutoScroll = true;
+			tabSettings.TabPages.Add(page);
+			return page;
+		}
+
+		/// <summary>
+		/// Adds a labelled field on the row below the page's last control.
+		/// </summary>
+		protected Control AddField(TabPage pPage, string pLabel, Control pField)
+		{
+			int top = NextRow(pPage);
+			if (pLabel != "")
+			{
+				Label label = new Label();
+				label.Location = new System.Drawing.Point(16, top + 3);
+				label.Size = new System.Drawing.Size(120, 20);
+				label.Text = pLabel;
+				pPage.Controls.Add(label);
+			}
+			pField.Location = new System.Drawing.Point(pLabel == "" ? 16 : 144, top);
+			pField.Size = new System.Drawing.Size(pLabel == "" ? 400 : (pField is CustomControls.IPTextBox ? 136 : 272), 20);
+			pPage.Controls.Add(pField);
+			return pField;
+		}
+
+		/// <summary>
+		/// Adds a list of rows with the given columns below the page's last control.
+		/// </summary>
+		protected ListView AddList(TabPage pPage, int pHeight, params string[] pColumns)
+		{
+			ListView list = new ListView();
+			list.View = View.Details;
+			list.FullRowSelect = true;
+			list.HideSelection = false;
+			list.MultiSelect = false;
+			list.Location = new System.Drawing.Point(16, NextRow(pPage));
+			list.Size = new System.Drawing.Size(416, pHeight);
+			foreach (string column in pColumns)
+				list.Columns.Add(column, 412 / pColumns.Length, HorizontalAlignment.Left);
+			pPage.Controls.Add(list);
+			return list;
+		}
+
+		/// <summary>
+		/// Adds the Add, Modify and Remove buttons of a list's rows; a null handler leaves its button out.
+		/// </summary>
+		protected void AddRowButtons(TabPage pPage, EventHandler pAdd, EventHandler pModify, EventHandler pRemove)
+		{
+			int top = NextRow(pPage);
+			string[] texts = {"Add", "Modify", "Remove"};
+			EventHandler[] handlers = {pAdd, pModify, pRemove};
+			for (int i = 0; i < 3; i++)
+				if (handlers[i] != null)
+				{
+					Button button = new Button();
+					button.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+					button.Location = new System.Drawing.Point(144 + i * 96, top);
+					button.Size = new System.Drawing.Size(88, 24);
+					button.Text = texts[i];
+					button.Click += handlers[i];
+					pPage.Controls.Add(button);
+				}
+		}
+
+		private static int NextRow(TabPage pPage)
+		{
+			int top = 16;
+			foreach (Control control in pPage.Controls)
+				top = Math.Max(top, control.Bottom + 8);
+			return top;
+		}
+
+		/// <summary>
+		/// Shows the page the dialog was opened on.
+		/// </summary>
+		protected void ShowPage(int pPage)
+		{
+			if (pPage >= 0 && pPage < tabSettings.TabPages.Count)
+				tabSettings.SelectedIndex = pPage;
+		}
+
+		/// <summary>
+		/// Shows a refusal and returns false, so that a check reads "return Refuse(...)".
+		/// </summary>
+		protected static bool Refuse(string pMessage)
+		{
+			MessageBox.Show(pMessage, "Invalid Setting", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			return false;
+		}
+
+		/// <summary>
+		/// The table index of the selected row, or -1 when no row is selected.
+		/// </summary>
+		protected static int SelectedRow(ListView pList)
+		{
+			return pList.SelectedItems.Count == 0 ? -1 : (int)pList.SelectedItems[0].Tag;
+		}
+
+		/// <summary>
+		/// Adds a row to a list, tagged with the index of the table entry it shows.
+		/// </summary>
+		protected static void AddRow(ListView pList, int pIndex, params string[] pCells)
+		{
+			ListViewItem item = new ListViewItem(pCells);
+			item.Tag = pIndex;
+			pList.Items.Add(item);
+		}
+		#endregion
+
+		private void chkDHCP_CheckedChanged(object sender, EventArgs e)
+		{
+			ipAddress.Enabled = ipSubnetMask.Enabled = ipGateway.Enabled = !chkIPDHCP.Checked;
+			ipPrimaryDNS.Enabled = ipSecondaryDNS.Enabled = !chkDNSDHCP.Checked;
+		}
+
+		private void ShowRoutes()
+		{
+			lvwRoutes.Items.Clear();
+			for (int i = 0; i < Global.MAX_ROUTE_ENTRIES; i++)
+				if (device.RouteTable[i].Destination != "")
+					AddRow(lvwRoutes, i, device.RouteTable[i].Destination, device.RouteTable[i].Netmask, device.RouteTable[i].Gateway, device.RouteTable[i].Interface);
+		}
+
+		private void btnAddRoute_Click(object sender, EventArgs e)
+		{
+			if (!CustomFunction.IsValidIP(ipRouteDestination.Text) || !CustomFunction.IsValidIP(ipRouteNetmask.Text) ||
+				!CustomFunction.IsValidIP(ipRouteGateway.Text) || !CustomFunction.IsValidIP(ipRouteInterface.Text))
+			{
+				Refuse("Please enter a valid destination, netmask, gateway and interface.");
+				return;
+			}
+			device.AddToRoutingTable(ipRouteDestination.Text, ipRouteNetmask.Text, ipRouteGateway.Text, ipRouteInterface.Text);
+			ShowRoutes();
+		}
+
+		private void btnRemoveRoute_Click(object sender, EventArgs e)
+		{
+			int route = SelectedRow(lvwRoutes);
+			// Slot 0 (loopback), slot 1 (the connected network) and the last slot (the default
+			// route) are the device's own: they follow its address and gateway.
+			if (route == 0 || route == 1 || route == Global.MAX_ROUTE_ENTRIES - 1)
+				Refuse("This route is set by the device's own address and gateway.");
+			else if (route != -1)
+			{
+				device.RemoveFromRoutingTable(route);
+				ShowRoutes();
+			}
+		}
+
+		/// <summary>
+		/// Checks and writes the shared pages; a dialog's own pages override this and call it first.
+		/// Returns false when a value is refused, leaving the device as it was.
+		/// </summary>
+		protected virtual bool SaveSettings()
+		{
+			if (!CustomFunction.IsValidComputerName(txtComputerName.Text))
+				return Refuse("Please enter a valid computer name (letters and digits only).");
+			if (!CustomFunction.IsValidDomainName(txtDomainName.Text))
+				return Refuse("Please enter a valid domain name.");
+			if (!CustomFunction.isValidMAC(txtMACAddress.Text))
+				return Refuse("Please enter a valid MAC address (such as 00-0A-1B-2C-3D-4E).");
+			if (!chkIPDHCP.Checked)
+			{
+				if (!CustomFunction.IsValidIP(ipAddress.Text) || !CustomFunction.IsValidIP(ipSubnetMask.Text))
+					return Refuse("Please enter a valid IP address and subnet mask.");
+				if (ipGateway.Text != "" && !CustomFunction.IsValidIP(ipGateway.Text))
+					return Refuse("Please enter a valid default gateway.");
+			}
+			if (!chkDNSDHCP.Checked && ((ipPrimaryDNS.Text != "" && !CustomFunction.IsValidIP(ipPrimaryDNS.Text)) ||
+				(ipSecondaryDNS.Text != "" && !CustomFunction.IsValidIP(ipSecondaryDNS.Text))))
+				return Refuse("Please enter valid DNS server addresses.");
+
+			device.ComputerName = txtComputerName.Text;
+			device.DomainName = txtDomainName.Text;
+			device.MACAddress = txtMACAddress.Text;
+			device.EnableIPDHCP = chkIPDHCP.Checked;
+			if (!chkIPDHCP.Checked)
+			{
+				// The address first: the gateway's setter writes the default route through it.
+				device.SetIPAddress(ipAddress.Text, ipSubnetMask.Text);
+				device.GatewayAddress = ipGateway.Text;
+			}
+			device.EnableDNSDHCP = chkDNSDHCP.Checked;
+			if (!chkDNSDHCP.Checked)
+			{
+				device.PrimaryDNS = ipPrimaryDNS.Text;
+				device.SecondaryDNS = ipSecondaryDNS.Text;
+			}
+			ShowRoutes();
+			return true;
+		}
+
+		private void btnOK_Click(object sender, EventArgs e)
+		{
+			if (SaveSettings())
+				this.Close();
+		}
+
+		private void btnApply_Click(object sender, EventArgs e)
+		{
+			SaveSettings();
+		}
+
+		private void btnCancel_Click(object sender, EventArgs e)
+		{
+			this.Close();
+		}
+	}
+}
