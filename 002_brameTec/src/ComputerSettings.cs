@@ -7,13 +7,11 @@ namespace brameTec
 	/// <summary>
 	/// The settings pages that the dialogs of every computer share: "Configure Client/Server" (name,
 	/// domain and MAC), "Configure IP" (addresses, DHCP and DNS) and "Configure Routing" (the routing
-	/// table). Each dialog adds its own pages and shows the one asked for; OK and Apply write the
-	/// values straight to the device, refusing bad input with a message.
+	/// table). Each dialog adds its own pages after these.
 	/// </summary>
-	public class ComputerSettings : System.Windows.Forms.Form
+	public class ComputerSettings : DeviceSettings
 	{
 		protected Computer device;
-		protected System.Windows.Forms.TabControl tabSettings;
 		protected System.Windows.Forms.TabPage tabGeneral;
 		protected System.Windows.Forms.TabPage tabIP;
 		protected System.Windows.Forms.TabPage tabRouting;
@@ -32,9 +30,6 @@ namespace brameTec
 		private CustomControls.IPTextBox ipRouteNetmask;
 		private CustomControls.IPTextBox ipRouteGateway;
 		private CustomControls.IPTextBox ipRouteInterface;
-		private System.Windows.Forms.Button btnOK;
-		private System.Windows.Forms.Button btnApply;
-		private System.Windows.Forms.Button btnCancel;
 
 		public ComputerSettings()
 		{
@@ -43,27 +38,9 @@ namespace brameTec
 		/// <param name="pDevice">The computer whose settings are shown and written</param>
 		/// <param name="pKind">"Client", "Server", "Proxy" or "Gateway": the first page's title</param>
 		/// <param name="pClient">Whether the lease that a DHCP server gave is shown</param>
-		protected ComputerSettings(Computer pDevice, string pKind, bool pClient)
+		protected ComputerSettings(Computer pDevice, string pKind, bool pClient) : base(pDevice.ComputerName + " Settings")
 		{
 			device = pDevice;
-
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-			this.ClientSize = new System.Drawing.Size(472, 392);
-			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-			this.MaximizeBox = false;
-			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = device.ComputerName + " Settings";
-
-			this.tabSettings = new System.Windows.Forms.TabControl();
-			this.tabSettings.Location = new System.Drawing.Point(8, 8);
-			this.tabSettings.Size = new System.Drawing.Size(456, 336);
-			this.Controls.Add(this.tabSettings);
-
-			this.btnOK = AddButton("&OK", 224, new EventHandler(btnOK_Click));
-			this.btnApply = AddButton("&Apply", 304, new EventHandler(btnApply_Click));
-			this.btnCancel = AddButton("&Cancel", 384, new EventHandler(btnCancel_Click));
-			this.AcceptButton = this.btnOK;
-			this.CancelButton = this.btnCancel;
 
 			// Configure Client/Server
 			this.tabGeneral = AddPage("Configure " + pKind);
@@ -115,133 +92,6 @@ namespace brameTec
 			ShowRoutes();
 		}
 
-		#region Page building
-		private Button AddButton(string pText, int pLeft, EventHandler pClick)
-		{
-			Button button = new Button();
-			button.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-			button.Location = new System.Drawing.Point(pLeft, 356);
-			button.Size = new System.Drawing.Size(75, 24);
-			button.Text = pText;
-			button.Click += pClick;
-			this.Controls.Add(button);
-			return button;
-		}
-
-		/// <summary>
-		/// Adds a tab page after those already there.
-		/// </summary>
-		protected TabPage AddPage(string pTitle)
-		{
-			TabPage page = new TabPage(pTitle);
-			page.AutoScroll = true;
-			tabSettings.TabPages.Add(page);
-			return page;
-		}
-
-		/// <summary>
-		/// Adds a labelled field on the row below the page's last control.
-		/// </summary>
-		protected Control AddField(TabPage pPage, string pLabel, Control pField)
-		{
-			int top = NextRow(pPage);
-			if (pLabel != "")
-			{
-				Label label = new Label();
-				label.Location = new System.Drawing.Point(16, top + 3);
-				label.Size = new System.Drawing.Size(120, 20);
-				label.Text = pLabel;
-				pPage.Controls.Add(label);
-			}
-			pField.Location = new System.Drawing.Point(pLabel == "" ? 16 : 144, top);
-			pField.Size = new System.Drawing.Size(pLabel == "" ? 400 : (pField is CustomControls.IPTextBox ? 136 : 272), 20);
-			pPage.Controls.Add(pField);
-			return pField;
-		}
-
-		/// <summary>
-		/// Adds a list of rows with the given columns below the page's last control.
-		/// </summary>
-		protected ListView AddList(TabPage pPage, int pHeight, params string[] pColumns)
-		{
-			ListView list = new ListView();
-			list.View = View.Details;
-			list.FullRowSelect = true;
-			list.HideSelection = false;
-			list.MultiSelect = false;
-			list.Location = new System.Drawing.Point(16, NextRow(pPage));
-			list.Size = new System.Drawing.Size(416, pHeight);
-			foreach (string column in pColumns)
-				list.Columns.Add(column, 412 / pColumns.Length, HorizontalAlignment.Left);
-			pPage.Controls.Add(list);
-			return list;
-		}
-
-		/// <summary>
-		/// Adds the Add, Modify and Remove buttons of a list's rows; a null handler leaves its button out.
-		/// </summary>
-		protected void AddRowButtons(TabPage pPage, EventHandler pAdd, EventHandler pModify, EventHandler pRemove)
-		{
-			int top = NextRow(pPage);
-			string[] texts = {"Add", "Modify", "Remove"};
-			EventHandler[] handlers = {pAdd, pModify, pRemove};
-			for (int i = 0; i < 3; i++)
-				if (handlers[i] != null)
-				{
-					Button button = new Button();
-					button.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-					button.Location = new System.Drawing.Point(144 + i * 96, top);
-					button.Size = new System.Drawing.Size(88, 24);
-					button.Text = texts[i];
-					button.Click += handlers[i];
-					pPage.Controls.Add(button);
-				}
-		}
-
-		private static int NextRow(TabPage pPage)
-		{
-			int top = 16;
-			foreach (Control control in pPage.Controls)
-				top = Math.Max(top, control.Bottom + 8);
-			return top;
-		}
-
-		/// <summary>
-		/// Shows the page the dialog was opened on.
-		/// </summary>
-		protected void ShowPage(int pPage)
-		{
-			if (pPage >= 0 && pPage < tabSettings.TabPages.Count)
-				tabSettings.SelectedIndex = pPage;
-		}
-
-		/// <summary>
-		/// Shows a refusal and returns false, so that a check reads "return Refuse(...)".
-		/// </summary>
-		protected static bool Refuse(string pMessage)
-		{
-			MessageBox.Show(pMessage, "Invalid Setting", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-			return false;
-		}
-
-		/// <summary>
-		/// The table index of the selected row, or -1 when no row is selected.
-		/// </summary>
-		protected static int SelectedRow(ListView pList)
-		{
-			return pList.SelectedItems.Count == 0 ? -1 : (int)pList.SelectedItems[0].Tag;
-		}
-
-		/// <summary>
-		/// Adds a row to a list, tagged with the index of the table entry it shows.
-		/// </summary>
-		protected static void AddRow(ListView pList, int pIndex, params string[] pCells)
-		{
-			ListViewItem item = new ListViewItem(pCells);
-			item.Tag = pIndex;
-			pList.Items.Add(item);
-		}
-		#endregion
 
 		private void chkDHCP_CheckedChanged(object sender, EventArgs e)
 		{
@@ -285,9 +135,8 @@ namespace brameTec
 
 		/// <summary>
 		/// Checks and writes the shared pages; a dialog's own pages override this and call it first.
-		/// Returns false when a value is refused, leaving the device as it was.
 		/// </summary>
-		protected virtual bool SaveSettings()
+		protected override bool SaveSettings()
 		{
 			if (!CustomFunction.IsValidComputerName(txtComputerName.Text))
 				return Refuse("Please enter a valid computer name (letters and digits only).");
@@ -324,22 +173,6 @@ namespace brameTec
 			}
 			ShowRoutes();
 			return true;
-		}
-
-		private void btnOK_Click(object sender, EventArgs e)
-		{
-			if (SaveSettings())
-				this.Close();
-		}
-
-		private void btnApply_Click(object sender, EventArgs e)
-		{
-			SaveSettings();
-		}
-
-		private void btnCancel_Click(object sender, EventArgs e)
-		{
-			this.Close();
 		}
 	}
 }

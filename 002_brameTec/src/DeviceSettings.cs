@@ -1,0 +1,197 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace brameTec
+{
+	/// <summary>
+	/// A device's settings dialog: tab pages of labelled fields and lists, and OK, Apply and Cancel.
+	/// It is opened modeless on the page asked for; OK and Apply write the values straight to the
+	/// device, refusing bad input with a message.
+	/// </summary>
+	public class DeviceSettings : System.Windows.Forms.Form
+	{
+		protected System.Windows.Forms.TabControl tabSettings;
+		private System.Windows.Forms.Button btnOK;
+		private System.Windows.Forms.Button btnApply;
+		private System.Windows.Forms.Button btnCancel;
+
+		public DeviceSettings()
+		{
+		}
+
+		protected DeviceSettings(string pTitle)
+		{
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.ClientSize = new System.Drawing.Size(472, 392);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+			this.MaximizeBox = false;
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+			this.Text = pTitle;
+
+			this.tabSettings = new System.Windows.Forms.TabControl();
+			this.tabSettings.Location = new System.Drawing.Point(8, 8);
+			this.tabSettings.Size = new System.Drawing.Size(456, 336);
+			this.Controls.Add(this.tabSettings);
+
+			this.btnOK = AddButton("&OK", "btnOK", 224, new EventHandler(btnOK_Click));
+			this.btnApply = AddButton("&Apply", "btnApply", 304, new EventHandler(btnApply_Click));
+			this.btnCancel = AddButton("&Cancel", "btnCancel", 384, new EventHandler(btnCancel_Click));
+			this.AcceptButton = this.btnOK;
+			this.CancelButton = this.btnCancel;
+		}
+
+		#region Page building
+		private Button AddButton(string pText, string pName, int pLeft, EventHandler pClick)
+		{
+			Button button = new Button();
+			button.Name = pName;
+			button.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+			button.Location = new System.Drawing.Point(pLeft, 356);
+			button.Size = new System.Drawing.Size(75, 24);
+			button.Text = pText;
+			button.Click += pClick;
+			this.Controls.Add(button);
+			return button;
+		}
+
+		/// <summary>
+		/// Adds a tab page after those already there.
+		/// </summary>
+		protected TabPage AddPage(string pTitle)
+		{
+			TabPage page = new TabPage(pTitle);
+			page.AutoScroll = true;
+			tabSettings.TabPages.Add(page);
+			return page;
+		}
+
+		/// <summary>
+		/// Adds a labelled field on the row below the page's last control.
+		/// </summary>
+		protected Control AddField(TabPage pPage, string pLabel, Control pField)
+		{
+			int top = NextRow(pPage);
+			if (pLabel != "")
+			{
+				Label label = new Label();
+				label.Location = new System.Drawing.Point(16, top + 3);
+				label.Size = new System.Drawing.Size(120, 20);
+				label.Text = pLabel;
+				pPage.Controls.Add(label);
+			}
+			pField.Location = new System.Drawing.Point(pLabel == "" ? 16 : 144, top);
+			pField.Size = new System.Drawing.Size(pLabel == "" ? 400 : (pField is CustomControls.IPTextBox ? 136 : 272), 20);
+			pPage.Controls.Add(pField);
+			return pField;
+		}
+
+		/// <summary>
+		/// Adds a list of rows with the given columns below the page's last control.
+		/// </summary>
+		protected ListView AddList(TabPage pPage, int pHeight, params string[] pColumns)
+		{
+			ListView list = new ListView();
+			list.View = View.Details;
+			list.FullRowSelect = true;
+			list.HideSelection = false;
+			list.MultiSelect = false;
+			list.Location = new System.Drawing.Point(16, NextRow(pPage));
+			list.Size = new System.Drawing.Size(416, pHeight);
+			foreach (string column in pColumns)
+				list.Columns.Add(column, 412 / pColumns.Length, HorizontalAlignment.Left);
+			pPage.Controls.Add(list);
+			return list;
+		}
+
+		/// <summary>
+		/// Adds the Add, Modify and Remove buttons of a list's rows; a null handler leaves its button out.
+		/// </summary>
+		protected void AddRowButtons(TabPage pPage, EventHandler pAdd, EventHandler pModify, EventHandler pRemove)
+		{
+			int top = NextRow(pPage);
+			string[] texts = {"Add", "Modify", "Remove"};
+			EventHandler[] handlers = {pAdd, pModify, pRemove};
+			for (int i = 0; i < 3; i++)
+				if (handlers[i] != null)
+				{
+					Button button = new Button();
+					button.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+					button.Location = new System.Drawing.Point(144 + i * 96, top);
+					button.Size = new System.Drawing.Size(88, 24);
+					button.Text = texts[i];
+					button.Click += handlers[i];
+					pPage.Controls.Add(button);
+				}
+		}
+
+		private static int NextRow(TabPage pPage)
+		{
+			int top = 16;
+			foreach (Control control in pPage.Controls)
+				top = Math.Max(top, control.Bottom + 8);
+			return top;
+		}
+
+		/// <summary>
+		/// Shows the page the dialog was opened on.
+		/// </summary>
+		protected void ShowPage(int pPage)
+		{
+			if (pPage >= 0 && pPage < tabSettings.TabPages.Count)
+				tabSettings.SelectedIndex = pPage;
+		}
+
+		/// <summary>
+		/// Shows a refusal and returns false, so that a check reads "return Refuse(...)".
+		/// </summary>
+		protected static bool Refuse(string pMessage)
+		{
+			MessageBox.Show(pMessage, "Invalid Setting", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			return false;
+		}
+
+		/// <summary>
+		/// The table index of the selected row, or -1 when no row is selected.
+		/// </summary>
+		protected static int SelectedRow(ListView pList)
+		{
+			return pList.SelectedItems.Count == 0 ? -1 : (int)pList.SelectedItems[0].Tag;
+		}
+
+		/// <summary>
+		/// Adds a row to a list, tagged with the index of the table entry it shows.
+		/// </summary>
+		protected static void AddRow(ListView pList, int pIndex, params string[] pCells)
+		{
+			ListViewItem item = new ListViewItem(pCells);
+			item.Tag = pIndex;
+			pList.Items.Add(item);
+		}
+		#endregion
+
+		/// <summary>
+		/// Checks and writes the dialog's values. Returns false when a value is refused.
+		/// </summary>
+		protected virtual bool SaveSettings()
+		{
+			return true;
+		}
+
+		private void btnOK_Click(object sender, EventArgs e)
+		{
+			if (SaveSettings())
+				this.Close();
+		}
+
+		private void btnApply_Click(object sender, EventArgs e)
+		{
+			SaveSettings();
+		}
+
+		private void btnCancel_Click(object sender, EventArgs e)
+		{
+			this.Close();
+		}
+	}
+}
