@@ -105,14 +105,14 @@ namespace brameTec
         pQueryName = pQueryName + "." + pComputer.DomainName;
       // Prepare a packet to send to the DNS Server to resolve the name
       Packet objPacket = new Packet(pComputer);
-      objPacket.PacketType = (int)PacketType.DNS;
-      objPacket.MessageType = (int)DNSMessageType.QUERY;
+      objPacket.PacketType = (int)Global.PacketType.DNS_QUERY;
+      objPacket.MessageType = (int)Global.MessageType.SendMsg;
       objPacket.SourceIP = pComputer.IPAddress;
       objPacket.SourceMAC = pComputer.MACAddress;
       objPacket.DestinationIP = pDNSServer;
       objPacket.DNSQueryName = pQueryName;
       objPacket.SourcePort = CustomFunction.GetRandomPortNumber();
-      objPacket.DestinationPort = (int)PortNumber.DNS;
+      objPacket.DestinationPort = 53;
       objPacket.TransmitPacket();
       // An empty string is returned when the query fails, and callers treat that as "not
       // resolved".
@@ -126,8 +126,8 @@ namespace brameTec
     {
       ActivityLog.AddToLog(pComputer.ComputerName, "Preparing to send ICMP (Tracert) packet", (int)ActivityType.LAYER_4);
       Packet objPacket = new Packet(pComputer);
-      objPacket.PacketType = (int)PacketType.ICMP;
-      objPacket.MessageType = (int)ICMPMessageType.ECHO;
+      objPacket.PacketType = (int)Global.PacketType.TRACERT;
+      objPacket.MessageType = (int)Global.MessageType.SendMsg;
       objPacket.SourceIP = pComputer.IPAddress;
       objPacket.SourceMAC = pComputer.MACAddress;
       objPacket.DestinationIP = pDstIP;

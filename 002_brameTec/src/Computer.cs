@@ -478,7 +478,7 @@ namespace brameTec
             // Am I the Destination computer for the message?
             if (pPacket.DestinationMAC == macAddress && pPacket.DestinationIP == ipAddress)
             {
-                if (pPacket.MessageType == (int)ConnectionType.CONNECTION_REPLY)
+                if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                 {
                     // Reply to request
                     ActivityLog.AddToLog(computerName, string.Format("Received TCP reply from {0}.", pPacket.SourceIP),(int)ActivityLogType.LT_TCP);
@@ -659,7 +659,7 @@ namespace brameTec
             // Am I the Destination computer for the message?
             if (pPacket.DestinationMAC == macAddress && pPacket.DestinationIP == ipAddress)
             {
-                if (pPacket.MessageType == (int)ConnectionType.CONNECTION_REPLY)
+                if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                 {
                     // Received an ICMP (Tracert) reply
                     ActivityLog.AddToLog(computerName, "Received ICMP (Tracert) reply packet from " +
@@ -739,7 +739,7 @@ namespace brameTec
                 (int)ActivityLogType.LT_ICMP);
 
             // switch the destination and source values
-            pPacket.MessageType = (int)ConnectionType.CONNECTION_REPLY;
+            pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
             // The reply reuses the incoming packet object. Only the destination is swapped here;
             // the source is rewritten after the ARP lookup so that the lookup still sees the
             // requester's source fields.
@@ -809,7 +809,7 @@ namespace brameTec
             // Am I the Destination computer for the message?
             if (pPacket.DestinationMAC == macAddress && pPacket.DestinationIP == ipAddress)
             {
-                if (pPacket.MessageType == (int)ConnectionType.CONNECTION_REPLY)
+                if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                 {
                     // Received an DNS reply packet
                     ActivityLog.AddToLog(computerName, "Received UDP (DNS) reply packet from " + pPacket.SourceIP,
@@ -882,7 +882,7 @@ namespace brameTec
             // Am I the Destination computer for the message?
             if (pPacket.DestinationIP == ipAddress)
             {
-                if (pPacket.MessageType == (int)ConnectionType.CONNECTION_REPLY)
+                if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                 {
                     // Received an ARP Reply
                     ActivityLog.AddToLog(computerName, "Received ARP_REPLY packet from " + pPacket.SourceIP,
@@ -909,7 +909,7 @@ namespace brameTec
                     pPacket.DestinationMAC = pPacket.SourceMAC;
                     pPacket.SourceIP = ipAddress;
                     pPacket.SourceMAC = macAddress;
-                    pPacket.MessageType = (int)ConnectionType.CONNECTION_REPLY;
+                    pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
 
                     ActivityLog.AddToLog(computerName, "Sending ARP_REPLY" + Environment.NewLine +
                         "Hard size = 6, Prot Size = 4, Opcode = 2" + Environment.NewLine +
@@ -939,7 +939,7 @@ namespace brameTec
                     (int)ActivityLogType.LT_TCP);
 
             // Create TCP Connection Reply
-            pPacket.MessageType = (int)ConnectionType.CONNECTION_REPLY;
+            pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
             pPacket.DestinationIP = pPacket.SourceIP;
             pPacket.DestinationMAC = pPacket.SourceMAC;
             // TTL is reset to 128 for every reply.
@@ -989,7 +989,7 @@ namespace brameTec
                 (int)ActivityLogType.LT_ICMP);
 
             // Create ICMP Reply
-            pPacket.MessageType = (int)ConnectionType.CONNECTION_REPLY;
+            pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
             pPacket.DestinationIP = pPacket.SourceIP;
             pPacket.DestinationMAC = pPacket.SourceMAC;
             // TTL is reset to 128 for every reply.
@@ -1044,7 +1044,7 @@ namespace brameTec
             // Am I the Destination computer for the message?
             if (pPacket.DestinationMAC == macAddress && pPacket.DestinationIP == ipAddress)
             {
-                if (pPacket.MessageType == (int)ConnectionType.CONNECTION_REPLY)
+                if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                 {
                     // Received an ICMP (ping) reply
                     ActivityLog.AddToLog(computerName, "Received ICMP (Ping) reply packet from " + pPacket.SourceIP,
@@ -1262,7 +1262,7 @@ namespace brameTec
 
             if (loopback == true)
                 networkID = "127.0.0.0";
-            else if (pPacket.MessageType == (int)ConnectionType.CONNECTION_REQUEST)
+            else if (pPacket.MessageType == (int)Global.MessageType.SendMsg)
                 networkID = CustomFunction.CalculateNetworkID(pPacket.DestinationIP, subnetMask);
             else
                 networkID = CustomFunction.CalculateNetworkID(pPacket.SourceIP, subnetMask);
@@ -1354,8 +1354,8 @@ namespace brameTec
                 // object, which is why the result can be read right after the call.
                 Packet ARPRequestPacket = new Packet(this);
 
-                ARPRequestPacket.PacketType = (int)PacketType.ARP;
-                ARPRequestPacket.MessageType = (int)ConnectionType.CONNECTION_REQUEST;
+                ARPRequestPacket.PacketType = (int)Global.PacketType.ARP;
+                ARPRequestPacket.MessageType = (int)Global.MessageType.SendMsg;
                 ARPRequestPacket.SourceIP = ipAddress;
                 ARPRequestPacket.SourceMAC = macAddress;
                 ARPRequestPacket.DestinationIP = pDestinationIP;

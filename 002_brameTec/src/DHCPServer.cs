@@ -298,7 +298,7 @@ namespace brameTec
 		{
             // Packets are ignored unless the service is enabled and this server was created with
             // the DHCP server type.
-            if (enableDHCPService && serverType == (int)ServerObject.DHCP)
+            if (enableDHCPService && serverType == (int)Global.ServerType.DHCP)
             {
                 if (pPacket.DHCPType == "DHCP_DISCOVER")
                 {
@@ -336,7 +336,7 @@ namespace brameTec
                     pPacket.SourceIP = IPAddress;
                     pPacket.DestinationMAC = "FF-FF-FF-FF-FF-FF";
                     pPacket.DestinationIP = "255.255.255.255";
-                    pPacket.MessageType = (int)DHCPInfo.OFFER;
+                    pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
                     pPacket.Success = true;
 
                     DeliveryPacketToNode(pPacket);
@@ -377,7 +377,7 @@ namespace brameTec
                     pPacket.DestinationIP = "255.255.255.255";
                     // The acknowledgement is sent with the OFFER message type, so the two replies
                     // differ only in their logged text.
-                    pPacket.MessageType = (int)DHCPInfo.OFFER;
+                    pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
                     pPacket.Success = true;
 
                     DeliveryPacketToNode(pPacket);

@@ -19,6 +19,16 @@ namespace brameTec
                                 TCPInfo, HTTPInfo, SMTPInfo, PROBEInfo };
         public enum EmailType { NEW = 1, REPLY, FORWARD }
         public enum IntermediaryType { PROXY = 1, GATEWAY, TUNNEL }
+        /// <summary>
+        /// The packet kinds under the names Router.cs uses as case labels, so they are constants.
+        /// </summary>
+        public const int PACKET_ARP = (int)PacketType.ARP, PACKET_DHCP = (int)PacketType.DHCP, PACKET_DNS = (int)PacketType.DNS_QUERY, PACKET_PING = (int)PacketType.PING, PACKET_TRACERT = (int)PacketType.TRACERT,
+                         PACKET_RIP = (int)PacketType.RIP, PACKET_ICMP_UNREACHABLE = (int)PacketType.ICMP_UNREACHABLE, PACKET_TCP = (int)PacketType.TCP, PACKET_TCP_CONNECTION = (int)PacketType.TCP_CONNECTION;
+        /// <summary>
+        /// The log kinds under the names Router.cs and WirelessRouter.cs use.
+        /// </summary>
+        public const int ACTIVITY_IMPORTANT = (int)LogType.General, cREDFAILED = (int)LogType.General, ACTIVITY_ARP = (int)LogType.ARPInfo, ACTIVITY_NORMAL = (int)LogType.ARPInfo, ACTIVITY_ERROR = (int)LogType.RouteInfo,
+                         ACTIVITY_RIP = (int)LogType.RouteInfo, ACTIVITY_ICMP = (int)LogType.ICMPInfo, ACTIVITY_PING = (int)LogType.ICMPInfo, ACTIVITY_DNS = (int)LogType.DNSInfo, ACTIVITY_PLN = (int)LogType.TCPInfo;
 
         #region "Defaults"
         // Default inits for table sizes

@@ -123,7 +123,7 @@ namespace brameTec
             // aimed at the server, with its own MAC.
             if (pPacket.DestinationIP == this.IPAddress || pPacket.DestinationIP == this.OriginServerIP)
             {
-                if (pPacket.MessageType == (int)Packet.PacketMessageType.ARP_REPLY)
+                if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                 {
                     ActivityLog.AddToLog(this.ComputerName, "Received ARP_REPLY packet from " + pPacket.SourceIP, (int)ActivityLog.LogType.LOGTYPE_PHYSICALLAYER);
                     AddToARPTable(pPacket.SourceIP, pPacket.SourceMAC, "dynamic");
@@ -142,7 +142,7 @@ namespace brameTec
                     pPacket.DestinationMAC = pPacket.SourceMAC;
                     pPacket.SourceIP = this.IPAddress;
                     pPacket.SourceMAC = this.MACAddress;
-                    pPacket.MessageType = (int)Packet.PacketMessageType.ARP_REPLY;
+                    pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
                     ActivityLog.AddToLog(this.ComputerName, "Sending ARP_REPLY" + System.Environment.NewLine + "Hard size = 6, Prot Size = 4, Opcode = 2" + System.Environment.NewLine + "Hard Type = 1, Prot Type = 0x0800" + System.Environment.NewLine + "Source MAC: " + pPacket.SourceMAC + System.Environment.NewLine + "Source IP: " + pPacket.SourceIP + System.Environment.NewLine + "Destination MAC: " + pPacket.DestinationMAC + System.Environment.NewLine + "Destination IP: " + pPacket.DestinationIP, (int)ActivityLog.LogType.LOGTYPE_PHYSICALLAYER);
 
                     DeliveryPacketToNode(pPacket);
@@ -158,7 +158,7 @@ namespace brameTec
             if ((pPacket.DestinationMAC == this.MACAddress && pPacket.DestinationIP == this.IPAddress) || pPacket.DestinationIP == this.OriginServerIP)
             {
                 // if the destination MAC address and destination IP address is same to this computer
-                if (pPacket.MessageType == (int)Packet.PacketMessageType.ICMP_REPLY)
+                if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                 {
                     ActivityLog.AddToLog(this.ComputerName, "Received ICMP (Ping) reply packet from " + pPacket.SourceIP, (int)ActivityLog.LogType.LOGTYPE_NETWORKLAYER_ICMP);
                     pPacket.Success = true;
@@ -232,7 +232,7 @@ namespace brameTec
 
                     // The reply is recognised by the ICMP_REPLY message type, the same value the
                     // ping path uses.
-                    if (pPacket.MessageType == (int)Packet.PacketMessageType.ICMP_REPLY)
+                    if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                     {
                         ActivityLog.AddToLog(this.ComputerName, String.Format("Received TCP reply from {0}.", pPacket.SourceIP), (int)ActivityLog.LogType.LOGTYPE_TRANSPORTLAYER_TCP);
                         pPacket.Success = true;

@@ -4,6 +4,13 @@ namespace brameTec
 {
     public class Packet
     {
+        /// <summary>
+        /// The packet kinds under the names TCPConnection.cs and the protocol firewall rules use. A
+        /// TCP connection is answered by ProcessTCPConnection, and OSPF stands for the routing (RIP) packets.
+        /// </summary>
+        public enum EPacketType { pDHCP = (int)Global.PacketType.DHCP, pDNS = (int)Global.PacketType.DNS_QUERY, pICMP_Echo_Req = (int)Global.PacketType.PING, pOSPF = (int)Global.PacketType.RIP,
+                                  pTCP_Echo_Req = (int)Global.PacketType.TCP, pTCP = (int)Global.PacketType.TCP_CONNECTION }
+
         public Packet(Computer pComputer)
         {
             this.oComputer = pComputer;

@@ -256,7 +256,7 @@ namespace brameTec
 
                 Packet packet = new Packet();
                 packet.PacketType = Global.PACKET_ARP;
-                packet.MessageType = Global.MESSAGE_REQUEST;
+                packet.MessageType = (int)Global.MessageType.SendMsg;
                 packet.SourceIP = this.Port[outgoingPort].IPAddress;
                 packet.SourceMAC = this.Port[outgoingPort].MACAddress;
                 packet.DestinationIP = pDestinationIP;
@@ -703,9 +703,9 @@ namespace brameTec
         /// </summary>
         public void ProcessTracertPacket(Packet pPacket, int pSourceCable)
         {
-            if (pPacket.MessageType == Global.MESSAGE_REQUEST)
+            if (pPacket.MessageType == (int)Global.MessageType.SendMsg)
                 pPacket.AddToTraceTable(this.Port[this.incommingPort].IPAddress, this.DeviceType + this.DeviceID);
-            else if (pPacket.MessageType == Global.MESSAGE_REPLY)
+            else if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                 pPacket.AddToTraceReply(this.DeviceType + this.DeviceID);
 
             // if packet is for this router, process packet
@@ -789,10 +789,10 @@ namespace brameTec
                 // Here it is replaced with the address that was actually traced.
                 pPacket.ModifyTraceTable(pPacket.GetTraceTableCount() - 1, temp_SourceIP);
                 // TTL is restarted for the return trip, not carried over from the request.
-                pPacket.TimeToLive = Global.DEFAULT_TIME_TO_LIVE;
+                pPacket.TimeToLive = 128;
                 pPacket.SourceIP = temp_SourceIP;
                 pPacket.SourceMAC = temp_SourceMAC;
-                pPacket.MessageType = Global.MESSAGE_REPLY;
+                pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
                 this.DeliveryPacketToNode(pPacket, this.outgoingPort);
             }
             else
@@ -834,10 +834,10 @@ namespace brameTec
                                         + "Type: 0x0800 (IP)" + Environment.NewLine
                                         + "Source: " + Port[this.outgoingPort].MACAddress + Environment.NewLine
                                         + "Destination: " + pPacket.SourceMAC, Global.ACTIVITY_PING);
-                pPacket.TimeToLive = Global.DEFAULT_TIME_TO_LIVE;
+                pPacket.TimeToLive = 128;
                 pPacket.SourceIP = Port[this.outgoingPort].IPAddress;
                 pPacket.SourceMAC = Port[this.outgoingPort].MACAddress;
-                pPacket.MessageType = Global.MESSAGE_REPLY;
+                pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
 
                 this.DeliveryPacketToNode(pPacket, outgoingPort);
             }
@@ -856,7 +856,7 @@ namespace brameTec
             {
                 if (pPacket.DestinationIP == this.Port[0].IPAddress || pPacket.DestinationIP == this.Port[1].IPAddress || pPacket.DestinationIP == this.Port[2].IPAddress)
                 {
-                    if (pPacket.MessageType == Global.MESSAGE_REPLY)
+                    if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                     {
                         ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP reply from " + pPacket.SourceIP, Global.ACTIVITY_PLN);
                         pPacket.Success = true;
@@ -869,7 +869,7 @@ namespace brameTec
                 }
                 else
                 {
-                    if (pPacket.MessageType == Global.MESSAGE_REPLY)
+                    if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                     {
                         ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP reply from " + pPacket.SourceIP, Global.ACTIVITY_PLN);
                         pPacket.Success = true;
@@ -927,7 +927,7 @@ namespace brameTec
                 ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Sending TCP reply to " + pPacket.DestinationIP + " from " + pPacket.SourceIP, Global.ACTIVITY_PLN);
                 pPacket.SourceIP = Port[this.outgoingPort].IPAddress;
                 pPacket.SourceMAC = Port[this.outgoingPort].MACAddress;
-                pPacket.MessageType = Global.MESSAGE_REPLY;
+                pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
                 this.DeliveryPacketToNode(pPacket, outgoingPort);
             }
             else
@@ -946,7 +946,7 @@ namespace brameTec
             {
                 if (pPacket.DestinationIP == this.Port[0].IPAddress || pPacket.DestinationIP == this.Port[1].IPAddress || pPacket.DestinationIP == this.Port[2].IPAddress)
                 {
-                    if (pPacket.MessageType == Global.MESSAGE_REPLY)
+                    if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                         ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received ICMP (Ping) reply packet from " + pPacket.SourceIP, Global.ACTIVITY_PING);
                     else
                         ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received ICMP (Ping) request packet from " + pPacket.SourceIP, Global.ACTIVITY_PING);
@@ -954,7 +954,7 @@ namespace brameTec
                 }
                 else // since packet is not for this router, route it to the correct route
                 {
-                    if (pPacket.MessageType == Global.MESSAGE_REPLY)
+                    if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                         ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received ICMP (Ping) reply packet from " + pPacket.SourceIP, Global.ACTIVITY_PING);
                     else
                         ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received ICMP (Ping) request packet from " + pPacket.SourceIP, Global.ACTIVITY_PING);
@@ -1106,7 +1106,7 @@ namespace brameTec
             {
                 if (pPacket.DestinationIP == this.Port[0].IPAddress || pPacket.DestinationIP == this.Port[1].IPAddress || pPacket.DestinationIP == this.Port[2].IPAddress)
                 {
-                    if (pPacket.MessageType == Global.MESSAGE_REPLY)
+                    if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                         ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received UDP (DNS) reply packet from " + pPacket.SourceIP, Global.ACTIVITY_DNS);
                     else
                         ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received UDP (DNS) request packet from " + pPacket.SourceIP, Global.ACTIVITY_DNS);
@@ -1268,7 +1268,7 @@ namespace brameTec
             // if router isn't source of packet
             if (pPacket.DestinationIP == this.Port[this.incommingPort].IPAddress)
             {
-                if (pPacket.MessageType == Global.MESSAGE_REPLY)
+                if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                 {
                     ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received ARP_REPLY packet from " + pPacket.SourceIP, Global.ACTIVITY_ARP);
                     // A reply marks the shared packet as successful. The requester (for example
@@ -1299,7 +1299,7 @@ namespace brameTec
                     pPacket.DestinationMAC = pPacket.SourceMAC;
                     pPacket.SourceIP = this.Port[this.incommingPort].IPAddress;
                     pPacket.SourceMAC = this.Port[this.incommingPort].MACAddress;
-                    pPacket.MessageType = Global.MESSAGE_REPLY;
+                    pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
                     // The reply goes back out the port the request came in on. It does not consult
                     // the routing table.
                     this.DeliveryPacketToNode(pPacket, this.incommingPort);
@@ -1319,17 +1319,17 @@ namespace brameTec
             if (this.routerType == Global.RouterType.RIP)
             {
                 // RIP REQUEST
-                if (pPacket.MessageType == Global.MESSAGE_REQUEST)
+                if (pPacket.MessageType == (int)Global.MessageType.SendMsg)
                 {
                     ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received RIP request packet from " + pPacket.SourceIP, Global.ACTIVITY_RIP);
 
                     // reset packet 
-                    pPacket.TimeToLive = Global.DEFAULT_TIME_TO_LIVE;
+                    pPacket.TimeToLive = 128;
                     pPacket.SourceMAC = this.Port[this.incommingPort].MACAddress;
                     pPacket.DestinationMAC = "FF-FF-FF-FF-FF-FF";
                     pPacket.SourceIP = this.Port[this.incommingPort].IPAddress;
                     pPacket.DestinationIP = CustomFunction.CalculateBroadcastIP(this.Port[this.incommingPort].NetworkID);
-                    pPacket.MessageType = Global.MESSAGE_REPLY;
+                    pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
 
 
                     // add all local ip address into rip response ('s IP		Cost)
@@ -1371,7 +1371,7 @@ namespace brameTec
                     this.DeliveryPacketToNode(pPacket, this.incommingPort);
                 }
                 // RIP RESULT
-                else if (pPacket.MessageType == Global.MESSAGE_REPLY)
+                else if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                     this.ProcessRIPReponse(pPacket);
             }
             else
@@ -1440,8 +1440,8 @@ namespace brameTec
                     // create new packet
                     Packet packet = new Packet();
                     packet.PacketType = Global.PACKET_RIP;
-                    packet.MessageType = Global.MESSAGE_REQUEST;
-                    packet.TimeToLive = Global.DEFAULT_TIME_TO_LIVE;
+                    packet.MessageType = (int)Global.MessageType.SendMsg;
+                    packet.TimeToLive = 128;
                     packet.DestinationPort = 520;
                     packet.SourcePort = 520;
                     packet.SourceMAC = Port[i].MACAddress;

@@ -513,7 +513,7 @@ namespace brameTec
         {
             for (int i = 0; i < Global.MAX_WIRELESSWS; i++)
             {
-                if (Global.oWirelessWS[i].MACAddress == connectedMACAddress)
+                if (Global.oWirelessWS[i] != null && Global.oWirelessWS[i].MACAddress == connectedMACAddress)
                 {
                     Global.oWirelessWS[i].DisconnectFromWirelessRouter(connectedSSID, "Connected");
                     break;
@@ -530,7 +530,7 @@ namespace brameTec
             string macAddress = wirelessMACTable[pID, 2];
             for (int i = 0; i < Global.MAX_WIRELESSWS; i++)
             {
-                if (Global.oWirelessWS[i].MACAddress == macAddress)
+                if (Global.oWirelessWS[i] != null && Global.oWirelessWS[i].MACAddress == macAddress)
                 {
                     Global.oWirelessWS[i].DisconnectFromWirelessRouter(ssid, "Connected");
                     break;
@@ -1347,15 +1347,15 @@ namespace brameTec
         }
 
         /// <summary>
-        /// Wireless-client columns are 0 device name, 1 IP, 2 MAC and 3 ID. A row is free when
-        /// column 0 is "". When the table is full, the client is not recorded and no message is
-        /// shown.
+        /// Wireless-client columns are 0 device name, 1 IP, 2 MAC and 3 ID. The client goes into
+        /// the row of its ID, its index in Global.oWirelessWS, which WirelessWSConnected,
+        /// SendToAllWirelessWS and ConnectedWirelessWS read as the same index.
         /// </summary>
         public void AddWirelessClientMACEntry(string pDeviceName, string pIP, string pMAC, string pID)
         {
             for (int i = 0; i < Global.MAX_WIRELESS_ROUTER_ENTRIES; i++)
             {
-                if (wirelessMACTable[i, 0] == "")
+                if (i == Convert.ToInt32(pID))
                 {
                     wirelessMACTable[i, 0] = pDeviceName;
                     wirelessMACTable[i, 1] = pIP;

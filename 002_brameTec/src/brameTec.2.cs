@@ -532,6 +532,51 @@ namespace brameTec
         }
 
         /// <summary>
+        /// "Connect With Cable" on a device menu: the device right-clicked becomes nodeFrom and
+        /// draw mode starts, with the pen at its centre. device_MouseDown ends it on the device
+        /// clicked next. The cable takes the first free slot in Global.oCable.
+        /// </summary>
+        private void mnuConnectCable_Click(object sender, EventArgs e)
+        {
+            nodeFrom = selectedDevice;
+
+            if (nodeFrom.SparePort())
+            {
+                for (int i = 0; i < Global.MAX_CABLE; i++)
+                {
+                    if (Global.oCable[i] == null)
+                    {
+                        currentCable = i;
+                        // For a router the user picks the port at this end. device_MouseDown uses
+                        // fromRouterPort when the cable is made.
+                        if (nodeFrom.DeviceType == "Router")
+                        {
+                            RouterInterface frmRouterInterface = new RouterInterface(Global.oRouter[nodeFrom.DeviceID]);
+                            frmRouterInterface.ShowDialog();
+                            fromRouterPort = frmRouterInterface.RouterPort;
+                            frmRouterInterface = null;
+                        }
+
+                        penStartX = nodeFrom.DeviceCentreX;
+                        penStartY = nodeFrom.DeviceCentreY;
+                        drawCable = true;
+                        // The source keeps its highlight while draw mode is on (device_MouseLeave).
+                        nodeFrom.SetImageFocus();
+                        break;
+                    }
+                    else
+                    {
+                        //maximum number of cables
+                        if (i == Global.MAX_CABLE - 1)
+                            MessageBox.Show("Unable to create anymore cables");
+                    }
+                }
+            }
+            else
+                MessageBox.Show("Unable to create connection, no free ports");
+        }
+
+        /// <summary>
         /// One handler serves two modes. While drawCable is set, the device clicked is the far end
         /// of a new cable. Otherwise the click begins a drag of that device.
         /// </summary>
@@ -941,12 +986,28 @@ namespace brameTec
                     mnuCable.Show(pnlMain, new Point(e.X, e.Y));
                 else
                 {
-                    mnuAddDevice.Show(pnlMain, new Point(e.X, e.Y));
                     // The click point is kept so that a device added from the menu can be placed
-                    // where the user clicked.
+                    // where the user clicked. It is kept before the menu shows, since under Mono
+                    // the chosen item's handler runs inside Show.
                     cursorX = e.X;
                     cursorY = e.Y;
+                    mnuAddDevice.Show(pnlMain, new Point(e.X, e.Y));
                 }
+            }
+        }
+
+        /// <summary>
+        /// While drawCable is set, the cable being made follows the cursor as a line from the pen
+        /// start. The panel is repainted first, which rubs out the line drawn at the last move.
+        /// </summary>
+        private void pnlMain_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (drawCable)
+            {
+                cursorX = e.X;
+                cursorY = e.Y;
+                pnlMain.Refresh();
+                gPanel.DrawLine(Pens.Black, penStartX, penStartY, cursorX, cursorY);
             }
         }
 

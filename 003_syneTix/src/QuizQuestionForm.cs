@@ -865,7 +865,8 @@ namespace syneTix
 				{
 					try
 					{		
-						viewQuestionImage.Image = Image.FromFile (imagePath + questionsDataset.Tables["QuizQuestion"].Rows[currentRow]["QuestionImage"].ToString());
+						// Under Mono with MONO_IOMAP, GetFullPath turns the backslashes into the separator GDI+ needs.
+						viewQuestionImage.Image = Image.FromFile (Path.GetFullPath(imagePath + questionsDataset.Tables["QuizQuestion"].Rows[currentRow]["QuestionImage"].ToString()));
 					}
 					catch(FileNotFoundException f)
 					{	
@@ -921,7 +922,7 @@ namespace syneTix
 						// The path box is filled before loading so it still shows the expected
 						// location when the file is missing.
 						editQuestionImagePath.Text = imagePath + questionsDataset.Tables["QuizQuestion"].Rows[currentRow]["QuestionImage"].ToString();		
-						editQuestionImage.Image = Image.FromFile (imagePath + questionsDataset.Tables["QuizQuestion"].Rows[currentRow]["QuestionImage"].ToString());
+						editQuestionImage.Image = Image.FromFile (Path.GetFullPath(imagePath + questionsDataset.Tables["QuizQuestion"].Rows[currentRow]["QuestionImage"].ToString()));
 					}
 					catch(FileNotFoundException f)
 					{	
@@ -1020,9 +1021,8 @@ namespace syneTix
 			DataSet questionSet = (DataSet)editQuestionsGrid.DataSource;
 			questionTable = questionSet.Tables["QuizQuestion"];
 
-			//used to fill the currentcell
-			editQuestionsGrid.CurrentCell = new DataGridCell(editQuestionsGrid.CurrentRowIndex,0);
-			DataGridCell CurrentCell = editQuestionsGrid.CurrentCell;
+			//the ID cell of the current row; not made the grid's current cell, since that would show the stored question again over the edits
+			DataGridCell CurrentCell = new DataGridCell(editQuestionsGrid.CurrentRowIndex,0);
 
 			// Copies only when the path differs from the stored image's place in the question
 			// images folder. For example, a row storing "cat.jpg" shown as

@@ -1,0 +1,109 @@
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using brameTec;
+
+namespace Tests
+{
+	/// <summary>
+	/// The settings dialogs of the HTTP and SMTP servers, the HTTP proxy and gateway, and the text
+	/// viewer, driven through their own controls. Devices are made as the main window makes them.
+	/// </summary>
+	public class ServerDialogTests
+	{
+		private static T Find<T>(Form pForm, string pName) where T : Control
+		{
+			return (T)pForm.Controls.Find(pName, true)[0];
+		}
+
+		/// <summary>
+		/// Clicks a row button (Add, Modify, Remove) on the page that holds the named field.
+		/// </summary>
+		private static void ClickRowButton(Form pForm, string pField, string pButton)
+		{
+			foreach (Control control in pForm.Controls.Find(pField, true)[0].Parent.Controls)
+				if (control is Button && control.Text == pButton)
+					((Button)control).PerformClick();
+		}
+
+		private static void Prepare(Computer pDevice, string pType)
+		{
+			pDevice.ComputerName = pDevice.DeviceType + pDevice.DeviceID;
+			pDevice.DomainName = "normeren";
+			pDevice.MACAddress = CustomFunction.GetUniqueMACAddress(pType);
+			pDevice.SetIPAddress("192.168.0.10", "255.255.255.0");
+		}
+
+		[Fact]
+		public void WebsiteAddedOnItsPageGoesIntoTheServersTable()
+		{
+			Global.oHTTPServer[0] = new HTTPServer(0, 3);
+			Prepare(Global.oHTTPServer[0], "HTTPServer");
+			HTTPSettings form = new HTTPSettings(Global.oHTTPServer[0], 3);
+			form.Show();
+			Find<TextBox>(form, "txtWebsiteName").Text = "Example";
+			Find<TextBox>(form, "txtWebsiteType").Text = "html";
+			Find<TextBox>(form, "txtWebsiteData").Text = "www.example.com";
+			ClickRowButton(form, "txtWebsiteName", "Add");
+			Assert.Equal("www.example.com", Global.oHTTPServer[0].GetWebsitesTableData(0));
+			Assert.Single(Find<ListView>(form, "lvwWebsites").Items);
+			form.Close();
+			Global.oHTTPServer[0] = null;
+		}
+
+		[Fact]
+		public void MailboxAddedOnItsPageGoesIntoTheServersTable()
+		{
+			Global.oSMTPServer[0] = new SMTPServer(0, 4);
+			Prepare(Global.oSMTPServer[0], "SMTPServer");
+			SMTPSettings form = new SMTPSettings(Global.oSMTPServer[0], 3);
+			form.Show();
+			Find<TextBox>(form, "txtMailboxName").Text = "Bob";
+			Find<TextBox>(form, "txtMailboxAddress").Text = "bob@normeren.com";
+			ClickRowButton(form, "txtMailboxName", "Add");
+			Assert.Equal("bob@normeren.com", Global.oSMTPServer[0].GetMailboxTableAddress(0));
+			form.Close();
+			Global.oSMTPServer[0] = null;
+		}
+
+		[Fact]
+		public void ProxyCacheIsSwitchedOnByApply()
+		{
+			Global.oHTTPIntermediaryProxy[0] = new HTTPIntermediaryProxy(0, 1);
+			Prepare(Global.oHTTPIntermediaryProxy[0], "Proxy");
+			HTTPProxySettings form = new HTTPProxySettings(Global.oHTTPIntermediaryProxy[0], 3);
+			form.Show();
+			Find<CheckBox>(form, "chkEnableCache").Checked = true;
+			Find<Button>(form, "btnApply").PerformClick();
+			Assert.True(Global.oHTTPIntermediaryProxy[0].EnableCache);
+			form.Close();
+			Global.oHTTPIntermediaryProxy[0] = null;
+		}
+
+		[Fact]
+		public void GatewayDialogOrdersRoutingBeforeIPAndWritesTheOriginServer()
+		{
+			Global.oHTTPIntermediaryGateway[0] = new HTTPIntermediaryGateway(0, 2);
+			Prepare(Global.oHTTPIntermediaryGateway[0], "Gateway");
+			HTTPGatewaySettings form = new HTTPGatewaySettings(Global.oHTTPIntermediaryGateway[0], 3);
+			form.Show();
+			TabControl tabs = form.Controls.OfType<TabControl>().Single();
+			Assert.Equal("Configure Routing", tabs.TabPages[1].Text);
+			Assert.Equal("Configure Origin Server", tabs.SelectedTab.Text);
+			Find<CustomControls.IPTextBox>(form, "ipOriginServer").Text = "192.168.0.20";
+			Find<Button>(form, "btnOK").PerformClick();
+			Assert.Equal("192.168.0.20", Global.oHTTPIntermediaryGateway[0].OriginServerIP);
+			Global.oHTTPIntermediaryGateway[0] = null;
+		}
+
+		[Fact]
+		public void NotepadViewerShowsItsTextReadOnly()
+		{
+			NotepadViewer form = new NotepadViewer("Email Body", "Hello");
+			form.Show();
+			TextBox text = Find<TextBox>(form, "txtText");
+			Assert.True(form.Text == "Email Body" && text.Text == "Hello" && text.ReadOnly && text.Multiline);
+			form.Close();
+		}
+	}
+}
