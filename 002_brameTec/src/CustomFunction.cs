@@ -289,7 +289,7 @@ namespace brameTec
 			for(int i=0; i<iRandom.Length; i++)
 				iRandom[i] = rand.Next(1, 15);
 			//--get the first 6 digit of the random mac address
-			if(pNodeType == "HostPC")
+			if(pNodeType == "HostPC" || pNodeType == "SMTPClient")
 				sGenerateMAC = "0050BA";
 			else if(pNodeType == "DNSServer")
 				sGenerateMAC = "0002B3";
