@@ -22,8 +22,7 @@ namespace brameTec
 
 		protected DeviceSettings(string pTitle)
 		{
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-			this.ClientSize = new System.Drawing.Size(472, 392);
+			this.ClientSize = new System.Drawing.Size(472, 424);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
@@ -31,7 +30,7 @@ namespace brameTec
 
 			this.tabSettings = new System.Windows.Forms.TabControl();
 			this.tabSettings.Location = new System.Drawing.Point(8, 8);
-			this.tabSettings.Size = new System.Drawing.Size(456, 336);
+			this.tabSettings.Size = new System.Drawing.Size(456, 368);
 			this.Controls.Add(this.tabSettings);
 
 			this.btnOK = AddButton("&OK", "btnOK", 224, new EventHandler(btnOK_Click));
@@ -47,7 +46,7 @@ namespace brameTec
 			Button button = new Button();
 			button.Name = pName;
 			button.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-			button.Location = new System.Drawing.Point(pLeft, 356);
+			button.Location = new System.Drawing.Point(pLeft, 388);
 			button.Size = new System.Drawing.Size(75, 24);
 			button.Text = pText;
 			button.Click += pClick;
@@ -81,7 +80,9 @@ namespace brameTec
 				pPage.Controls.Add(label);
 			}
 			pField.Location = new System.Drawing.Point(pLabel == "" ? 16 : 144, top);
-			pField.Size = new System.Drawing.Size(pLabel == "" ? 400 : (pField is CustomControls.IPTextBox ? 136 : 272), 20);
+			// An address field keeps the size of its own design.
+			if (!(pField is CustomControls.IPTextBox))
+				pField.Size = new System.Drawing.Size(pLabel == "" ? 400 : 272, 20);
 			pPage.Controls.Add(pField);
 			return pField;
 		}
