@@ -48,12 +48,20 @@ namespace Tests
 		/// </summary>
 		public void Connect(NetworkDevice pFrom, NetworkDevice pTo, int pPort = 0)
 		{
-			Answer<RouterInterface>(lForm => ((RadioButton[])Field(lForm, "RouterPortRadioButton"))[pPort].Checked = true);
-			Answer<FirewallPortForm>(lForm => ((RadioButton)Field(lForm, pPort == 0 ? "InternalFirewallPortRadioButton" : "ExternalFirewallPortRadioButton")).Checked = true);
 			Set(Window, "selectedDevice", pFrom);
+			AnswerPort(pFrom, pPort);
 			Call(Window, "mnuConnectCable_Click", null, EventArgs.Empty);
 			Set(Window, "selectedDevice", pTo);
+			AnswerPort(pTo, pPort);
 			Call(Window, "device_MouseDown", pTo, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+		}
+
+		private static void AnswerPort(NetworkDevice pDevice, int pPort)
+		{
+			if (pDevice is Router)
+				Answer<RouterInterface>(lForm => ((RadioButton[])Field(lForm, "RouterPortRadioButton"))[pPort].Checked = true);
+			else if (pDevice is Firewall)
+				Answer<FirewallPortForm>(lForm => ((RadioButton)Field(lForm, pPort == 0 ? "InternalFirewallPortRadioButton" : "ExternalFirewallPortRadioButton")).Checked = true);
 		}
 
 		/// <summary>
