@@ -98,11 +98,12 @@ namespace brameTec
 
             GraphicsPath path = new GraphicsPath();
             path.AddLine(this.FromPoint, this.ToPoint);
-            path.Widen(p);
+            // IsOutlineVisible tests the line as the pen widens it; Mono's libgdiplus cannot Widen.
+            bool inLine = path.IsOutlineVisible(pnt, p);
 
             p.Dispose();
 
-            if (path.IsVisible(pnt)) { return true; } else return false;
+            if (inLine) { return true; } else return false;
         }
 
     }

@@ -72,9 +72,7 @@ namespace brameTec
 						// Check whether the Dhcp Request was successful
 						if(lDhcpDiscover.Success==true)
 						{
-							// After the exchange, the server's address is read from DestinationIP,
-							// not SourceIP as for the Offer.
-							ActivityLog.AddToLog(this.ComputerName,"Received DHCP Ack packet from " + lDhcpDiscover.DestinationIP,6);
+							ActivityLog.AddToLog(this.ComputerName,"Received DHCP Ack packet from " + lDhcpDiscover.SourceIP,6);
 						
 							// Address, mask, gateway and lease dates are applied only after both
 							// Offer and Ack succeed; on any failure the PC keeps its previous
@@ -87,6 +85,7 @@ namespace brameTec
 							if(lDhcpDiscover.DHCPDomainName!="") 
 								this.DomainName		= lDhcpDiscover.DHCPDomainName;
 						
+							this.DHCPServerIP			  = lDhcpDiscover.DHCPServer;
 							this.DHCPLeaseDate			  = lDhcpDiscover.DHCPLeaseDate;
 							this.DHCPExpiryDate			  = lDhcpDiscover.DHCPExpiryDate;
 

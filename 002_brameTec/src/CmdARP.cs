@@ -109,7 +109,7 @@ namespace brameTec
 
 		public void DisplayError()
 		{
-			tbxDOS.AppendText(System.Environment.NewLine+System.Environment.NewLine+"Displays and modifies the IP-to-Physical address translation tables used by");
+			tbxDOS.AppendText(System.Environment.NewLine+System.Environment.NewLine);
 			tbxDOS.AppendText("Displays and modifies the IP-to-Physical address translation tables used by"+System.Environment.NewLine);
 			tbxDOS.AppendText("address resolution protocol (ARP)."+System.Environment.NewLine+System.Environment.NewLine);
 			tbxDOS.AppendText("arp -a"+System.Environment.NewLine);

@@ -19,7 +19,7 @@ namespace brameTec
     public void DisplayPrint(Computer pComputer)
     {
       // Print Header
-      tbxDOS.AppendText("===========================================================================" + Environment.NewLine);
+      tbxDOS.AppendText(Environment.NewLine + "===========================================================================" + Environment.NewLine);
       tbxDOS.AppendText("Interface List" + Environment.NewLine);
       tbxDOS.AppendText("0x1 ........................... MS TCP Loopback interface" + Environment.NewLine);
       tbxDOS.AppendText("0x2 ..." + pComputer.MACAddress.ToLower().Replace("-", " ") + " ...... D-Link DFE-530TX PCI Fast Ethernet Adapter" + Environment.NewLine);

@@ -49,6 +49,7 @@ namespace brameTec
             networkID = "";
             primaryDNS = "";
             secondaryDNS = "";
+            dhcpServerIP = "";
 
             // The tables are cleared before the loopback route is written, so the loopback entry
             // survives construction. RouteTable elements are assigned field by field, which
@@ -959,7 +960,7 @@ namespace brameTec
                 if (CheckARPTable(pPacket, nodeAddress))
                 {
                     ActivityLog.AddToLog(computerName, "Sending TCP reply to " +
-                        pPacket.DestinationIP + " from " + pPacket.SourceIP,
+                        pPacket.DestinationIP + " from " + ipAddress,
                         (int)ActivityLogType.LT_TCP);
 
                     pPacket.SetPacketFrom(this);

@@ -315,7 +315,7 @@ namespace brameTec
                         "Client Hardware: " + pPacket.DHCPClientMAC + Environment.NewLine +
                         "Your IP Address: " + pPacket.DHCPIPAddress + Environment.NewLine +
                         "Option -> SubnetMask: " + pPacket.DHCPSubnet + Environment.NewLine +
-                        "Option -> Router: " + pPacket.GatewayIP + Environment.NewLine +
+                        "Option -> Router: " + pPacket.DHCPGateway + Environment.NewLine +
                         "Option -> Domain Name: " + pPacket.DHCPDomainName + Environment.NewLine +
                         "Option -> Name Server: " + pPacket.DHCPPrimaryDNS + ", " + pPacket.DHCPSecondaryDNS + Environment.NewLine +
                         "Lease Time: 7 days" + Environment.NewLine +
@@ -352,7 +352,7 @@ namespace brameTec
                         "Client Hardware: " + pPacket.DHCPClientMAC + Environment.NewLine +
                         "Your IP Address: " + pPacket.DHCPIPAddress + Environment.NewLine +
                         "Option -> SubnetMask: " + pPacket.DHCPSubnet + Environment.NewLine +
-                        "Option -> Router: " + pPacket.GatewayIP + Environment.NewLine +
+                        "Option -> Router: " + pPacket.DHCPGateway + Environment.NewLine +
                         "Option -> Domain Name: " + pPacket.DHCPDomainName + Environment.NewLine +
                         "Option -> Name Server: " + pPacket.DHCPPrimaryDNS + ", " + pPacket.DHCPSecondaryDNS + Environment.NewLine +
                         "Lease Time: 7 days" + Environment.NewLine +
@@ -444,6 +444,10 @@ namespace brameTec
 					break;
 				}
 			}
+			//-----a reservation for the client's MAC address wins over the pool
+			for (int i = 0; i < Global.MAX_DHCP_RESERVE_ENTRIES; i++)
+				if (GetReserveTableName(i) != "" && GetReserveTableMAC(i).ToUpper() == pPacket.DHCPClientMAC.ToUpper())
+					pPacket.DHCPIPAddress = GetReserveTableIP(i);
 			//-----check if the pool is full
 			if(pPacket.DHCPIPAddress == "")
 			{

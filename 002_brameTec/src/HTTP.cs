@@ -577,11 +577,7 @@ namespace brameTec
 
 		private void mnuViewSource_Click(object sender, System.EventArgs e)
 		{
-			// This assigns the result back to responseMessage, so the content is added again each
-			// time the menu is opened before a new request is made.
-			responseMessage = responseMessage + Environment.NewLine + Environment.NewLine + "Content: " + Environment.NewLine + pageSource;
-			
-			NotepadViewer myNotepad = new NotepadViewer(URLString, responseMessage);
+			NotepadViewer myNotepad = new NotepadViewer(URLString, responseMessage + Environment.NewLine + Environment.NewLine + "Content: " + Environment.NewLine + pageSource);
 			myNotepad.Show();
 		}
 

@@ -84,8 +84,8 @@ namespace brameTec
         }
 
         /// <summary>
-        /// Shifts later rows up one place so used rows stay packed at the front. The last row keeps
-        /// its old value, so after a delete it holds a copy of the row above it.
+        /// Shifts later rows up one place so used rows stay packed at the front, and frees the last
+        /// row.
         /// </summary>
         public void DeleteCacheTableEntry(int pID)
         {
@@ -99,6 +99,9 @@ namespace brameTec
                 cacheTable[i, 1] = cacheTable[i + 1, 1];
                 cacheTable[i, 2] = cacheTable[i + 1, 2];
             }
+            cacheTable[Global.MAX_CACHE_ENTRIES - 1, 0] = "";
+            cacheTable[Global.MAX_CACHE_ENTRIES - 1, 1] = "";
+            cacheTable[Global.MAX_CACHE_ENTRIES - 1, 2] = "";
         }
 
         public string GetCacheTableType(int pID)

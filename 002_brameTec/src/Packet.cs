@@ -7,8 +7,10 @@ namespace brameTec
         /// <summary>
         /// The packet kinds under the names TCPConnection.cs and the protocol firewall rules use. A
         /// TCP connection is answered by ProcessTCPConnection, and OSPF stands for the routing (RIP) packets.
+        /// The echo requests are the test packets of the Firewall Simulation window: TCP for the TCP rule
+        /// and UDP for the UDP rule, whose name for it reads ICMP (a ping is matched by the ICMP rule).
         /// </summary>
-        public enum EPacketType { pDHCP = (int)Global.PacketType.DHCP, pDNS = (int)Global.PacketType.DNS_QUERY, pICMP_Echo_Req = (int)Global.PacketType.PING, pOSPF = (int)Global.PacketType.RIP,
+        public enum EPacketType { pDHCP = (int)Global.PacketType.DHCP, pDNS = (int)Global.PacketType.DNS_QUERY, pICMP_Echo_Req = (int)Global.PacketType.UDP, pOSPF = (int)Global.PacketType.RIP,
                                   pTCP_Echo_Req = (int)Global.PacketType.TCP, pTCP = (int)Global.PacketType.TCP_CONNECTION }
 
         public Packet(Computer pComputer)

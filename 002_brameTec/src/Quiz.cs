@@ -555,6 +555,8 @@ namespace brameTec
             this.label1.Visible = true;
             this.PreviousQuestion.Visible = false;
             this.Finish.Visible = false;
+            // The next quiz's first Finish click shows its results again.
+            this.finishedPageLoad = 0;
         }
     }
 }

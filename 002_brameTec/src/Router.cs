@@ -14,7 +14,7 @@ namespace brameTec
         private Global.RouterType routerType;
         /// <summary>
         /// Fixed layout used by the methods below: slot 0 is loopback; slots 1-3 are the routes for
-        /// ports 0-2, set by SetIPAddress; slot MAX_ROUTER_PORTS - 1 holds the default route;
+        /// ports 0-2, set by SetIPAddress; the last slot, MAX_ROUTE_ENTRIES - 1, holds the default route;
         /// general and RIP-learned routes start at MAX_ROUTER_PORTS + 1.
         /// </summary>
         public RoutingTable[] RouteTable = new RoutingTable[Global.MAX_ROUTE_ENTRIES];
@@ -241,7 +241,7 @@ namespace brameTec
             if (!blnResult)
             {
                 ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Unable to find MAC Address in ARP Cache for " + pDestinationIP, Global.ACTIVITY_NORMAL);
-                ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Sending ARP_REQUEST through port " + outgoingPort + Environment.NewLine
+                ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Sending ARP_REQUEST through port " + (outgoingPort + 1) + Environment.NewLine
                                             + "Arp Layer" + Environment.NewLine
                                             + "Hard size = 6, Prot Size = 4, Opcode = 1" + Environment.NewLine
                                             + "Hard Type = 1, Prot Type = 0x0800" + Environment.NewLine
@@ -412,11 +412,11 @@ namespace brameTec
             // if the route is for default 0.0.0.0, add to the last entry
             if (pDestination == "0.0.0.0" && pNetmask == "0.0.0.0")
             {
-                RouteTable[Global.MAX_ROUTER_PORTS - 1].Destination = pDestination; // everything else goes to default 
-                RouteTable[Global.MAX_ROUTER_PORTS - 1].Netmask = pNetmask;
-                RouteTable[Global.MAX_ROUTER_PORTS - 1].Gateway = pGateway;
-                RouteTable[Global.MAX_ROUTER_PORTS - 1].Interface = pInterface;
-                RouteTable[Global.MAX_ROUTER_PORTS - 1].Metric = pMetric;
+                RouteTable[Global.MAX_ROUTE_ENTRIES - 1].Destination = pDestination; // everything else goes to default 
+                RouteTable[Global.MAX_ROUTE_ENTRIES - 1].Netmask = pNetmask;
+                RouteTable[Global.MAX_ROUTE_ENTRIES - 1].Gateway = pGateway;
+                RouteTable[Global.MAX_ROUTE_ENTRIES - 1].Interface = pInterface;
+                RouteTable[Global.MAX_ROUTE_ENTRIES - 1].Metric = pMetric;
             }
             else // else search for an empty entry and add to routing table
             {
@@ -875,7 +875,7 @@ namespace brameTec
                         pPacket.Success = true;
                     }
                     else
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP reply from " + pPacket.SourceIP, Global.ACTIVITY_PLN);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP request from " + pPacket.SourceIP, Global.ACTIVITY_PLN);
 
                     if (this.CheckRoutingTable(pPacket)) // router found in routing table
                     {
@@ -924,7 +924,7 @@ namespace brameTec
             // CheckRoutingTable will return true if the router routing table already contains the information
             if (this.CheckRoutingTable(pPacket))
             {
-                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Sending TCP reply to " + pPacket.DestinationIP + " from " + pPacket.SourceIP, Global.ACTIVITY_PLN);
+                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Sending TCP reply to " + pPacket.DestinationIP + " from " + Port[this.outgoingPort].IPAddress, Global.ACTIVITY_PLN);
                 pPacket.SourceIP = Port[this.outgoingPort].IPAddress;
                 pPacket.SourceMAC = Port[this.outgoingPort].MACAddress;
                 pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
@@ -1349,8 +1349,8 @@ namespace brameTec
                                 pPacket.AddRIPIP(RouteTable[i].Destination, "1");
                             else
                                 pPacket.AddRIPIP(RouteTable[i].Destination, "2");
+                            strDetail = strDetail + "IP Address = " + RouteTable[i].Destination + Environment.NewLine;
                         }
-                        strDetail = strDetail + "IP Address = " + RouteTable[i].Destination + Environment.NewLine;
                     }
 
                     ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Sending RIP Response packet" + Environment.NewLine
@@ -1470,8 +1470,8 @@ namespace brameTec
 
         /// <summary>
         /// Clears learned routes whose interface is the IP of a port that no longer has a cable.
-        /// Only general slots (from MAX_ROUTER_PORTS + 1 up) are cleared, so the loopback, per-port
-        /// and default entries survive an unplugged cable.
+        /// Only slots from MAX_ROUTER_PORTS + 1 up are cleared, so the loopback and per-port entries
+        /// survive an unplugged cable; a default route (last slot) through that port is cleared too.
         /// </summary>
         public void UpdateRouteTable()
         {

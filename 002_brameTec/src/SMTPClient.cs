@@ -64,11 +64,11 @@ namespace brameTec
         {
             int c;
 
-            // Scans all MAX_SMTPSERVER slots in order and returns the first server whose domain
-            // name equals the argument, or null if none does.
+            // Scans all MAX_SMTPSERVER slots in order, skipping empty ones, and returns the first
+            // server whose domain name equals the argument, or null if none does.
             for (c = 0; c < Global.MAX_SMTPSERVER; c++)
             {
-                if (domainName == Global.oSMTPServer[c].DomainName)
+                if (Global.oSMTPServer[c] != null && domainName == Global.oSMTPServer[c].DomainName)
                 {
                     return Global.oSMTPServer[c];
                 }
@@ -121,8 +121,7 @@ namespace brameTec
                 }
                 else
                 {
-                    // This message names this client rather than the switch as being off.
-                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + DeviceType + " " + DeviceID + " is off", 1);
+                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + "Switch " + iNodeFromID + " is off", 1);
                     return false;
                 }
             }

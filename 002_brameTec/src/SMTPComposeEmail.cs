@@ -91,6 +91,10 @@ namespace brameTec
 
 				case Global.EmailType.FORWARD:
 
+					for(int i=0; i<Global.MAX_RECIPIENT_ADDRESSES; i++)
+						if(pSMTPMessage.GetRecipientAddress(i) != "")
+							recipients = recipients + "<" + pSMTPMessage.GetRecipientAddress(i) + "> ";
+
 					smtpMessage.OriginalText = "----- Original Message -----" + Environment.NewLine +
 												"From: <" + pSMTPMessage.SenderAddress +">" + Environment.NewLine +
 												"To: " + recipients + Environment.NewLine +

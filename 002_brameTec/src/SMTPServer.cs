@@ -76,6 +76,10 @@ namespace brameTec
 
         public void ModifyMailboxTableEntry(int pID, string pName, string pAddress)
         {
+            // A changed address gets an empty mailbox, which InitMailboxList names on the next
+            // delivery; the old one stays with the client that holds it.
+            if (this.mailboxTable[pID, 1] != pAddress)
+                this.mailboxList[pID] = new Mailbox("");
             this.mailboxTable[pID, 0] = pName;
             this.mailboxTable[pID, 1] = pAddress;
         }
@@ -88,7 +92,12 @@ namespace brameTec
             {
                 this.mailboxTable[i, 0] = this.mailboxTable[i + 1, 0];
                 this.mailboxTable[i, 1] = this.mailboxTable[i + 1, 1];
+                this.mailboxList[i] = this.mailboxList[i + 1];
             }
+            // The last row and its mailbox are freed, or the last row would appear twice.
+            this.mailboxTable[Global.MAX_MAILBOX_ENTRIES - 1, 0] = "";
+            this.mailboxTable[Global.MAX_MAILBOX_ENTRIES - 1, 1] = "";
+            this.mailboxList[Global.MAX_MAILBOX_ENTRIES - 1] = new Mailbox("");
         }
 
         public string GetMailboxTableName(int pID)
@@ -177,13 +186,17 @@ namespace brameTec
                     {
                         if (this.EmailExistsOnServer(this, multipleCopies[i, 1])) //email is local
                         {
-                            emailAddress = multipleCopies[i, 1];
                             this.InitMailboxList();
 
-                            if (this.SaveToMailbox(this.mailboxList, emailAddress, this.pSMTPMessage))
-                                ActivityLog.AddToLog(this.ComputerName, "SMTP Message successfully sent to " + emailAddress, TraceType.APP);
-                            else
-                                ActivityLog.AddToLog(this.ComputerName, "SMTP Message failed to send to  " + emailAddress, TraceType.APP);
+                            // Every address of the domain gets its copy, not only the first.
+                            for (int j = 1; j < Global.MAX_RECIPIENT_ADDRESSES + 1 && multipleCopies[i, j] != ""; j++)
+                            {
+                                emailAddress = multipleCopies[i, j];
+                                if (this.SaveToMailbox(this.mailboxList, emailAddress, this.pSMTPMessage))
+                                    ActivityLog.AddToLog(this.ComputerName, "SMTP Message successfully sent to " + emailAddress, TraceType.APP);
+                                else
+                                    ActivityLog.AddToLog(this.ComputerName, "SMTP Message failed to send to  " + emailAddress, TraceType.APP);
+                            }
                         }
                         else
                         {
@@ -465,6 +478,12 @@ namespace brameTec
 
            connectedNodeType = Global.oCable[this.CableID].NodeToType;
            connectedNodeID = Global.oCable[this.CableID].NodeToID;
+           // The server may be at either end of its cable.
+           if (connectedNodeType == this.DeviceType && connectedNodeID == this.DeviceID)
+           {
+               connectedNodeType = Global.oCable[this.CableID].NodeFromType;
+               connectedNodeID = Global.oCable[this.CableID].NodeFromID;
+           }
 
             //Check the nodes that you are connected to determine whether
             //the are a switch
@@ -477,7 +496,7 @@ namespace brameTec
                 }
                 else
                 {
-                    ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Transmission failed!, " + Global.oSMTPServer[connectedNodeID].ComputerName + " is off", TraceType.ERROR);
+                    ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Transmission failed!, Switch " + connectedNodeID + " is off", TraceType.ERROR);
                     return false;
                 }
             }

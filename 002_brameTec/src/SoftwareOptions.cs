@@ -222,13 +222,6 @@ namespace brameTec
 					return;
 				}
 			}
-			// UpdateCableLink follows the cables of a moved switch through four places, so a switch
-			// can have no more than four ports.
-			if (lNumbers[8] > 4)
-			{
-				Refuse(txtMaxSwitchPorts, "Ports on a switch must be 4 or fewer.");
-				return;
-			}
 
 			// SaveAdvanceOptions writes the values in Global, so the new ones are there only while the
 			// file is written. The running simulator keeps the values its tables were built with.

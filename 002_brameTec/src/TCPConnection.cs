@@ -223,7 +223,7 @@ namespace brameTec
             else
             {
 
-                this.TCPConnectionFail(packet.SourceIP, pDstHostName, port);
+                this.TCPConnectionFail(pDstIP, pDstHostName, port);
                 packet = null;
                 return null;
             }

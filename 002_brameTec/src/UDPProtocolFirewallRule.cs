@@ -1,7 +1,7 @@
 namespace brameTec
 {
     /// <summary>
-    /// A singleton rule that matches ICMP echo requests, DNS, DHCP and OSPF as datagram traffic.
+    /// A singleton rule that matches the UDP test packets (pICMP_Echo_Req), DNS, DHCP and OSPF as datagram traffic.
     /// Packet types not listed here match neither this rule nor the TCP rule.
     /// </summary>
     public class UDPProtocolFirewallRule : BaseProtocolFirewallRule

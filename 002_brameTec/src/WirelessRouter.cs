@@ -1106,82 +1106,91 @@ namespace brameTec
 
         /// <summary>
         /// Nothing happens when the port has no cable. The packet is handed to the device at the
-        /// far end of the cable, chosen by its NodeToType. A device that is switched off gets a
+        /// far end of the cable, chosen by its type. A device that is switched off gets a
         /// failure log instead. Node types not listed here drop the packet without a log entry.
         /// </summary>
         public void DeliveryPacketToNode(Packet pPacket, int pOutPort)
         {
             if (GetCableID(pOutPort) == -1) return;
-            switch (Global.oCable[GetCableID(pOutPort)].NodeToType)
+            string nodeType = Global.oCable[GetCableID(pOutPort)].NodeToType;
+            int nodeID = Global.oCable[GetCableID(pOutPort)].NodeToID;
+            // A cable drawn to this router has the router at its "to" end: the receiver is then
+            // the device at the "from" end.
+            if (nodeType == DeviceType && nodeID == DeviceID)
+            {
+                nodeType = Global.oCable[GetCableID(pOutPort)].NodeFromType;
+                nodeID = Global.oCable[GetCableID(pOutPort)].NodeFromID;
+            }
+            switch (nodeType)
             {
                 case "HostPC":
-                    if (Global.oHostPC[Global.oCable[GetCableID(pOutPort)].NodeToID].DeviceOn)
-                        Global.oHostPC[Global.oCable[GetCableID(pOutPort)].NodeToID].ReceivePacket(pPacket, GetCableID(pOutPort));
+                    if (Global.oHostPC[nodeID].DeviceOn)
+                        Global.oHostPC[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oHostPC[Global.oCable[GetCableID(pOutPort)].NodeToID].ComputerName + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oHostPC[nodeID].ComputerName + " is off", Global.cREDFAILED);
                     break;
 
                 case "DNSServer":
-                    if (Global.oDNSServer[Global.oCable[GetCableID(pOutPort)].NodeToID].DeviceOn)
-                        Global.oDNSServer[Global.oCable[GetCableID(pOutPort)].NodeToID].ReceivePacket(pPacket, GetCableID(pOutPort));
+                    if (Global.oDNSServer[nodeID].DeviceOn)
+                        Global.oDNSServer[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oDNSServer[Global.oCable[GetCableID(pOutPort)].NodeToID].ComputerName + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oDNSServer[nodeID].ComputerName + " is off", Global.cREDFAILED);
                     break;
 
                 case "DHCPServer":
-                    if (Global.oDHCPServer[Global.oCable[GetCableID(pOutPort)].NodeToID].DeviceOn)
-                        Global.oDHCPServer[Global.oCable[GetCableID(pOutPort)].NodeToID].ReceivePacket(pPacket, GetCableID(pOutPort));
+                    if (Global.oDHCPServer[nodeID].DeviceOn)
+                        Global.oDHCPServer[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oDHCPServer[Global.oCable[GetCableID(pOutPort)].NodeToID].ComputerName + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oDHCPServer[nodeID].ComputerName + " is off", Global.cREDFAILED);
                     break;
 
                 case "HTTPServer":
-                    if (Global.oHTTPServer[Global.oCable[GetCableID(pOutPort)].NodeToID].DeviceOn)
-                        Global.oHTTPServer[Global.oCable[GetCableID(pOutPort)].NodeToID].ReceivePacket(pPacket, GetCableID(pOutPort));
+                    if (Global.oHTTPServer[nodeID].DeviceOn)
+                        Global.oHTTPServer[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oHTTPServer[Global.oCable[GetCableID(pOutPort)].NodeToID].ComputerName + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oHTTPServer[nodeID].ComputerName + " is off", Global.cREDFAILED);
                     break;
 
                 case "SMTPServer":
-                    if (Global.oSMTPServer[Global.oCable[GetCableID(pOutPort)].NodeToID].DeviceOn)
-                        Global.oSMTPServer[Global.oCable[GetCableID(pOutPort)].NodeToID].ReceivePacket(pPacket, GetCableID(pOutPort));
+                    if (Global.oSMTPServer[nodeID].DeviceOn)
+                        Global.oSMTPServer[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oSMTPServer[Global.oCable[GetCableID(pOutPort)].NodeToID].ComputerName + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oSMTPServer[nodeID].ComputerName + " is off", Global.cREDFAILED);
                     break;
 
                 case "Switch":
-                    if (Global.oSwitch[Global.oCable[GetCableID(pOutPort)].NodeToID].DeviceOn)
-                        Global.oSwitch[Global.oCable[GetCableID(pOutPort)].NodeToID].ReceivePacket(pPacket, GetCableID(pOutPort));
+                    if (Global.oSwitch[nodeID].DeviceOn)
+                        Global.oSwitch[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oSwitch[Global.oCable[GetCableID(pOutPort)].NodeToID].DeviceType + " " + Global.oSwitch[Global.oCable[GetCableID(pOutPort)].NodeToID].DeviceID + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oSwitch[nodeID].DeviceType + " " + Global.oSwitch[nodeID].DeviceID + " is off", Global.cREDFAILED);
                     break;
 
                 case "Router":
-                    if (Global.oRouter[Global.oCable[GetCableID(pOutPort)].NodeToID].DeviceOn)
-                        Global.oRouter[Global.oCable[GetCableID(pOutPort)].NodeToID].ReceivePacket(pPacket, GetCableID(pOutPort));
+                    if (Global.oRouter[nodeID].DeviceOn)
+                        Global.oRouter[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oRouter[Global.oCable[GetCableID(pOutPort)].NodeToID].DeviceType + " " + Global.oRouter[Global.oCable[GetCableID(pOutPort)].NodeToID].DeviceID + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oRouter[nodeID].DeviceType + " " + Global.oRouter[nodeID].DeviceID + " is off", Global.cREDFAILED);
                     break;
 
                 case "Proxy":
-                    if (Global.oHTTPIntermediaryProxy[Global.oCable[GetCableID(pOutPort)].NodeToID].DeviceOn)
-                        Global.oHTTPIntermediaryProxy[Global.oCable[GetCableID(pOutPort)].NodeToID].ReceivePacket(pPacket, GetCableID(pOutPort));
+                    if (Global.oHTTPIntermediaryProxy[nodeID].DeviceOn)
+                        Global.oHTTPIntermediaryProxy[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else // Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oHTTPIntermediaryProxy[Global.oCable[GetCableID(pOutPort)].NodeToID].ComputerName + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oHTTPIntermediaryProxy[nodeID].ComputerName + " is off", Global.cREDFAILED);
                     break;
 
                 case "Gateway":
-                    if (Global.oHTTPIntermediaryGateway[Global.oCable[GetCableID(pOutPort)].NodeToID].DeviceOn)
-                        Global.oHTTPIntermediaryGateway[Global.oCable[GetCableID(pOutPort)].NodeToID].ReceivePacket(pPacket, GetCableID(pOutPort));
+                    if (Global.oHTTPIntermediaryGateway[nodeID].DeviceOn)
+                        Global.oHTTPIntermediaryGateway[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oHTTPIntermediaryGateway[Global.oCable[GetCableID(pOutPort)].NodeToID].ComputerName + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oHTTPIntermediaryGateway[nodeID].ComputerName + " is off", Global.cREDFAILED);
                     break;
                     
                 case "Firewall":
-                    if (Global.oFirewall[Global.oCable[GetCableID(pOutPort)].NodeToID].DeviceOn)
-                        Global.oFirewall[Global.oCable[GetCableID(pOutPort)].NodeToID].ReceivePacket(pPacket, GetCableID(pOutPort));
+                    if (Global.oFirewall[nodeID].DeviceOn)
+                        Global.oFirewall[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType, "Transmission failed!, Firewall " + Global.oFirewall[Global.oCable[GetCableID(pOutPort)].NodeToID].DeviceID + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType, "Transmission failed!, Firewall " + Global.oFirewall[nodeID].DeviceID + " is off", Global.cREDFAILED);
                     break;
             }
         }

@@ -584,6 +584,9 @@ namespace brameTec
         {
             //this is when the "sender" is the destination or end of the cable
             nodeTo = (NetworkDevice)sender;
+            // Under Mono the MouseEnter after a context menu can be missed, so the device pressed
+            // is selected here too, before its menu or the cable's far end reads selectedDevice.
+            device_MouseEnter(sender, e);
 
             if (drawCable)
             {
@@ -605,8 +608,8 @@ namespace brameTec
                     else
                     {
                         RouterInterface frmRouterInterface;
-                        // selectedDevice was set by device_MouseEnter, so this is normally the
-                        // device under the cursor, which is nodeTo. The port picked in the dialog
+                        // selectedDevice was set by device_MouseEnter above, so it is nodeTo,
+                        // the device under the cursor. The port picked in the dialog
                         // is stored in toRouterPort for the Router case of the second switch.
                         if (selectedDevice.DeviceType == "Router")
                         {

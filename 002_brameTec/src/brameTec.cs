@@ -550,7 +550,7 @@ namespace brameTec
 					break;
 				} else {
 					//maximum number of devices
-					if(i == Global.MAX_SERVER -1)
+					if(i == Global.MAX_HTTPSERVER -1)
 						MessageBox.Show("Unable to create anymore servers");
 				}
 			}
@@ -579,7 +579,7 @@ namespace brameTec
 					break;
 				} else {
 					//maximum number of devices
-					if(i == Global.MAX_SERVER -1)
+					if(i == Global.MAX_SMTPSERVER -1)
 						MessageBox.Show("Unable to create anymore servers");
 				}
 			}
@@ -768,7 +768,7 @@ namespace brameTec
 					break;
 				} else {
 					//maximum number of devices
-					if(i == Global.MAX_SWITCH -1)
+					if(i == Global.MAX_FIREWALL -1)
 						MessageBox.Show("Unable to create any more firewalls.");
 				}
 			}

@@ -1,14 +1,200 @@
+extern alias syneTix;
+using System;
+using System.Data;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using brameTec;
+using SyneTopics = syneTix::syneTix.QuizTopicManager;
+using SyneQuestions = syneTix::syneTix.QuizQuestionManager;
 
 namespace Tests
 {
 	/// <summary>
-	/// The jobs of the main window's toolbar, driven through the forms it opens.
+	/// The jobs of the main window: its canvas (placing, moving, cabling, removing and switching
+	/// devices) and its toolbar (New, Save, Open, Options, Quiz, Print), driven through the
+	/// window's own handlers and the forms it opens.
 	/// </summary>
 	public class MainWindowTests
 	{
+		/// <summary>
+		/// A right-click on a device, as the user does before choosing from its menu.
+		/// </summary>
+		private static void RightClick(Simulator pSimulator, NetworkDevice pDevice)
+		{
+			Simulator.Call(pSimulator.Window, "device_MouseDown", pDevice, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+			Simulator.Call(pSimulator.Window, "device_MouseUp", pDevice, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+		}
+
+		private static MenuItem Menu(Simulator pSimulator, string pName)
+		{
+			return (MenuItem)Simulator.Field(pSimulator.Window, pName);
+		}
+
+		private static NetworkDevice[] Devices(Simulator pSimulator)
+		{
+			return ((Control)Simulator.Field(pSimulator.Window, "pnlMain")).Controls.OfType<NetworkDevice>().ToArray();
+		}
+
+		[Fact]
+		public void WindowOpensWithToolbarComponentListCanvasAndTheAboutWindow()
+		{
+			using (Simulator lSimulator = new Simulator())
+			{
+				Assert.Equal(new[] { "New", "Open", "Save", "Print", "Activity", "Options", "Help", "Quiz", "About", "Exit" },
+					((ToolBar)Simulator.Field(lSimulator.Window, "tbrMain")).Buttons.Cast<ToolBarButton>().Select(b => b.Text).Where(t => t != "").ToArray());
+				Assert.Equal(13, ((ListView)Simulator.Field(lSimulator.Window, "lvNetworkComponents")).Items.Count);
+				Assert.Contains((Control)Simulator.Field(lSimulator.Window, "pnlMain"), lSimulator.Window.Controls.Cast<Control>());
+				About lAbout = Application.OpenForms.OfType<About>().Single();
+				Assert.Contains(lAbout.Controls.Cast<Control>(), c => c.Text == lSimulator.Window.Text);
+			}
+		}
+
+		[Fact]
+		public void EachKindInTheComponentListIsPlacedWhereItIsDroppedAndTheAddMenuPlacesAtTheClick()
+		{
+			using (Simulator lSimulator = new Simulator())
+			{
+				Control lCanvas = (Control)Simulator.Field(lSimulator.Window, "pnlMain");
+				foreach (ListViewItem lItem in ((ListView)Simulator.Field(lSimulator.Window, "lvNetworkComponents")).Items)
+				{
+					// One kind at a time: the proxy and the gateway share one intermediary slot.
+					Simulator.Call(lSimulator.Window, "NewFile");
+					Simulator.Call(lSimulator.Window, "pnlMain_DragDrop", lCanvas, new DragEventArgs(
+						new DataObject(DataFormats.Text, lItem.Tag), 0, 400, 300, DragDropEffects.Copy, DragDropEffects.Copy));
+					NetworkDevice lPlaced = Devices(lSimulator).Single();
+					Assert.Equal(lCanvas.PointToClient(new Point(400, 300)), lPlaced.Location);
+				}
+
+				Simulator.Call(lSimulator.Window, "NewFile");
+				// pnlMain_MouseDown keeps the right-click point before it shows the Add menu.
+				Simulator.Set(lSimulator.Window, "cursorX", 120);
+				Simulator.Set(lSimulator.Window, "cursorY", 80);
+				Menu(lSimulator, "mnuAddSwitch").PerformClick();
+				Assert.Equal(new Point(120, 80), Assert.IsType<Switch>(Devices(lSimulator).Single()).Location);
+			}
+		}
+
+		[Fact]
+		public void DraggedDeviceMovesAndItsCablesFollow()
+		{
+			using (Simulator lSimulator = new Simulator())
+			{
+				HostPC lHost = lSimulator.Add("HostPC", Global.oHostPC);
+				Switch lSwitch = lSimulator.Add("Switch", Global.oSwitch);
+				lSimulator.Connect(lHost, lSwitch);
+				Point lStart = lSwitch.Location;
+
+				Simulator.Call(lSimulator.Window, "device_MouseDown", lSwitch, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+				Simulator.Call(lSimulator.Window, "device_MouseMove", lSwitch, new MouseEventArgs(MouseButtons.Left, 0, 45, 25, 0));
+				Simulator.Call(lSimulator.Window, "device_MouseUp", lSwitch, new MouseEventArgs(MouseButtons.Left, 1, 45, 25, 0));
+
+				Assert.Equal(new Point(lStart.X + 40, lStart.Y + 20), lSwitch.Location);
+				Assert.Equal(new Point(lSwitch.DeviceCentreX, lSwitch.DeviceCentreY), Global.oCable[lHost.CableID].ToPoint);
+				Assert.Equal(new Point(lHost.DeviceCentreX, lHost.DeviceCentreY), Global.oCable[lHost.CableID].FromPoint);
+			}
+		}
+
+		[Fact]
+		public void CableClickedOnIsRemovedAndARemovedDeviceTakesItsCablesWithIt()
+		{
+			using (Simulator lSimulator = new Simulator())
+			{
+				HostPC lFirst = lSimulator.Add("HostPC", Global.oHostPC);
+				HostPC lSecond = lSimulator.Add("HostPC", Global.oHostPC);
+				Switch lSwitch = lSimulator.Add("Switch", Global.oSwitch);
+				lSimulator.Connect(lFirst, lSwitch);
+				lSimulator.Connect(lSwitch, lSecond);
+
+				// The cable menu acts on the cable under the right-click, found as pnlMain_MouseDown
+				// finds it.
+				Cable lCable = Global.oCable[lFirst.CableID];
+				Assert.True((bool)Simulator.Call(lSimulator.Window, "CheckCableSelected",
+					(lCable.FromPoint.X + lCable.ToPoint.X) / 2, (lCable.FromPoint.Y + lCable.ToPoint.Y) / 2));
+				Menu(lSimulator, "mnuRemoveCable").PerformClick();
+				Assert.Null(Global.oCable[lCable.CableID]);
+				Assert.Equal(-1, lFirst.CableID);
+				Assert.True(lSwitch.SparePort());
+
+				// The right-click selects the switch, whichever device the cursor last entered.
+				Simulator.Set(lSimulator.Window, "selectedDevice", lSecond);
+				RightClick(lSimulator, lSwitch);
+				Menu(lSimulator, "mnuRemoveSwitch").PerformClick();
+				Assert.Null(Global.oSwitch[lSwitch.DeviceID]);
+				Assert.Equal(-1, lSecond.CableID);
+				Assert.All(Global.oCable, c => Assert.Null(c));
+				Assert.Equal(new NetworkDevice[] { lFirst, lSecond }, Devices(lSimulator));
+			}
+		}
+
+		[Fact]
+		public void DeviceTurnedOffShowsItsOffImageAndMenuUntilTurnedOn()
+		{
+			using (Simulator lSimulator = new Simulator())
+			{
+				HostPC lHost = lSimulator.Add("HostPC", Global.oHostPC);
+				Image lOnImage = lHost.BackgroundImage;
+
+				RightClick(lSimulator, lHost);
+				Assert.True(Menu(lSimulator, "mnuTurnOffHostPC").Enabled);
+				Menu(lSimulator, "mnuTurnOffHostPC").PerformClick();
+				Assert.False(lHost.DeviceOn);
+				Assert.NotSame(lOnImage, lHost.BackgroundImage);
+
+				RightClick(lSimulator, lHost);
+				Assert.True(Menu(lSimulator, "mnuTurnOnHostPC").Enabled);
+				Assert.False(Menu(lSimulator, "mnuConfigureHostpc").Enabled);
+				Menu(lSimulator, "mnuTurnOnHostPC").PerformClick();
+				Assert.True(lHost.DeviceOn);
+				Assert.Same(lOnImage, lHost.BackgroundImage);
+				RightClick(lSimulator, lHost);
+				Assert.True(Menu(lSimulator, "mnuConfigureHostpc").Enabled);
+			}
+		}
+
+		[Fact]
+		public void PlanSavedClearedWithNewAndOpenedAgainIsAsItWas()
+		{
+			using (WorkingFolder folder = new WorkingFolder())
+			using (Simulator lSimulator = new Simulator())
+			{
+				HostPC lHost = lSimulator.Add("HostPC", Global.oHostPC);
+				Switch lSwitch = lSimulator.Add("Switch", Global.oSwitch);
+				Router lRouter = lSimulator.Add("Router", Global.oRouter);
+				lSimulator.Connect(lHost, lSwitch);
+				lSimulator.Connect(lSwitch, lRouter);
+				lHost.SetIPAddress("192.168.1.10", "255.255.255.0");
+				lRouter.SetIPAddress(0, "192.168.1.1", "255.255.255.0");
+
+				// What SaveFile and OpenFile do with the file the dialog names.
+				Storage lSave = new Storage("plan.pla");
+				lSave.SaveToFile();
+				lSave.Dispose();
+				Simulator.Call(lSimulator.Window, "NewFile");
+				Assert.Empty(Devices(lSimulator));
+				Assert.All(Global.oCable, c => Assert.Null(c));
+				Storage lOpen = new Storage("plan.pla");
+				lOpen.LoadFromFile(lSimulator.Window);
+				lOpen.Dispose();
+
+				Assert.Equal(3, Devices(lSimulator).Length);
+				HostPC lOpenedHost = Global.oHostPC[lHost.DeviceID];
+				Assert.Equal("192.168.1.10", lOpenedHost.IPAddress);
+				Assert.Equal(lHost.Location, lOpenedHost.Location);
+				int lRouterCable = Global.oSwitch[lSwitch.DeviceID].GetCableID(1);
+				Assert.Equal(lRouterCable, Global.oRouter[lRouter.DeviceID].Port[0].CableID);
+				Assert.Equal("192.168.1.1", Global.oRouter[lRouter.DeviceID].Port[0].IPAddress);
+				Assert.Equal("Router", Global.oCable[lRouterCable].NodeToType);
+				lSave = new Storage("again.pla");
+				lSave.SaveToFile();
+				lSave.Dispose();
+				Assert.Equal(File.ReadAllText("plan.pla"), File.ReadAllText("again.pla"));
+			}
+		}
+
 		[Fact]
 		public void ChangedOptionIsSavedToOptionsFileAndReadAtTheNextStart()
 		{
@@ -31,6 +217,110 @@ namespace Tests
 				finally
 				{
 					Global.MAX_TRACE_HOPS = lHops;
+				}
+			}
+		}
+
+		/// <summary>
+		/// A quiz window on a working folder whose iNetwork.mdb holds the topic "Routing" with two
+		/// questions, answered "b" and "a". The quiz reads the program's folder.
+		/// </summary>
+		private static Quiz OpenQuiz(WorkingFolder pFolder)
+		{
+			new SyneTopics(pFolder.Path).addTopic("Routing", "4", "Routes and routers");
+			string lTopic = new SyneTopics(pFolder.Path).viewTopic("Routing").Tables["QuizTopic"].Rows[0]["ID"].ToString();
+			new SyneQuestions(pFolder.Path).addQuestion(lTopic, "Which device joins two networks?", "", "b");
+			new SyneQuestions(pFolder.Path).addQuestion(lTopic, "Which device learns MAC addresses?", "", "a");
+			Global.programDirectory = pFolder.Path;
+			Quiz lQuiz = new Quiz();
+			lQuiz.Show();
+			return lQuiz;
+		}
+
+		/// <summary>
+		/// Starts the quiz on the selected topic, answers pFirst and pSecond, and finishes it.
+		/// </summary>
+		private static void TakeQuiz(Quiz pQuiz, string pFirst, string pSecond)
+		{
+			((Button)Simulator.Field(pQuiz, "StartQuiz")).PerformClick();
+			((RadioButton)Simulator.Field(pQuiz, "radioButton" + pFirst)).Checked = true;
+			((Button)Simulator.Field(pQuiz, "NextQuestion")).PerformClick();
+			((RadioButton)Simulator.Field(pQuiz, "radioButton" + pSecond)).Checked = true;
+			((Button)Simulator.Field(pQuiz, "Finish")).PerformClick();
+		}
+
+		[Fact]
+		public void QuizOnAListedTopicIsTakenAndScored()
+		{
+			string lProgramDirectory = Global.programDirectory;
+			using (WorkingFolder folder = new WorkingFolder())
+			{
+				try
+				{
+					Quiz lQuiz = OpenQuiz(folder);
+					DataTable lTopics = ((DataSet)((DataGrid)Simulator.Field(lQuiz, "QuizTopicsGrid")).DataSource).Tables["QuizTopic"];
+					Assert.Equal("Routing", lTopics.Rows.Cast<DataRow>().Single()["Title"]);
+
+					TakeQuiz(lQuiz, "B", "C");
+					Assert.Contains("You scored 1 out of 2", ((Control)Simulator.Field(lQuiz, "htmlEditor1")).Text);
+					lQuiz.Close();
+				}
+				finally
+				{
+					Global.programDirectory = lProgramDirectory;
+				}
+			}
+		}
+
+		[Fact]
+		public void QuizTakenAgainFromTheTopicsShowsItsOwnScore()
+		{
+			string lProgramDirectory = Global.programDirectory;
+			using (WorkingFolder folder = new WorkingFolder())
+			{
+				try
+				{
+					Quiz lQuiz = OpenQuiz(folder);
+					TakeQuiz(lQuiz, "C", "C");
+					((Button)Simulator.Field(lQuiz, "QuizTopics")).PerformClick();
+					TakeQuiz(lQuiz, "B", "A");
+					Assert.False(lQuiz.IsDisposed);
+					Assert.Contains("You scored 2 out of 2", ((Control)Simulator.Field(lQuiz, "htmlEditor1")).Text);
+					lQuiz.Close();
+				}
+				finally
+				{
+					Global.programDirectory = lProgramDirectory;
+				}
+			}
+		}
+
+		[Fact]
+		public void PrintedPageHoldsTheTitleAndACopyOfTheCanvas()
+		{
+			using (Simulator lSimulator = new Simulator())
+			{
+				HostPC lFirst = lSimulator.Add("HostPC", Global.oHostPC);
+				HostPC lSecond = lSimulator.Add("HostPC", Global.oHostPC);
+				lSimulator.Connect(lFirst, lSecond);
+				lSimulator.Window.Show();
+				((Control)Simulator.Field(lSimulator.Window, "pnlMain")).Refresh();
+				Application.DoEvents();
+
+				// The page PrintFile's printer draws; sending it on needs an installed printer.
+				Printer lPrinter = new Printer((StatusBar)Simulator.Field(lSimulator.Window, "stbMain"), (FastPanel)Simulator.Field(lSimulator.Window, "pnlMain"));
+				using (Bitmap lPage = new Bitmap(1100, 850))
+				{
+					using (Graphics lGraphics = Graphics.FromImage(lPage))
+					{
+						lGraphics.Clear(Color.White);
+						Simulator.Call(lPrinter, "printDoc_PrintPage", null, new PrintPageEventArgs(lGraphics,
+							new Rectangle(50, 50, 1000, 750), new Rectangle(0, 0, 1100, 850), new PageSettings()));
+					}
+					// The title is drawn above the canvas, which is copied to (50, 70) from 3 pixels down.
+					Assert.Contains(Enumerable.Range(50, 150), x => lPage.GetPixel(x, 55).R < 128);
+					Point lMiddle = new Point((lFirst.DeviceCentreX + lSecond.DeviceCentreX) / 2, (lFirst.DeviceCentreY + lSecond.DeviceCentreY) / 2);
+					Assert.True(lPage.GetPixel(50 + lMiddle.X, 70 + lMiddle.Y - 3).GetBrightness() < 0.5f);
 				}
 			}
 		}

@@ -13,6 +13,7 @@ namespace Tests
 	public class Simulator : IDisposable
 	{
 		public readonly brameTec.brameTec Window;
+		private int placed;
 
 		public Simulator()
 		{
@@ -38,7 +39,9 @@ namespace Tests
 		public T Add<T>(string pKind, T[] pDevices) where T : NetworkDevice
 		{
 			int lSlot = Array.IndexOf(pDevices, null);
-			Call(Window, "Create" + pKind, 20 + 60 * lSlot, 20 + 60 * (int)pKind[0] % 7);
+			// Each device gets a place of its own: a cable between two at one place is dropped.
+			Call(Window, "Create" + pKind, 20 + 70 * (placed % 8), 20 + 70 * (placed / 8));
+			placed++;
 			return pDevices[lSlot];
 		}
 
