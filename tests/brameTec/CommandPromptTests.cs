@@ -5,23 +5,12 @@ using System.Text;
 using brameTec;
 using Xunit;
 
+using static Tests.Simulator;
+
 namespace Tests
 {
 	public class CommandPromptTests
 	{
-		/// <summary>
-		/// The shared activity log, one "[node] description" line per entry.
-		/// </summary>
-		internal static string Log()
-		{
-			ArrayList lNodes = (ArrayList)typeof(ActivityLog).GetField("activityNodes", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-			ArrayList lDescriptions = (ArrayList)typeof(ActivityLog).GetField("activityDescriptions", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-			StringBuilder lLog = new StringBuilder();
-			for (int i = 0; i < lNodes.Count; i++)
-				lLog.Append("[" + lNodes[i] + "] " + lDescriptions[i] + "\n");
-			return lLog.ToString();
-		}
-
 		/// <summary>
 		/// A host cabled to the switch and addressed in 192.168.1.0/24, with .254 as its gateway.
 		/// </summary>
@@ -164,7 +153,7 @@ namespace Tests
 				Simulator.Type(lPrompt, "tcpconnection 192.168.1.10");
 				Simulator.Type(lPrompt, "mail 192.168.1.10");
 				Simulator.Type(lPrompt, "tcpconnection 192.168.1.99");
-				string lLog = Log();
+				string lLog = ActivityWindow();
 				Assert.Contains("[" + lHost.ComputerName + "] TCP Persistent Connection Established with 192.168.1.10 on port 80", lLog);
 				Assert.Contains("[" + lHost.ComputerName + "] TCP Persistent Connection Established with 192.168.1.10 on port 25", lLog);
 				Assert.Contains("[" + lHost.ComputerName + "] TCP Connection Failed to 192.168.1.99 on port 80", lLog);
@@ -191,7 +180,7 @@ namespace Tests
 				string lUsage = Simulator.Type(lPrompt, "arp -x");
 				Assert.Single(System.Text.RegularExpressions.Regex.Matches(lUsage, "Displays and modifies"));
 				Simulator.Type(lPrompt, "tcpconnection");
-				Assert.Contains("Error establishing TCP connection", Log());
+				Assert.Contains("Error establishing TCP connection", ActivityWindow());
 				// The command name is read without regard to case; an unknown name is not run.
 				Assert.Contains("Windows IP Configuration", Simulator.Type(lPrompt, "IPCONFIG"));
 			}
@@ -215,7 +204,7 @@ namespace Tests
 				{
 					Global.LogARP = true;
 				}
-				string lLog = Log();
+				string lLog = ActivityWindow();
 				Assert.Contains("[" + lHost.ComputerName + "] Preparing to establish TCP connection", lLog);
 				Assert.Contains("[" + lHost.ComputerName + "] Route found in the routing table", lLog);
 				Assert.Contains("[" + lOther.ComputerName + "] Sending TCP reply to 192.168.1.1 from 192.168.1.2", lLog);

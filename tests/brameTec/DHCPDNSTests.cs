@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using brameTec;
 using Xunit;
 
+using static Tests.Simulator;
+
 namespace Tests
 {
 	/// <summary>
@@ -73,20 +75,6 @@ namespace Tests
 			return ((ListView)pDialog.Controls.Find("lvwLease", true)[0]).Items;
 		}
 
-		/// <summary>
-		/// The Activity window's rows, one "node: description" a line.
-		/// </summary>
-		private static string ActivityWindow()
-		{
-			ActivityLog lWindow = new ActivityLog();
-			lWindow.Show();
-			StringBuilder lText = new StringBuilder();
-			for (int i = 0; lWindow.Controls.Find("tbxNode" + i, true).Length > 0; i++)
-				lText.Append(lWindow.Controls.Find("tbxNode" + i, true)[0].Text + ": " + lWindow.Controls.Find("tbxDescription" + i, true)[0].Text + "\n");
-			lWindow.Close();
-			return lText.ToString();
-		}
-
 		[Fact]
 		public void HostTurnedOnGetsItsSettingsFromTheDHCPServerAndItsLeaseIsListed()
 		{
@@ -121,9 +109,9 @@ namespace Tests
 				Assert.Equal(lHost.MACAddress, Leases(lLeases)[0].SubItems[1].Text);
 
 				string lLog = ActivityWindow();
-				Assert.Contains("DHCPServer0: Sending DHCP Offer packet", lLog);
+				Assert.Contains("[DHCPServer0] Sending DHCP Offer packet", lLog);
 				Assert.Contains("Option -> Router: 192.168.1.254", lLog);
-				Assert.Contains("work0: Received DHCP Ack packet from 192.168.1.1", lLog);
+				Assert.Contains("[work0] Received DHCP Ack packet from 192.168.1.1", lLog);
 			}
 		}
 
@@ -151,9 +139,9 @@ namespace Tests
 				Assert.Contains("Ping request could not find host ftp.normeren.com.", Simulator.Type(lPrompt, "ping ftp.normeren.com"));
 
 				string lLog = ActivityWindow();
-				Assert.Contains("DNSServer0: DNS Server successfully resolved hostname", lLog);
-				Assert.Contains("DNSServer0: DNS Server unable to resolve ftp.normeren.com", lLog);
-				Assert.Contains("work0: Successfully resolved www.normeren.com", lLog);
+				Assert.Contains("[DNSServer0] DNS Server successfully resolved hostname", lLog);
+				Assert.Contains("[DNSServer0] DNS Server unable to resolve ftp.normeren.com", lLog);
+				Assert.Contains("[work0] Successfully resolved www.normeren.com", lLog);
 			}
 		}
 
@@ -273,7 +261,7 @@ namespace Tests
 				Assert.Equal("192.168.1.100", lHost.IPAddress);
 				string lLog = ActivityWindow();
 				Assert.DoesNotContain("DHCP", lLog);
-				Assert.Contains("Switch 0: Broadcast detected", lLog);
+				Assert.Contains("[Switch 0] Broadcast detected", lLog);
 				Assert.Equal(1, lLog.Split(new string[] { "Attempt to resolve: ftp.normeren.com" }, StringSplitOptions.None).Length - 1);
 			}
 		}

@@ -5,6 +5,8 @@ using System.Windows.Forms;
 using Xunit;
 using brameTec;
 
+using static Tests.Simulator;
+
 namespace Tests
 {
 	/// <summary>
@@ -14,11 +16,6 @@ namespace Tests
 	/// </summary>
 	public class FirewallWirelessTests
 	{
-		private static T Find<T>(Form pForm, string pName) where T : Control
-		{
-			return (T)pForm.Controls.Find(pName, true)[0];
-		}
-
 		/// <summary>
 		/// Runs pAction and closes each message box it shows, as its OK button does (Mono shows a
 		/// message box as a modal form). Returns how many came.
@@ -127,19 +124,19 @@ namespace Tests
 				FirewallSimulationForm lSimulation = new FirewallSimulationForm(lOutside);
 				lSimulation.Show();
 				Send(lSimulation, FirewallSimulationForm.InternalPacketType.UDP, "10.0.0.2", "1500");
-				Assert.Contains("[Firewall 0] Applying rule 1. Inbound packet is dropped.", CommandPromptTests.Log());
-				Assert.DoesNotContain("Received UDP packet", CommandPromptTests.Log());
+				Assert.Contains("[Firewall 0] Applying rule 1. Inbound packet is dropped.", ActivityWindow());
+				Assert.DoesNotContain("Received UDP packet", ActivityWindow());
 				Send(lSimulation, FirewallSimulationForm.InternalPacketType.UDP, "10.0.0.2", "53");
-				Assert.Contains("[Firewall 0] No matching rules. Inbound packet is permitted.", CommandPromptTests.Log());
-				Assert.Contains("[" + lInside.ComputerName + "] Received UDP packet from 10.0.0.3.", CommandPromptTests.Log());
+				Assert.Contains("[Firewall 0] No matching rules. Inbound packet is permitted.", ActivityWindow());
+				Assert.Contains("[" + lInside.ComputerName + "] Received UDP packet from 10.0.0.3.", ActivityWindow());
 				Send(lSimulation, FirewallSimulationForm.InternalPacketType.TCP, "10.0.0.2", "80");
-				Assert.Contains("[Firewall 0] Applying rule 2. Inbound packet is denied.", CommandPromptTests.Log());
-				Assert.Contains("[" + lOutside.ComputerName + "] Received ICMP (Destination Unreachable) packet from 10.0.0.1.", CommandPromptTests.Log());
+				Assert.Contains("[Firewall 0] Applying rule 2. Inbound packet is denied.", ActivityWindow());
+				Assert.Contains("[" + lOutside.ComputerName + "] Received ICMP (Destination Unreachable) packet from 10.0.0.1.", ActivityWindow());
 
 				CommandPrompt lPrompt = new CommandPrompt(lOutside);
 				lPrompt.Show();
 				Assert.DoesNotContain("Reply from", Simulator.Type(lPrompt, "ping 10.0.0.2"));
-				Assert.Contains("[Firewall 0] Applying rule 0. Inbound packet is denied.", CommandPromptTests.Log());
+				Assert.Contains("[Firewall 0] Applying rule 0. Inbound packet is denied.", ActivityWindow());
 			}
 		}
 
@@ -333,7 +330,7 @@ namespace Tests
 				Assert.Equal(1, AnswerMessageBoxes(() => lJoined = lClient.ConnectToWirelessRouter(0, "sharedsecret")));
 				Assert.True(lJoined);
 				Assert.Equal("192.168.5.50", lRouter.GetWirelessMACTableIP(0));
-				Assert.Contains("[WirelessRouter0] Network key authentication failed", CommandPromptTests.Log());
+				Assert.Contains("[WirelessRouter0] Network key authentication failed", ActivityWindow());
 			}
 			finally
 			{

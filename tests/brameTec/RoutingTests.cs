@@ -2,6 +2,8 @@ using System;
 using brameTec;
 using Xunit;
 
+using static Tests.Simulator;
+
 namespace Tests
 {
 	/// <summary>
@@ -59,7 +61,7 @@ namespace Tests
 				Assert.Matches(@"1 +<1 ms +<1 ms +<1 ms +192\.168\.1\.254\r?\n +2 +<1 ms +<1 ms +<1 ms +192\.168\.2\.1", lTrace);
 				Assert.Contains("Trace complete.", lTrace);
 				// The router's part is in the Activity window, ports counted from one.
-				string lLog = CommandPromptTests.Log();
+				string lLog = ActivityWindow();
 				Assert.Contains("[Router 0] Forwarding ICMP (Ping) packet through port 2", lLog);
 				Assert.Contains("[Router 0] Sending ARP_REQUEST through port 2", lLog);
 				Assert.Contains("[Router 0] Forwarding ICMP (Tracert) packet through port 2", lLog);
@@ -95,7 +97,7 @@ namespace Tests
 				Assert.Equal("10.0.0.1", lFar.RouteTable[lLearnt].Gateway);
 				Assert.Equal("10.0.0.2", lFar.RouteTable[lLearnt].Interface);
 				// A response lists only the networks it advertises.
-				string lLog = CommandPromptTests.Log();
+				string lLog = ActivityWindow();
 				Assert.Contains("[Router 1] Sending RIP Response packet", lLog);
 				Assert.Contains("IP Address = 172.16.0.0", lLog);
 				Assert.DoesNotContain("IP Address = 127.0.0.0", lLog);

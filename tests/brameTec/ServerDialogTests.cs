@@ -3,6 +3,8 @@ using System.Windows.Forms;
 using Xunit;
 using brameTec;
 
+using static Tests.Simulator;
+
 namespace Tests
 {
 	/// <summary>
@@ -11,29 +13,6 @@ namespace Tests
 	/// </summary>
 	public class ServerDialogTests
 	{
-		private static T Find<T>(Form pForm, string pName) where T : Control
-		{
-			return (T)pForm.Controls.Find(pName, true)[0];
-		}
-
-		/// <summary>
-		/// Clicks a row button (Add, Modify, Remove) on the page that holds the named field.
-		/// </summary>
-		private static void ClickRowButton(Form pForm, string pField, string pButton)
-		{
-			foreach (Control control in pForm.Controls.Find(pField, true)[0].Parent.Controls)
-				if (control is Button && control.Text == pButton)
-					((Button)control).PerformClick();
-		}
-
-		private static void Prepare(Computer pDevice, string pType)
-		{
-			pDevice.ComputerName = pDevice.DeviceType + pDevice.DeviceID;
-			pDevice.DomainName = "normeren";
-			pDevice.MACAddress = CustomFunction.GetUniqueMACAddress(pType);
-			pDevice.SetIPAddress("192.168.0.10", "255.255.255.0");
-		}
-
 		[Fact]
 		public void WebsiteAddedOnItsPageGoesIntoTheServersTable()
 		{

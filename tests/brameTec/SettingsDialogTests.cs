@@ -3,6 +3,8 @@ using System.Windows.Forms;
 using Xunit;
 using brameTec;
 
+using static Tests.Simulator;
+
 namespace Tests
 {
 	/// <summary>
@@ -12,25 +14,12 @@ namespace Tests
 	/// </summary>
 	public class SettingsDialogTests
 	{
-		private static T Find<T>(Form pForm, string pName) where T : Control
-		{
-			return (T)pForm.Controls.Find(pName, true)[0];
-		}
-
 		/// <summary>
 		/// A field of the shared pages, which ComputerSettings keeps private.
 		/// </summary>
 		private static CustomControls.IPTextBox SharedField(Form pForm, string pField)
 		{
 			return (CustomControls.IPTextBox)typeof(ComputerSettings).GetField(pField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pForm);
-		}
-
-		private static void Prepare(Computer pDevice, string pType)
-		{
-			pDevice.ComputerName = pDevice.DeviceType + pDevice.DeviceID;
-			pDevice.DomainName = "normeren";
-			pDevice.MACAddress = CustomFunction.GetUniqueMACAddress(pType);
-			pDevice.SetIPAddress("192.168.0.10", "255.255.255.0");
 		}
 
 		[Fact]

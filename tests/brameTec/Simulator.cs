@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using brameTec;
 
@@ -97,6 +98,46 @@ namespace Tests
 			foreach (char lKey in pCommand + "\r")
 				Call(pPrompt, "tbxDOS_KeyPress", lScreen, new KeyPressEventArgs(lKey));
 			return lScreen.Text.Substring(lStart);
+		}
+
+		/// <summary>
+		/// The rows of a newly opened Activity window, one "[node] description" a line.
+		/// </summary>
+		public static string ActivityWindow()
+		{
+			ActivityLog lWindow = new ActivityLog();
+			lWindow.Show();
+			StringBuilder lRows = new StringBuilder();
+			for (int i = 0; lWindow.Controls.Find("tbxNode" + i, true).Length > 0; i++)
+				lRows.Append("[" + lWindow.Controls.Find("tbxNode" + i, true)[0].Text + "] " + lWindow.Controls.Find("tbxDescription" + i, true)[0].Text + "\n");
+			lWindow.Close();
+			return lRows.ToString();
+		}
+
+		public static T Find<T>(Form pForm, string pName) where T : Control
+		{
+			return (T)pForm.Controls.Find(pName, true)[0];
+		}
+
+		/// <summary>
+		/// Clicks a row button (Add, Modify, Remove) on the page that holds the named field.
+		/// </summary>
+		public static void ClickRowButton(Form pForm, string pField, string pButton)
+		{
+			foreach (Control lControl in pForm.Controls.Find(pField, true)[0].Parent.Controls)
+				if (lControl is Button && lControl.Text == pButton)
+					((Button)lControl).PerformClick();
+		}
+
+		/// <summary>
+		/// Names and addresses a device made outside the window, as the window's Create methods do.
+		/// </summary>
+		public static void Prepare(Computer pDevice, string pType)
+		{
+			pDevice.ComputerName = pDevice.DeviceType + pDevice.DeviceID;
+			pDevice.DomainName = "normeren";
+			pDevice.MACAddress = CustomFunction.GetUniqueMACAddress(pType);
+			pDevice.SetIPAddress("192.168.0.10", "255.255.255.0");
 		}
 
 		public static object Field(object pObject, string pName)

@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using brameTec;
 using Xunit;
 
+using static Tests.Simulator;
+
 namespace Tests
 {
 	/// <summary>
@@ -89,20 +91,6 @@ namespace Tests
 			return lText;
 		}
 
-		/// <summary>
-		/// The Activity window's rows, each as "node: description".
-		/// </summary>
-		private static string ActivityWindow()
-		{
-			ActivityLog lWindow = new ActivityLog();
-			lWindow.Show();
-			StringBuilder lRows = new StringBuilder();
-			for (int i = 0; lWindow.Controls.Find("tbxNode" + i, true).Length > 0; i++)
-				lRows.AppendLine(lWindow.Controls.Find("tbxNode" + i, true)[0].Text + ": " + lWindow.Controls.Find("tbxDescription" + i, true)[0].Text);
-			lWindow.Close();
-			return lRows.ToString();
-		}
-
 		private static int Count(string pText, string pPart)
 		{
 			return pText.Split(new string[] { pPart }, StringSplitOptions.None).Length - 1;
@@ -126,9 +114,9 @@ namespace Tests
 				Assert.Equal(lResponse, View(lBrowser, "mnuViewSource_Click"));
 
 				string lActivity = ActivityWindow();
-				Assert.Contains("work0: Successfully resolved " + Site, lActivity);
-				Assert.Contains("HTTPServer0: Requested website found", lActivity);
-				Assert.Contains("work0: Requested Website received", lActivity);
+				Assert.Contains("[work0] Successfully resolved " + Site, lActivity);
+				Assert.Contains("[HTTPServer0] Requested website found", lActivity);
+				Assert.Contains("[work0] Requested Website received", lActivity);
 			}
 		}
 
@@ -155,10 +143,10 @@ namespace Tests
 				Assert.Contains("Simulation successfully completed!", Fetch(lBrowser, "http://" + Site));
 
 				string lActivity = ActivityWindow();
-				Assert.Equal(2, Count(lActivity, "work0: Proxy Server found"));
-				Assert.Contains("Proxy0: URL not found in Cache", lActivity);
-				Assert.Contains("Proxy0: Successfully found cached website", lActivity);
-				Assert.Equal(1, Count(lActivity, "HTTPServer0: Requested website found"));
+				Assert.Equal(2, Count(lActivity, "[work0] Proxy Server found"));
+				Assert.Contains("[Proxy0] URL not found in Cache", lActivity);
+				Assert.Contains("[Proxy0] Successfully found cached website", lActivity);
+				Assert.Equal(1, Count(lActivity, "[HTTPServer0] Requested website found"));
 			}
 		}
 
@@ -183,9 +171,9 @@ namespace Tests
 				Assert.StartsWith("HTTP/1.1 200 OK", View(lBrowser, "mnuViewSource_Click"));
 
 				string lActivity = ActivityWindow();
-				Assert.Contains("work0: TCP Persistent Connection Established with 192.168.1.40 on port 80", lActivity);
-				Assert.Contains("Gateway0: Forwarding request to HTTP Server...", lActivity);
-				Assert.Contains("HTTPServer0: Requested website found", lActivity);
+				Assert.Contains("[work0] TCP Persistent Connection Established with 192.168.1.40 on port 80", lActivity);
+				Assert.Contains("[Gateway0] Forwarding request to HTTP Server...", lActivity);
+				Assert.Contains("[HTTPServer0] Requested website found", lActivity);
 			}
 		}
 
@@ -202,7 +190,7 @@ namespace Tests
 				Assert.Contains("Status Code 404: Requested URI Not Found", Fetch(lBrowser, "http://shop.normeren.invalid"));
 				Assert.StartsWith("HTTP/1.1 404 Not Found", View(lBrowser, "mnuViewSource_Click"));
 				Assert.Contains("Error establishing connection with Server", Fetch(lBrowser, "http://ftp.normeren.invalid"));
-				Assert.Contains("work0: TCP Connection request failed", ActivityWindow());
+				Assert.Contains("[work0] TCP Connection request failed", ActivityWindow());
 			}
 		}
 
@@ -307,8 +295,8 @@ namespace Tests
 				Assert.Equal(new string[] { "bob@normeren.invalid / RE: Lunch", "bob@normeren.invalid / FWD: Lunch" }, Rows(lAlice));
 
 				string lActivity = ActivityWindow();
-				Assert.Contains("SMTPServer0: SMTP Message successfully sent to bob@normeren.invalid", lActivity);
-				Assert.Equal(2, Count(lActivity, "SMTPServer0: SMTP Message successfully sent to alice@normeren.invalid"));
+				Assert.Contains("[SMTPServer0] SMTP Message successfully sent to bob@normeren.invalid", lActivity);
+				Assert.Equal(2, Count(lActivity, "[SMTPServer0] SMTP Message successfully sent to alice@normeren.invalid"));
 			}
 		}
 
@@ -322,7 +310,7 @@ namespace Tests
 
 				Send(lAlice, "mnuNewEmail_Click", "nobody@normeren.invalid", "Hello", "Anyone there?");
 				Assert.Equal(new string[] { "mail-daemon@normeren / Delivery Status Notification (Failure)" }, Rows(lAlice));
-				Assert.Contains("SMTPServer0: Sending REPLY CODE 550", ActivityWindow());
+				Assert.Contains("[SMTPServer0] Sending REPLY CODE 550", ActivityWindow());
 
 				// No server has the client's domain: the inbox looks through every server slot.
 				lClients[1].DomainName = "elsewhere";
