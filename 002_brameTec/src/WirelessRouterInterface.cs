@@ -83,6 +83,8 @@ namespace brameTec
 			this.tabRouting = AddPage("Configure Routing");
 			this.lvwRoutes = AddList(tabRouting, 80, "Destination", "Netmask", "Gateway", "Interface", "Metric");
 			this.ipRouteDestination = (CustomControls.IPTextBox)AddField(tabRouting, "Destination:", new CustomControls.IPTextBox());
+			// A destination is a network, so 0.0.0.0 (the default route) can be entered.
+			ipRouteDestination.SubnetIP = true;
 			this.ipRouteNetmask = (CustomControls.IPTextBox)AddField(tabRouting, "Netmask:", new CustomControls.IPTextBox());
 			ipRouteNetmask.SubnetIP = true;
 			this.ipRouteGateway = (CustomControls.IPTextBox)AddField(tabRouting, "Gateway:", new CustomControls.IPTextBox());
