@@ -14,7 +14,6 @@ namespace brameTec
 		protected Computer device;
 		protected System.Windows.Forms.TabPage tabGeneral;
 		protected System.Windows.Forms.TabPage tabIP;
-		protected System.Windows.Forms.TabPage tabRouting;
 		private System.Windows.Forms.TextBox txtComputerName;
 		private System.Windows.Forms.TextBox txtDomainName;
 		private System.Windows.Forms.TextBox txtMACAddress;
@@ -25,11 +24,6 @@ namespace brameTec
 		private System.Windows.Forms.CheckBox chkDNSDHCP;
 		private CustomControls.IPTextBox ipPrimaryDNS;
 		private CustomControls.IPTextBox ipSecondaryDNS;
-		private System.Windows.Forms.ListView lvwRoutes;
-		private CustomControls.IPTextBox ipRouteDestination;
-		private CustomControls.IPTextBox ipRouteNetmask;
-		private CustomControls.IPTextBox ipRouteGateway;
-		private CustomControls.IPTextBox ipRouteInterface;
 
 		public ComputerSettings()
 		{
@@ -81,17 +75,7 @@ namespace brameTec
 			}
 
 			// Configure Routing
-			this.tabRouting = AddPage("Configure Routing");
-			this.lvwRoutes = AddList(tabRouting, 120, "Destination", "Netmask", "Gateway", "Interface");
-			this.ipRouteDestination = (CustomControls.IPTextBox)AddField(tabRouting, "Destination:", new CustomControls.IPTextBox());
-			// A destination is a network, so 0.0.0.0 (the default route) can be entered.
-			ipRouteDestination.SubnetIP = true;
-			this.ipRouteNetmask = (CustomControls.IPTextBox)AddField(tabRouting, "Netmask:", new CustomControls.IPTextBox());
-			ipRouteNetmask.SubnetIP = true;
-			this.ipRouteGateway = (CustomControls.IPTextBox)AddField(tabRouting, "Gateway:", new CustomControls.IPTextBox());
-			this.ipRouteInterface = (CustomControls.IPTextBox)AddField(tabRouting, "Interface:", new CustomControls.IPTextBox());
-			AddRowButtons(tabRouting, new EventHandler(btnAddRoute_Click), null, new EventHandler(btnRemoveRoute_Click));
-			ShowRoutes();
+			AddRoutingPage(device.RouteTable, false, 120, new EventHandler(btnAddRoute_Click), new EventHandler(btnRemoveRoute_Click));
 		}
 
 
@@ -101,24 +85,13 @@ namespace brameTec
 			ipPrimaryDNS.Enabled = ipSecondaryDNS.Enabled = !chkDNSDHCP.Checked;
 		}
 
-		private void ShowRoutes()
-		{
-			lvwRoutes.Items.Clear();
-			for (int i = 0; i < Global.MAX_ROUTE_ENTRIES; i++)
-				if (device.RouteTable[i].Destination != "")
-					AddRow(lvwRoutes, i, device.RouteTable[i].Destination, device.RouteTable[i].Netmask, device.RouteTable[i].Gateway, device.RouteTable[i].Interface);
-		}
-
 		private void btnAddRoute_Click(object sender, EventArgs e)
 		{
-			if (!CustomFunction.IsValidIP(ipRouteDestination.Text) || !CustomFunction.IsValidIP(ipRouteNetmask.Text) ||
-				!CustomFunction.IsValidIP(ipRouteGateway.Text) || !CustomFunction.IsValidIP(ipRouteInterface.Text))
+			if (IsValidRoute())
 			{
-				Refuse("Please enter a valid destination, netmask, gateway and interface.");
-				return;
+				device.AddToRoutingTable(ipRouteDestination.Text, ipRouteNetmask.Text, ipRouteGateway.Text, ipRouteInterface.Text);
+				ShowRoutes();
 			}
-			device.AddToRoutingTable(ipRouteDestination.Text, ipRouteNetmask.Text, ipRouteGateway.Text, ipRouteInterface.Text);
-			ShowRoutes();
 		}
 
 		private void btnRemoveRoute_Click(object sender, EventArgs e)

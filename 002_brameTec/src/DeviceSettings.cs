@@ -12,6 +12,14 @@ namespace brameTec
 	public class DeviceSettings : System.Windows.Forms.Form
 	{
 		protected System.Windows.Forms.TabControl tabSettings;
+		protected System.Windows.Forms.TabPage tabRouting;
+		protected System.Windows.Forms.ListView lvwRoutes;
+		protected CustomControls.IPTextBox ipRouteDestination;
+		protected CustomControls.IPTextBox ipRouteNetmask;
+		protected CustomControls.IPTextBox ipRouteGateway;
+		protected CustomControls.IPTextBox ipRouteInterface;
+		protected System.Windows.Forms.NumericUpDown numRouteMetric;
+		private RoutingTable[] routes;
 		private System.Windows.Forms.Button btnOK;
 		private System.Windows.Forms.Button btnApply;
 		private System.Windows.Forms.Button btnCancel;
@@ -168,6 +176,63 @@ namespace brameTec
 			ListViewItem item = new ListViewItem(pCells);
 			item.Tag = pIndex;
 			pList.Items.Add(item);
+		}
+
+		/// <summary>
+		/// Adds the "Configure Routing" page of a device's routing table: its rows, and the fields
+		/// and the Add and Remove buttons of a route. A router's routes keep a metric, which gets a
+		/// column and a field.
+		/// </summary>
+		protected void AddRoutingPage(RoutingTable[] pRoutes, bool pMetric, int pListHeight, EventHandler pAdd, EventHandler pRemove)
+		{
+			routes = pRoutes;
+			this.tabRouting = AddPage("Configure Routing");
+			if (pMetric)
+				this.lvwRoutes = AddList(tabRouting, pListHeight, "Destination", "Netmask", "Gateway", "Interface", "Metric");
+			else
+				this.lvwRoutes = AddList(tabRouting, pListHeight, "Destination", "Netmask", "Gateway", "Interface");
+			lvwRoutes.Name = "lvwRoutes";
+			this.ipRouteDestination = (CustomControls.IPTextBox)AddField(tabRouting, "Destination:", new CustomControls.IPTextBox());
+			// A destination is a network, so 0.0.0.0 (the default route) can be entered.
+			ipRouteDestination.SubnetIP = true;
+			this.ipRouteNetmask = (CustomControls.IPTextBox)AddField(tabRouting, "Netmask:", new CustomControls.IPTextBox());
+			ipRouteNetmask.SubnetIP = true;
+			this.ipRouteGateway = (CustomControls.IPTextBox)AddField(tabRouting, "Gateway:", new CustomControls.IPTextBox());
+			this.ipRouteInterface = (CustomControls.IPTextBox)AddField(tabRouting, "Interface:", new CustomControls.IPTextBox());
+			if (pMetric)
+			{
+				this.numRouteMetric = (NumericUpDown)AddField(tabRouting, "Metric:", new NumericUpDown());
+				numRouteMetric.Minimum = 1;
+			}
+			AddRowButtons(tabRouting, pAdd, null, pRemove);
+			ShowRoutes();
+		}
+
+		/// <summary>
+		/// Lists the routing table's rows, each tagged with its slot.
+		/// </summary>
+		protected void ShowRoutes()
+		{
+			lvwRoutes.Items.Clear();
+			for (int i = 0; i < Global.MAX_ROUTE_ENTRIES; i++)
+				if (routes[i].Destination != "")
+				{
+					if (numRouteMetric == null)
+						AddRow(lvwRoutes, i, routes[i].Destination, routes[i].Netmask, routes[i].Gateway, routes[i].Interface);
+					else
+						AddRow(lvwRoutes, i, routes[i].Destination, routes[i].Netmask, routes[i].Gateway, routes[i].Interface, routes[i].Metric.ToString());
+				}
+		}
+
+		/// <summary>
+		/// Whether the route fields all hold addresses; refuses the route with a message otherwise.
+		/// </summary>
+		protected bool IsValidRoute()
+		{
+			if (CustomFunction.IsValidIP(ipRouteDestination.Text) && CustomFunction.IsValidIP(ipRouteNetmask.Text) &&
+				CustomFunction.IsValidIP(ipRouteGateway.Text) && CustomFunction.IsValidIP(ipRouteInterface.Text))
+				return true;
+			return Refuse("Please enter a valid destination, netmask, gateway and interface.");
 		}
 		#endregion
 

@@ -11,18 +11,11 @@ namespace brameTec
 	{
 		private Router router;
 		private System.Windows.Forms.TabPage tabRouter;
-		private System.Windows.Forms.TabPage tabRouting;
 		private System.Windows.Forms.ComboBox cboRouterType;
 		private CustomControls.IPTextBox ipPrimaryDNS;
 		private CustomControls.IPTextBox ipSecondaryDNS;
 		private CustomControls.IPTextBox[] ipPortAddress;
 		private CustomControls.IPTextBox[] ipPortSubnetMask;
-		private System.Windows.Forms.ListView lvwRoutes;
-		private CustomControls.IPTextBox ipRouteDestination;
-		private CustomControls.IPTextBox ipRouteNetmask;
-		private CustomControls.IPTextBox ipRouteGateway;
-		private CustomControls.IPTextBox ipRouteInterface;
-		private System.Windows.Forms.NumericUpDown numRouteMetric;
 
 		public RouterSettings()
 		{
@@ -66,40 +59,17 @@ namespace brameTec
 			}
 
 			// Configure Routing
-			this.tabRouting = AddPage("Configure Routing");
-			this.lvwRoutes = AddList(tabRouting, 104, "Destination", "Netmask", "Gateway", "Interface", "Metric");
-			lvwRoutes.Name = "lvwRoutes";
-			this.ipRouteDestination = (CustomControls.IPTextBox)AddField(tabRouting, "Destination:", new CustomControls.IPTextBox());
-			// A destination is a network, so 0.0.0.0 (the default route) can be entered.
-			ipRouteDestination.SubnetIP = true;
-			this.ipRouteNetmask = (CustomControls.IPTextBox)AddField(tabRouting, "Netmask:", new CustomControls.IPTextBox());
-			ipRouteNetmask.SubnetIP = true;
-			this.ipRouteGateway = (CustomControls.IPTextBox)AddField(tabRouting, "Gateway:", new CustomControls.IPTextBox());
-			this.ipRouteInterface = (CustomControls.IPTextBox)AddField(tabRouting, "Interface:", new CustomControls.IPTextBox());
-			this.numRouteMetric = (NumericUpDown)AddField(tabRouting, "Metric:", new NumericUpDown());
-			numRouteMetric.Minimum = 1;
-			numRouteMetric.Value = 1;
-			AddRowButtons(tabRouting, new EventHandler(btnAddRoute_Click), null, new EventHandler(btnRemoveRoute_Click));
-			ShowRoutes();
+			AddRoutingPage(router.RouteTable, true, 104, new EventHandler(btnAddRoute_Click), new EventHandler(btnRemoveRoute_Click));
 
 			ShowPage(pPage);
 		}
 
-		private void ShowRoutes()
-		{
-			lvwRoutes.Items.Clear();
-			for (int i = 0; i < Global.MAX_ROUTE_ENTRIES; i++)
-				if (router.RouteTable[i].Destination != "")
-					AddRow(lvwRoutes, i, router.RouteTable[i].Destination, router.RouteTable[i].Netmask, router.RouteTable[i].Gateway, router.RouteTable[i].Interface, router.RouteTable[i].Metric.ToString());
-		}
-
 		private void btnAddRoute_Click(object sender, EventArgs e)
 		{
-			if (!CustomFunction.IsValidIP(ipRouteDestination.Text) || !CustomFunction.IsValidIP(ipRouteNetmask.Text) ||
-				!CustomFunction.IsValidIP(ipRouteGateway.Text) || !CustomFunction.IsValidIP(ipRouteInterface.Text))
-				Refuse("Please enter a valid destination, netmask, gateway and interface.");
+			if (!IsValidRoute())
+				return;
 			// The interface names the port that the route leaves by, through its address.
-			else if (router.GetOutgoingPort(ipRouteInterface.Text) == -1)
+			if (router.GetOutgoingPort(ipRouteInterface.Text) == -1)
 				Refuse("The interface must be the IP address of one of the router's interfaces.");
 			else
 			{

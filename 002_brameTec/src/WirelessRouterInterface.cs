@@ -18,7 +18,6 @@ namespace brameTec
 		private WirelessRouter device;
 		private System.Windows.Forms.TabPage tabGeneral;
 		private System.Windows.Forms.TabPage tabIP;
-		private System.Windows.Forms.TabPage tabRouting;
 		private System.Windows.Forms.TabPage tabDHCP;
 		private System.Windows.Forms.TabPage tabLeaseTable;
 		private System.Windows.Forms.TabPage tabSSID;
@@ -28,12 +27,6 @@ namespace brameTec
 		private System.Windows.Forms.TextBox txtMACAddress;
 		private CustomControls.IPTextBox ipAddress;
 		private CustomControls.IPTextBox ipSubnetMask;
-		private System.Windows.Forms.ListView lvwRoutes;
-		private CustomControls.IPTextBox ipRouteDestination;
-		private CustomControls.IPTextBox ipRouteNetmask;
-		private CustomControls.IPTextBox ipRouteGateway;
-		private CustomControls.IPTextBox ipRouteInterface;
-		private System.Windows.Forms.NumericUpDown numRouteMetric;
 		private System.Windows.Forms.CheckBox chkDHCPService;
 		private CustomControls.IPTextBox ipDHCPStart;
 		private CustomControls.IPTextBox ipDHCPEnd;
@@ -80,20 +73,8 @@ namespace brameTec
 			ipSubnetMask.Text = device.SubnetMask;
 
 			// Configure Routing
-			this.tabRouting = AddPage("Configure Routing");
-			this.lvwRoutes = AddList(tabRouting, 80, "Destination", "Netmask", "Gateway", "Interface", "Metric");
-			this.ipRouteDestination = (CustomControls.IPTextBox)AddField(tabRouting, "Destination:", new CustomControls.IPTextBox());
-			// A destination is a network, so 0.0.0.0 (the default route) can be entered.
-			ipRouteDestination.SubnetIP = true;
-			this.ipRouteNetmask = (CustomControls.IPTextBox)AddField(tabRouting, "Netmask:", new CustomControls.IPTextBox());
-			ipRouteNetmask.SubnetIP = true;
-			this.ipRouteGateway = (CustomControls.IPTextBox)AddField(tabRouting, "Gateway:", new CustomControls.IPTextBox());
-			this.ipRouteInterface = (CustomControls.IPTextBox)AddField(tabRouting, "Interface:", new CustomControls.IPTextBox());
-			this.numRouteMetric = (NumericUpDown)AddField(tabRouting, "Metric:", new NumericUpDown());
-			numRouteMetric.Minimum = 1;
+			AddRoutingPage(device.RouteTable, true, 80, new EventHandler(btnAddRoute_Click), new EventHandler(btnRemoveRoute_Click));
 			numRouteMetric.Maximum = 15;
-			AddRowButtons(tabRouting, new EventHandler(btnAddRoute_Click), null, new EventHandler(btnRemoveRoute_Click));
-			ShowRoutes();
 
 			// Configure DHCP Server
 			this.tabDHCP = AddPage("Configure DHCP Server");
@@ -170,24 +151,13 @@ namespace brameTec
 			cboWPAAlgorithm.Enabled = txtWPASharedKey.Enabled = (string)cboSecurityMode.SelectedItem == "WPA";
 		}
 
-		private void ShowRoutes()
-		{
-			lvwRoutes.Items.Clear();
-			for (int i = 0; i < Global.MAX_ROUTE_ENTRIES; i++)
-				if (device.RouteTable[i].Destination != "")
-					AddRow(lvwRoutes, i, device.RouteTable[i].Destination, device.RouteTable[i].Netmask, device.RouteTable[i].Gateway, device.RouteTable[i].Interface, device.RouteTable[i].Metric.ToString());
-		}
-
 		private void btnAddRoute_Click(object sender, EventArgs e)
 		{
-			if (!CustomFunction.IsValidIP(ipRouteDestination.Text) || !CustomFunction.IsValidIP(ipRouteNetmask.Text) ||
-				!CustomFunction.IsValidIP(ipRouteGateway.Text) || !CustomFunction.IsValidIP(ipRouteInterface.Text))
+			if (IsValidRoute())
 			{
-				Refuse("Please enter a valid destination, netmask, gateway and interface.");
-				return;
+				device.AddToRoutingTable(ipRouteDestination.Text, ipRouteNetmask.Text, ipRouteGateway.Text, ipRouteInterface.Text, (int)numRouteMetric.Value);
+				ShowRoutes();
 			}
-			device.AddToRoutingTable(ipRouteDestination.Text, ipRouteNetmask.Text, ipRouteGateway.Text, ipRouteInterface.Text, (int)numRouteMetric.Value);
-			ShowRoutes();
 		}
 
 		private void btnRemoveRoute_Click(object sender, EventArgs e)
