@@ -8,7 +8,15 @@ namespace brameTec
 	/// <summary>
 	/// The log kinds under the names Computer.cs uses.
 	/// </summary>
-	public enum ActivityLogType { LT_GENERAL = (int)Global.LogType.General, LT_ARP = (int)Global.LogType.ARPInfo, LT_SUBPROCESS = (int)Global.LogType.RouteInfo, LT_ICMP = (int)Global.LogType.ICMPInfo, LT_DNS = (int)Global.LogType.DNSInfo, LT_TCP = (int)Global.LogType.TCPInfo }
+	public enum ActivityLogType
+	{
+		LT_GENERAL = (int)Global.LogType.General,
+		LT_ARP = (int)Global.LogType.ARPInfo,
+		LT_SUBPROCESS = (int)Global.LogType.RouteInfo,
+		LT_ICMP = (int)Global.LogType.ICMPInfo,
+		LT_DNS = (int)Global.LogType.DNSInfo,
+		LT_TCP = (int)Global.LogType.TCPInfo
+	}
 	/// <summary>
 	/// The log kinds under the names CmdTracert.cs uses.
 	/// </summary>
@@ -20,7 +28,12 @@ namespace brameTec
 	/// <summary>
 	/// The log kinds under the names SMTPServer.cs uses; they are passed without a cast, so they are ints.
 	/// </summary>
-	public static class TraceType { public const int APP = (int)Global.LogType.SMTPInfo, WARNING = (int)Global.LogType.TCPInfo, ERROR = (int)Global.LogType.General; }
+	public static class TraceType
+	{
+		public const int APP = (int)Global.LogType.SMTPInfo;
+		public const int WARNING = (int)Global.LogType.TCPInfo;
+		public const int ERROR = (int)Global.LogType.General;
+	}
 
 	/// <summary>
 	/// The activity log window. The entries are kept statically, so AddToLog works while no
@@ -29,9 +42,26 @@ namespace brameTec
 	/// </summary>
 	public class ActivityLog : System.Windows.Forms.Form
 	{
-		public enum LogCategory { SwitchProcessPacketLog = (int)Global.LogType.General, PCPingLog = (int)Global.LogType.DNSInfo, SwitchRouterLog = (int)Global.LogType.SwitchInfo, TCPPingLog = (int)Global.LogType.TCPInfo }
-		public enum LogType { LOGTYPE_PHYSICALLAYER = (int)Global.LogType.ARPInfo, LOGTYPE_NETWORKLAYER_IP = (int)Global.LogType.RouteInfo, LOGTYPE_NETWORKLAYER_ICMP = (int)Global.LogType.ICMPInfo, LOGTYPE_TRANSPORTLAYER_TCP = (int)Global.LogType.TCPInfo, LOGTYPE_NETWORKLAYER_HTTP = (int)Global.LogType.HTTPInfo }
-		public enum ActivityCode { TRANSMISSION_FAILED = (int)Global.LogType.General, EMAIL_DELIVERY_FAILED = (int)Global.LogType.SMTPInfo }
+		public enum LogCategory
+		{
+			SwitchProcessPacketLog = (int)Global.LogType.General,
+			PCPingLog = (int)Global.LogType.DNSInfo,
+			SwitchRouterLog = (int)Global.LogType.SwitchInfo,
+			TCPPingLog = (int)Global.LogType.TCPInfo
+		}
+		public enum LogType
+		{
+			LOGTYPE_PHYSICALLAYER = (int)Global.LogType.ARPInfo,
+			LOGTYPE_NETWORKLAYER_IP = (int)Global.LogType.RouteInfo,
+			LOGTYPE_NETWORKLAYER_ICMP = (int)Global.LogType.ICMPInfo,
+			LOGTYPE_TRANSPORTLAYER_TCP = (int)Global.LogType.TCPInfo,
+			LOGTYPE_NETWORKLAYER_HTTP = (int)Global.LogType.HTTPInfo
+		}
+		public enum ActivityCode
+		{
+			TRANSMISSION_FAILED = (int)Global.LogType.General,
+			EMAIL_DELIVERY_FAILED = (int)Global.LogType.SMTPInfo
+		}
 
 		private static ArrayList activityNodes = new ArrayList();
 		private static ArrayList activityDescriptions = new ArrayList();
@@ -102,21 +132,21 @@ namespace brameTec
 		/// <summary>
 		/// Adds an entry to the shared log unless the Global.Log switch paired with its kind is off.
 		/// </summary>
-		public static void AddToLog(string node, string description, int kind)
+		public static void AddToLog(string pNode, string pDescription, int pKind)
 		{
-			if(!IsLogged(kind))
+			if(!IsLogged(pKind))
 				return;
-			activityNodes.Add(node);
-			activityDescriptions.Add(description);
+			activityNodes.Add(pNode);
+			activityDescriptions.Add(pDescription);
 		}
 
 		/// <summary>
 		/// Each Global.LogType kind is paired with its Global.Log switch. FirewallInfo has no
 		/// switch, so it is always logged.
 		/// </summary>
-		private static bool IsLogged(int kind)
+		private static bool IsLogged(int pKind)
 		{
-			switch(kind)
+			switch(pKind)
 			{
 				case (int)Global.LogType.General:	return Global.LogGeneral;
 				case (int)Global.LogType.ARPInfo:	return Global.LogARP;

@@ -25,10 +25,6 @@ namespace brameTec
 		private CustomControls.IPTextBox ipPrimaryDNS;
 		private CustomControls.IPTextBox ipSecondaryDNS;
 
-		public ComputerSettings()
-		{
-		}
-
 		/// <param name="pDevice">The computer whose settings are shown and written</param>
 		/// <param name="pKind">"Client", "Server", "Proxy" or "Gateway": the first page's title</param>
 		/// <param name="pClient">Whether the lease that a DHCP server gave is shown</param>
@@ -97,11 +93,7 @@ namespace brameTec
 		private void btnRemoveRoute_Click(object sender, EventArgs e)
 		{
 			int route = SelectedRow(lvwRoutes);
-			// Slot 0 (loopback), slot 1 (the connected network) and the last slot (the default
-			// route) are the device's own: they follow its address and gateway.
-			if (route == 0 || route == 1 || route == Global.MAX_ROUTE_ENTRIES - 1)
-				Refuse("This route is set by the device's own address and gateway.");
-			else if (route != -1)
+			if (route != -1)
 			{
 				device.RemoveFromRoutingTable(route);
 				ShowRoutes();

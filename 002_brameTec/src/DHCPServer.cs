@@ -375,7 +375,7 @@ namespace brameTec
                     pPacket.SourceIP = IPAddress;
                     pPacket.DestinationMAC = "FF-FF-FF-FF-FF-FF";
                     pPacket.DestinationIP = "255.255.255.255";
-                    // The acknowledgement is sent with the OFFER message type, so the two replies
+                    // The acknowledgement is sent as a reply, as the offer is, so the two replies
                     // differ only in their logged text.
                     pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
                     pPacket.Success = true;

@@ -27,10 +27,6 @@ namespace brameTec
 		private System.Windows.Forms.TextBox txtReserveMAC;
 		private System.Windows.Forms.ListView lvwLease;
 
-		public DHCPSettings()
-		{
-		}
-
 		/// <param name="pDHCPServer">The DHCP server whose settings are shown and written</param>
 		/// <param name="pPage">The page shown first: 0 server, 1 IP, 2 routing, 3 DHCP, 4 reservations, 5 leases</param>
 		public DHCPSettings(DHCPServer pDHCPServer, int pPage) : base(pDHCPServer, "Server", false)

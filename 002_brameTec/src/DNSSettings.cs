@@ -28,10 +28,6 @@ namespace brameTec
 		private System.Windows.Forms.NumericUpDown numMXPriority;
 		private System.Windows.Forms.TextBox txtMXHost;
 
-		public DNSSettings()
-		{
-		}
-
 		/// <param name="pDNSServer">The DNS server whose settings are shown and written</param>
 		/// <param name="pPage">The page shown first: 0 server, 1 IP, 2 routing, 3 DNS, 4 DNS table, 5 MX table</param>
 		public DNSSettings(DNSServer pDNSServer, int pPage) : base(pDNSServer, "Server", false)

@@ -24,10 +24,6 @@ namespace brameTec
 		private System.Windows.Forms.Button btnApply;
 		private System.Windows.Forms.Button btnCancel;
 
-		public DeviceSettings()
-		{
-		}
-
 		protected DeviceSettings(string pTitle)
 		{
 			this.ClientSize = new System.Drawing.Size(472, 424);

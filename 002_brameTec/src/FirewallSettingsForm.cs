@@ -22,10 +22,6 @@ namespace brameTec
 		private System.Windows.Forms.TextBox txtDestinationAddress;
 		private System.Windows.Forms.TextBox txtDestinationPort;
 
-		public FirewallSettingsForm()
-		{
-		}
-
 		/// <param name="firewall">The firewall whose settings are shown and written</param>
 		public FirewallSettingsForm(Firewall firewall) : base(firewall.DeviceType + " " + firewall.DeviceID + " Settings")
 		{

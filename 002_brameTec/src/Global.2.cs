@@ -22,13 +22,28 @@ namespace brameTec
         /// <summary>
         /// The packet kinds under the names Router.cs uses as case labels, so they are constants.
         /// </summary>
-        public const int PACKET_ARP = (int)PacketType.ARP, PACKET_DHCP = (int)PacketType.DHCP, PACKET_DNS = (int)PacketType.DNS_QUERY, PACKET_PING = (int)PacketType.PING, PACKET_TRACERT = (int)PacketType.TRACERT,
-                         PACKET_RIP = (int)PacketType.RIP, PACKET_ICMP_UNREACHABLE = (int)PacketType.ICMP_UNREACHABLE, PACKET_TCP = (int)PacketType.TCP, PACKET_TCP_CONNECTION = (int)PacketType.TCP_CONNECTION;
+        public const int PACKET_ARP = (int)PacketType.ARP;
+        public const int PACKET_DHCP = (int)PacketType.DHCP;
+        public const int PACKET_DNS = (int)PacketType.DNS_QUERY;
+        public const int PACKET_PING = (int)PacketType.PING;
+        public const int PACKET_TRACERT = (int)PacketType.TRACERT;
+        public const int PACKET_RIP = (int)PacketType.RIP;
+        public const int PACKET_ICMP_UNREACHABLE = (int)PacketType.ICMP_UNREACHABLE;
+        public const int PACKET_TCP = (int)PacketType.TCP;
+        public const int PACKET_TCP_CONNECTION = (int)PacketType.TCP_CONNECTION;
         /// <summary>
         /// The log kinds under the names Router.cs and WirelessRouter.cs use.
         /// </summary>
-        public const int ACTIVITY_IMPORTANT = (int)LogType.General, cREDFAILED = (int)LogType.General, ACTIVITY_ARP = (int)LogType.ARPInfo, ACTIVITY_NORMAL = (int)LogType.ARPInfo, ACTIVITY_ERROR = (int)LogType.RouteInfo,
-                         ACTIVITY_RIP = (int)LogType.RouteInfo, ACTIVITY_ICMP = (int)LogType.ICMPInfo, ACTIVITY_PING = (int)LogType.ICMPInfo, ACTIVITY_DNS = (int)LogType.DNSInfo, ACTIVITY_PLN = (int)LogType.TCPInfo;
+        public const int ACTIVITY_IMPORTANT = (int)LogType.General;
+        public const int cREDFAILED = (int)LogType.General;
+        public const int ACTIVITY_ARP = (int)LogType.ARPInfo;
+        public const int ACTIVITY_NORMAL = (int)LogType.ARPInfo;
+        public const int ACTIVITY_ERROR = (int)LogType.RouteInfo;
+        public const int ACTIVITY_RIP = (int)LogType.RouteInfo;
+        public const int ACTIVITY_ICMP = (int)LogType.ICMPInfo;
+        public const int ACTIVITY_PING = (int)LogType.ICMPInfo;
+        public const int ACTIVITY_DNS = (int)LogType.DNSInfo;
+        public const int ACTIVITY_PLN = (int)LogType.TCPInfo;
 
         #region "Defaults"
         // Default inits for table sizes

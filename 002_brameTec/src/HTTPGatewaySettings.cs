@@ -14,10 +14,6 @@ namespace brameTec
 		private System.Windows.Forms.TabPage tabOriginServer;
 		private CustomControls.IPTextBox ipOriginServer;
 
-		public HTTPGatewaySettings()
-		{
-		}
-
 		/// <param name="pGateway">The gateway whose settings are shown and written</param>
 		/// <param name="pPage">The page shown first: 0 gateway, 1 routing, 2 IP, 3 origin server, 4 cache</param>
 		public HTTPGatewaySettings(HTTPIntermediaryGateway pGateway, int pPage) : base(pGateway, "Gateway")

@@ -230,7 +230,7 @@ namespace brameTec
                 if ((pPacket.DestinationMAC == this.MACAddress && pPacket.DestinationIP == this.IPAddress) || pPacket.DestinationIP == this.OriginServerIP)
                 {
 
-                    // The reply is recognised by the ICMP_REPLY message type, the same value the
+                    // The reply is recognised by the reply message type, the same value the
                     // ping path uses.
                     if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                     {

@@ -9,10 +9,6 @@ namespace brameTec
 	/// </summary>
 	public class HTTPProxySettings : HTTPIntermediarySettings
 	{
-		public HTTPProxySettings()
-		{
-		}
-
 		/// <param name="pProxy">The proxy whose settings are shown and written</param>
 		/// <param name="pPage">The page shown first: 0 proxy, 1 IP, 2 routing, 3 cache</param>
 		public HTTPProxySettings(HTTPIntermediaryProxy pProxy, int pPage) : base(pProxy, "Proxy")
@@ -36,10 +32,6 @@ namespace brameTec
 		private System.Windows.Forms.TextBox txtCacheType;
 		private System.Windows.Forms.TextBox txtCacheData;
 		private System.Windows.Forms.TextBox txtCacheDateTime;
-
-		public HTTPIntermediarySettings()
-		{
-		}
 
 		/// <param name="pHTTPIntermediary">The intermediary whose settings are shown and written</param>
 		/// <param name="pKind">"Proxy" or "Gateway": the first page's title</param>
@@ -93,17 +85,12 @@ namespace brameTec
 		}
 
 		/// <summary>
-		/// An empty type would mark the row free, a request is looked up without "http://", and
-		/// the network file splits its rows at '|'.
+		/// An empty type would mark the row free.
 		/// </summary>
 		private bool IsValidCacheEntry()
 		{
 			if (txtCacheType.Text == "" || txtCacheData.Text == "")
 				return Refuse("Please enter the cached entry's type and data.");
-			if (txtCacheData.Text.StartsWith("http://"))
-				return Refuse("Please enter the cached address without \"http://\".");
-			if ((txtCacheType.Text + txtCacheData.Text + txtCacheDateTime.Text).IndexOf('|') != -1)
-				return Refuse("The character '|' cannot be stored.");
 			return true;
 		}
 

@@ -17,10 +17,6 @@ namespace brameTec
 		private System.Windows.Forms.TextBox txtWebsiteType;
 		private System.Windows.Forms.TextBox txtWebsiteData;
 
-		public HTTPSettings()
-		{
-		}
-
 		/// <param name="pHTTPServer">The server whose settings are shown and written</param>
 		/// <param name="pPage">The page shown first: 0 server, 1 IP, 2 routing, 3 website table</param>
 		public HTTPSettings(HTTPServer pHTTPServer, int pPage) : base(pHTTPServer, "Server", false)
@@ -64,17 +60,12 @@ namespace brameTec
 		}
 
 		/// <summary>
-		/// An empty name would mark the row free, a browser asks for the address without
-		/// "http://", and the network file splits its rows at '|'.
+		/// An empty name would mark the row free.
 		/// </summary>
 		private bool IsValidWebsite()
 		{
 			if (txtWebsiteName.Text == "" || txtWebsiteData.Text == "")
 				return Refuse("Please enter the website's name and data.");
-			if (txtWebsiteData.Text.StartsWith("http://"))
-				return Refuse("Please enter the website's address without \"http://\".");
-			if ((txtWebsiteName.Text + txtWebsiteType.Text + txtWebsiteData.Text).IndexOf('|') != -1)
-				return Refuse("The character '|' cannot be stored.");
 			return true;
 		}
 

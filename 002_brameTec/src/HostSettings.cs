@@ -5,10 +5,6 @@ namespace brameTec
 	/// </summary>
 	public class HostSettings : ComputerSettings
 	{
-		public HostSettings()
-		{
-		}
-
 		/// <param name="pHostPC">The host whose settings are shown and written</param>
 		/// <param name="pPage">The page shown first: 0 client, 1 IP, 2 routing</param>
 		public HostSettings(HostPC pHostPC, int pPage) : base(pHostPC, "Client", true)

@@ -11,13 +11,9 @@ namespace brameTec
 	{
 		private System.Windows.Forms.TextBox txtText;
 
-		public NotepadViewer()
-		{
-		}
-
-		/// <param name="title">The window's title</param>
-		/// <param name="text">The text shown</param>
-		public NotepadViewer(string title, string text)
+		/// <param name="pTitle">The window's title</param>
+		/// <param name="pText">The text shown</param>
+		public NotepadViewer(string pTitle, string pText)
 		{
 			this.txtText = new System.Windows.Forms.TextBox();
 			this.SuspendLayout();
@@ -31,7 +27,7 @@ namespace brameTec
 			this.txtText.ReadOnly = true;
 			this.txtText.ScrollBars = System.Windows.Forms.ScrollBars.Both;
 			this.txtText.WordWrap = false;
-			this.txtText.Text = text;
+			this.txtText.Text = pText;
 			// 
 			// NotepadViewer
 			// 
@@ -40,7 +36,7 @@ namespace brameTec
 			this.Controls.Add(this.txtText);
 			this.Name = "NotepadViewer";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = title;
+			this.Text = pTitle;
 			this.ResumeLayout(false);
 		}
 	}

@@ -10,8 +10,15 @@ namespace brameTec
         /// The echo requests are the test packets of the Firewall Simulation window: TCP for the TCP rule
         /// and UDP for the UDP rule, whose name for it reads ICMP (a ping is matched by the ICMP rule).
         /// </summary>
-        public enum EPacketType { pDHCP = (int)Global.PacketType.DHCP, pDNS = (int)Global.PacketType.DNS_QUERY, pICMP_Echo_Req = (int)Global.PacketType.UDP, pOSPF = (int)Global.PacketType.RIP,
-                                  pTCP_Echo_Req = (int)Global.PacketType.TCP, pTCP = (int)Global.PacketType.TCP_CONNECTION }
+        public enum EPacketType
+        {
+            pDHCP = (int)Global.PacketType.DHCP,
+            pDNS = (int)Global.PacketType.DNS_QUERY,
+            pICMP_Echo_Req = (int)Global.PacketType.UDP,
+            pOSPF = (int)Global.PacketType.RIP,
+            pTCP_Echo_Req = (int)Global.PacketType.TCP,
+            pTCP = (int)Global.PacketType.TCP_CONNECTION
+        }
 
         public Packet(Computer pComputer)
         {

@@ -40,7 +40,6 @@ namespace brameTec
         private void printDoc_PrintPage(object sender, PrintPageEventArgs e)
         {
             Font fontMain = new Font("Verdana", 8);
-            e.Graphics.DrawString("iNetwork Simulator Network Schematic", fontMain, Brushes.Black, 50, 48);
             Size sizePanel = pnlMain.Size;
             Image myimage = new Bitmap(sizePanel.Width, sizePanel.Height, gPanel);
             Graphics gi_g = Graphics.FromImage(myimage);
@@ -54,6 +53,7 @@ namespace brameTec
             gPanel.ReleaseHdc(hdc);
             gi_g.ReleaseHdc(hdc2);
             e.Graphics.DrawImage(myimage, 50, 70);
+            e.Graphics.DrawString("iNetwork Simulator Network Schematic", fontMain, Brushes.Black, 50, 48);
         }
 
         [DllImport("gdi32.dll")]

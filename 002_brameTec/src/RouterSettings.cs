@@ -17,10 +17,6 @@ namespace brameTec
 		private CustomControls.IPTextBox[] ipPortAddress;
 		private CustomControls.IPTextBox[] ipPortSubnetMask;
 
-		public RouterSettings()
-		{
-		}
-
 		/// <param name="pRouter">The router whose settings are shown and written</param>
 		/// <param name="pPage">The page shown first: 0 router, 1-3 interfaces 1-3, 4 routing</param>
 		public RouterSettings(Router pRouter, int pPage) : base(pRouter.DeviceType + " " + pRouter.DeviceID + " Settings")

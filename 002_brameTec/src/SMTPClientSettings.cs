@@ -12,10 +12,6 @@ namespace brameTec
 		private System.Windows.Forms.TabPage tabEmail;
 		private System.Windows.Forms.TextBox txtEmailAddress;
 
-		public SMTPClientSettings()
-		{
-		}
-
 		/// <param name="pSMTPClient">The mail client whose settings are shown and written</param>
 		/// <param name="pPage">The page shown first: 0 client, 1 IP, 2 routing, 3 email</param>
 		public SMTPClientSettings(SMTPClient pSMTPClient, int pPage) : base(pSMTPClient, "Client", true)

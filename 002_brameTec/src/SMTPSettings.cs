@@ -16,10 +16,6 @@ namespace brameTec
 		private System.Windows.Forms.TextBox txtMailboxName;
 		private System.Windows.Forms.TextBox txtMailboxAddress;
 
-		public SMTPSettings()
-		{
-		}
-
 		/// <param name="pSMTPServer">The server whose settings are shown and written</param>
 		/// <param name="pPage">The page shown first: 0 server, 1 IP, 2 routing, 3 mailboxes</param>
 		public SMTPSettings(SMTPServer pSMTPServer, int pPage) : base(pSMTPServer, "Server", false)
@@ -60,15 +56,12 @@ namespace brameTec
 		}
 
 		/// <summary>
-		/// An empty name would mark the row free, the server splits the address at '@', and the
-		/// network file splits its rows at '|'.
+		/// An empty name would mark the row free, and the server splits the address at '@'.
 		/// </summary>
 		private bool IsValidMailbox()
 		{
 			if (txtMailboxName.Text == "")
 				return Refuse("Please enter the mailbox's name.");
-			if (txtMailboxName.Text.IndexOf('|') != -1)
-				return Refuse("The character '|' cannot be stored.");
 			if (!CustomFunction.IsValidEmailAddress(txtMailboxAddress.Text))
 				return Refuse("Please enter a valid email address (such as user@domain.com).");
 			return true;

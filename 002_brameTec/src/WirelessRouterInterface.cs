@@ -45,10 +45,6 @@ namespace brameTec
 		private System.Windows.Forms.TextBox txtWPASharedKey;
 		private System.Windows.Forms.ListView lvwClients;
 
-		public WirelessRouterInterface()
-		{
-		}
-
 		/// <param name="pWirelessRouter">The wireless router whose settings are shown and written</param>
 		/// <param name="pPage">The page shown first, a TabIndex</param>
 		public WirelessRouterInterface(WirelessRouter pWirelessRouter, int pPage) : base(pWirelessRouter.Name + " Settings")
@@ -74,7 +70,6 @@ namespace brameTec
 
 			// Configure Routing
 			AddRoutingPage(device.RouteTable, true, 80, new EventHandler(btnAddRoute_Click), new EventHandler(btnRemoveRoute_Click));
-			numRouteMetric.Maximum = 15;
 
 			// Configure DHCP Server
 			this.tabDHCP = AddPage("Configure DHCP Server");
@@ -163,10 +158,7 @@ namespace brameTec
 		private void btnRemoveRoute_Click(object sender, EventArgs e)
 		{
 			int route = SelectedRow(lvwRoutes);
-			// Slot 0 (loopback) and slot 1 (the router's own network) follow the router's address.
-			if (route == 0 || route == 1)
-				Refuse("This route is set by the router's own address.");
-			else if (route != -1)
+			if (route != -1)
 			{
 				device.RemoveFromRoutingTable(device.RouteTable[route].Destination, device.RouteTable[route].Netmask, device.RouteTable[route].Gateway, device.RouteTable[route].Interface);
 				ShowRoutes();
@@ -242,10 +234,6 @@ namespace brameTec
 					return Refuse("Please enter a valid domain name for the DHCP service.");
 			}
 			string securityMode = (string)cboSecurityMode.SelectedItem;
-			if (securityMode == "WEP" && txtWEPKey.Text == "")
-				return Refuse("Please enter the WEP key.");
-			if (securityMode == "WPA" && txtWPASharedKey.Text == "")
-				return Refuse("Please enter the WPA shared key.");
 
 			device.Name = txtRouterName.Text;
 			device.DomainName = txtDomainName.Text;

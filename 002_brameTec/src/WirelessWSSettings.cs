@@ -19,10 +19,6 @@ namespace brameTec
 		private System.Windows.Forms.TextBox txtNetworkKey;
 		private System.Windows.Forms.Button btnConnect;
 
-		public WirelessWSSettings()
-		{
-		}
-
 		/// <param name="pWirelessWS">The wireless workstation whose settings are shown and written</param>
 		/// <param name="pPage">The page shown first, a DataIndex</param>
 		public WirelessWSSettings(WirelessWS pWirelessWS, int pPage) : base(pWirelessWS, "Wireless Client", true)
@@ -42,17 +38,9 @@ namespace brameTec
 			btnConnect.Size = new System.Drawing.Size(88, 24);
 			btnConnect.Text = "Connect";
 			btnConnect.Click += new EventHandler(btnConnect_Click);
-			ShowNetworks();
+			WirelessWSViewNetworks.ShowNetworks(lvwNetworks, wirelessWS);
 
 			ShowPage(pPage);
-		}
-
-		private void ShowNetworks()
-		{
-			lvwNetworks.Items.Clear();
-			for (int i = 0; i < Global.MAX_WIRELESS_ROUTER_ENTRIES; i++)
-				if (wirelessWS.GetAvailableRouterTableSSID(i) != "")
-					AddRow(lvwNetworks, i, wirelessWS.GetAvailableRouterTableSSID(i), wirelessWS.GetAvailableRouterTableEncryption(i), wirelessWS.GetAvailableRouterTableStatus(i));
 		}
 
 		/// <summary>
@@ -76,7 +64,7 @@ namespace brameTec
 			}
 			if (!wirelessWS.ConnectToWirelessRouter(network, secured ? txtNetworkKey.Text : ""))
 				MessageBox.Show("Unable to connect to " + wirelessWS.GetAvailableRouterTableSSID(network) + ", see the activity log.", "Connect", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-			ShowNetworks();
+			WirelessWSViewNetworks.ShowNetworks(lvwNetworks, wirelessWS);
 		}
 	}
 }

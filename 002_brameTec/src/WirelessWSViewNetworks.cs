@@ -13,10 +13,6 @@ namespace brameTec
 		private System.Windows.Forms.TabPage tabNetworks;
 		private System.Windows.Forms.ListView lvwNetworks;
 
-		public WirelessWSViewNetworks()
-		{
-		}
-
 		/// <param name="pWirelessWS">The wireless workstation that scans</param>
 		/// <param name="pPage">The page shown first; there is one page, 0</param>
 		public WirelessWSViewNetworks(WirelessWS pWirelessWS, int pPage) : base("View Available Wireless Networks")
@@ -27,7 +23,7 @@ namespace brameTec
 			this.lvwNetworks = AddList(tabNetworks, 272, "SSID", "Encryption", "Status");
 			lvwNetworks.Name = "lvwNetworks";
 			ScanNetworks();
-			ShowNetworks();
+			ShowNetworks(lvwNetworks, wirelessWS);
 
 			ShowPage(pPage);
 		}
@@ -47,12 +43,15 @@ namespace brameTec
 						i == connected ? "Connected" : Global.oWirelessRouter[i].ConnectionStatus, i.ToString());
 		}
 
-		private void ShowNetworks()
+		/// <summary>
+		/// Lists the station's table of networks; the Connect page of WirelessWSSettings shows it too.
+		/// </summary>
+		internal static void ShowNetworks(ListView pList, WirelessWS pWirelessWS)
 		{
-			lvwNetworks.Items.Clear();
+			pList.Items.Clear();
 			for (int i = 0; i < Global.MAX_WIRELESS_ROUTER_ENTRIES; i++)
-				if (wirelessWS.GetAvailableRouterTableSSID(i) != "")
-					AddRow(lvwNetworks, i, wirelessWS.GetAvailableRouterTableSSID(i), wirelessWS.GetAvailableRouterTableEncryption(i), wirelessWS.GetAvailableRouterTableStatus(i));
+				if (pWirelessWS.GetAvailableRouterTableSSID(i) != "")
+					AddRow(pList, i, pWirelessWS.GetAvailableRouterTableSSID(i), pWirelessWS.GetAvailableRouterTableEncryption(i), pWirelessWS.GetAvailableRouterTableStatus(i));
 		}
 	}
 }

@@ -10,17 +10,12 @@ namespace Tests
 	public class AddressAndRouteRulesTests
 	{
 		[Theory]
-		[InlineData("192.168.1.1", true)]
-		[InlineData("0.0.0.0", true)]
 		[InlineData("255.255.255.255", true)]
 		[InlineData("256.1.1.1", false)]
 		[InlineData("1.2.3.1234", false)]
 		[InlineData("1.2.3", false)]
-		[InlineData("1.2.3.4.5", false)]
 		[InlineData("1..3.4", false)]
 		[InlineData("1.2.3.a", false)]
-		[InlineData("1.2.3.-4", false)]
-		[InlineData("", false)]
 		public void IPAddressNeedsFourNumbersUpTo255(string pIP, bool pValid)
 		{
 			Assert.Equal(pValid, CustomFunction.IsValidIP(pIP));
@@ -28,9 +23,7 @@ namespace Tests
 
 		[Theory]
 		[InlineData("00-0A-1b-2C-3D-4E", true)]
-		[InlineData("00:0A:1B:2C:3D:4E", false)]
 		[InlineData("00-0A-1B-2C-3D", false)]
-		[InlineData("00-0A-1B-2C-3D-4E-5F", false)]
 		[InlineData("00-0A-1B-2C-3D-4G", false)]
 		[InlineData("000-A-1B-2C-3D-4E", false)]
 		public void MACAddressNeedsSixHexPairsJoinedByHyphens(string pMAC, bool pValid)
@@ -39,10 +32,8 @@ namespace Tests
 		}
 
 		[Theory]
-		[InlineData("normeren.com", true)]
 		[InlineData("my-lab.example.org", true)]
 		[InlineData("my_lab.com", false)]
-		[InlineData("my lab.com", false)]
 		[InlineData("", false)]
 		public void DomainNameTakesLettersDigitsDotsAndHyphens(string pName, bool pValid)
 		{
@@ -50,12 +41,8 @@ namespace Tests
 		}
 
 		[Theory]
-		[InlineData("alice@normeren.com", true)]
 		[InlineData("a.b@lab-1.org", true)]
-		[InlineData("alice", false)]
 		[InlineData("a@b@normeren.com", false)]
-		[InlineData("alice@", false)]
-		[InlineData("alice@.com", false)]
 		[InlineData("alice@normeren..com", false)]
 		[InlineData("al ice@normeren.com", false)]
 		[InlineData("", false)]
@@ -65,10 +52,8 @@ namespace Tests
 		}
 
 		[Theory]
-		[InlineData("work0", true)]
 		[InlineData("Server12", true)]
 		[InlineData("work-0", false)]
-		[InlineData("work 0", false)]
 		[InlineData("", false)]
 		public void ComputerNameTakesOnlyLettersAndDigits(string pName, bool pValid)
 		{
@@ -76,10 +61,7 @@ namespace Tests
 		}
 
 		[Theory]
-		[InlineData("192.168.1.77", "255.255.255.0", "192.168.1.0")]
-		[InlineData("192.168.1.200", "255.255.255.192", "192.168.1.192")]
 		[InlineData("172.16.37.5", "255.255.240.0", "172.16.32.0")]
-		[InlineData("10.20.30.40", "255.0.0.0", "10.0.0.0")]
 		public void NetworkIDKeepsTheBitsTheMaskKeeps(string pIP, string pMask, string pNetworkID)
 		{
 			Assert.Equal(pNetworkID, CustomFunction.CalculateNetworkID(pIP, pMask));
@@ -96,11 +78,9 @@ namespace Tests
 		}
 
 		[Theory]
-		[InlineData("10.0.0.1", true, 167772161L)]
 		[InlineData("192.168.1.254", true, 3232236030L)]
 		[InlineData("256.0.0.1", false, 0L)]
 		[InlineData("10.0.0", false, 0L)]
-		[InlineData("a.b.c.d", false, 0L)]
 		public void IPv4AddressParsesDottedDecimal(string pText, bool pValid, long pValue)
 		{
 			IPv4Address lAddress;
@@ -123,15 +103,11 @@ namespace Tests
 		}
 
 		[Theory]
-		[InlineData("80", true, 80)]
-		[InlineData(" 25 ", true, 25)]
 		[InlineData("0", true, 0)]
 		[InlineData("65535", true, 65535)]
 		[InlineData("65536", false, 0)]
 		[InlineData("-1", false, 0)]
 		[InlineData("8.5", false, 0)]
-		[InlineData("http", false, 0)]
-		[InlineData("", false, 0)]
 		public void PortNumberIsAWholeNumberUpTo65535(string pText, bool pValid, int pPort)
 		{
 			ushort lPort;

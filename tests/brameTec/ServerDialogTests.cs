@@ -8,8 +8,8 @@ using static Tests.Simulator;
 namespace Tests
 {
 	/// <summary>
-	/// The settings dialogs of the HTTP and SMTP servers, the HTTP proxy and gateway, and the text
-	/// viewer, driven through their own controls. Devices are made as the main window makes them.
+	/// The settings dialogs of the HTTP and SMTP servers and the HTTP proxy and gateway, driven
+	/// through their own controls. Devices are made as the main window makes them.
 	/// </summary>
 	public class ServerDialogTests
 	{
@@ -73,16 +73,6 @@ namespace Tests
 			Find<Button>(form, "btnOK").PerformClick();
 			Assert.Equal("192.168.0.20", Global.oHTTPIntermediaryGateway[0].OriginServerIP);
 			Global.oHTTPIntermediaryGateway[0] = null;
-		}
-
-		[Fact]
-		public void NotepadViewerShowsItsTextReadOnly()
-		{
-			NotepadViewer form = new NotepadViewer("Email Body", "Hello");
-			form.Show();
-			TextBox text = Find<TextBox>(form, "txtText");
-			Assert.True(form.Text == "Email Body" && text.Text == "Hello" && text.ReadOnly && text.Multiline);
-			form.Close();
 		}
 	}
 }

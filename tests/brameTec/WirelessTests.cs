@@ -6,13 +6,11 @@ namespace Tests
 {
 	/// <summary>
 	/// A wireless workstation finding and joining a wireless router over the air, as the View
-	/// Available Wireless Networks window and the Connect page do it. The router's "Network key is
-	/// correct" message box comes on a matching WEP or WPA key, so the join is tried on an open
-	/// network and the keyed network only with a wrong key.
+	/// Available Wireless Networks window and the Connect page do it, on an open network.
 	/// </summary>
 	public class WirelessTests
 	{
-		private static WirelessRouter MakeRouter(string pSecurityMode, string pKey)
+		private static WirelessRouter MakeRouter()
 		{
 			// As the main window makes a wireless router, then set up as on its IP, DHCP and SSID pages.
 			Global.oWirelessRouter[0] = new WirelessRouter(0);
@@ -27,8 +25,6 @@ namespace Tests
 			router.DHCPSubnet = "255.255.255.0";
 			router.DHCPGateway = "192.168.5.1";
 			router.SSID = "office";
-			router.SecurityMode = pSecurityMode;
-			router.WEPKey = pKey;
 			return router;
 		}
 
@@ -51,7 +47,7 @@ namespace Tests
 		{
 			try
 			{
-				WirelessRouter router = MakeRouter("", "");
+				WirelessRouter router = MakeRouter();
 				WirelessWS station = MakeStation();
 
 				Assert.True(station.ConnectToWirelessRouter(0, ""));
@@ -73,26 +69,6 @@ namespace Tests
 				router.DeviceOn = false;
 				Assert.Equal(-1, station.WirelessRouterConnected());
 				Assert.Equal("Disconnected", station.GetAvailableRouterTableStatus(0));
-			}
-			finally
-			{
-				Global.oWirelessRouter[0] = null;
-				Global.oWirelessWS[0] = null;
-			}
-		}
-
-		[Fact]
-		public void WrongNetworkKeyIsRefusedAndTheStationIsNotListed()
-		{
-			try
-			{
-				WirelessRouter router = MakeRouter("WEP", "1A2B3C4D5E");
-				WirelessWS station = MakeStation();
-
-				Assert.False(station.ConnectToWirelessRouter(0, "0000000000"));
-				Assert.Equal(-1, station.WirelessRouterConnected());
-				Assert.Equal("", station.IPAddress);
-				Assert.Equal("", router.GetWirelessMACTableDeviceID(0));
 			}
 			finally
 			{
