@@ -317,10 +317,11 @@ namespace Tests
 						Simulator.Call(lPrinter, "printDoc_PrintPage", null, new PrintPageEventArgs(lGraphics,
 							new Rectangle(50, 50, 1000, 750), new Rectangle(0, 0, 1100, 850), new PageSettings()));
 					}
-					// The title is drawn above the canvas, which is copied to (50, 70) from 3 pixels down.
+					// The title is drawn above the canvas, which is copied to (50, 70) from 3 pixels down; the
+					// copy is read off the screen, where the fonts' layout may move it a few pixels.
 					Assert.Contains(Enumerable.Range(50, 150), x => lPage.GetPixel(x, 55).R < 128);
 					Point lMiddle = new Point((lFirst.DeviceCentreX + lSecond.DeviceCentreX) / 2, (lFirst.DeviceCentreY + lSecond.DeviceCentreY) / 2);
-					Assert.True(lPage.GetPixel(50 + lMiddle.X, 70 + lMiddle.Y - 3).GetBrightness() < 0.5f);
+					Assert.Contains(Enumerable.Range(-4, 9), y => lPage.GetPixel(50 + lMiddle.X, 70 + lMiddle.Y - 3 + y).GetBrightness() < 0.5f);
 				}
 			}
 		}
