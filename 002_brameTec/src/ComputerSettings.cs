@@ -74,7 +74,6 @@ namespace brameTec
 			AddRoutingPage(device.RouteTable, false, 120, new EventHandler(btnAddRoute_Click), new EventHandler(btnRemoveRoute_Click));
 		}
 
-
 		private void chkDHCP_CheckedChanged(object sender, EventArgs e)
 		{
 			ipAddress.Enabled = ipSubnetMask.Enabled = ipGateway.Enabled = !chkIPDHCP.Checked;
@@ -115,11 +114,10 @@ namespace brameTec
 			{
 				if (!CustomFunction.IsValidIP(ipAddress.Text) || !CustomFunction.IsValidIP(ipSubnetMask.Text))
 					return Refuse("Please enter a valid IP address and subnet mask.");
-				if (ipGateway.Text != "" && !CustomFunction.IsValidIP(ipGateway.Text))
+				if (!IsBlankOrValidIP(ipGateway.Text))
 					return Refuse("Please enter a valid default gateway.");
 			}
-			if (!chkDNSDHCP.Checked && ((ipPrimaryDNS.Text != "" && !CustomFunction.IsValidIP(ipPrimaryDNS.Text)) ||
-				(ipSecondaryDNS.Text != "" && !CustomFunction.IsValidIP(ipSecondaryDNS.Text))))
+			if (!chkDNSDHCP.Checked && !IsBlankOrValidIP(ipPrimaryDNS.Text, ipSecondaryDNS.Text))
 				return Refuse("Please enter valid DNS server addresses.");
 
 			device.ComputerName = txtComputerName.Text;

@@ -178,9 +178,7 @@ namespace brameTec
 			// dotted addresses while the service runs.
 			if (chkDHCPService.Checked && (!CustomFunction.IsValidIP(ipStartIP.Text) || !CustomFunction.IsValidIP(ipEndIP.Text) || !CustomFunction.IsValidIP(ipSubnet.Text)))
 				return Refuse("Please enter a valid start address, end address and subnet mask.");
-			if ((ipStartIP.Text != "" && !CustomFunction.IsValidIP(ipStartIP.Text)) || (ipEndIP.Text != "" && !CustomFunction.IsValidIP(ipEndIP.Text)) ||
-				(ipSubnet.Text != "" && !CustomFunction.IsValidIP(ipSubnet.Text)) || (ipGateway.Text != "" && !CustomFunction.IsValidIP(ipGateway.Text)) ||
-				(ipPrimaryDNS.Text != "" && !CustomFunction.IsValidIP(ipPrimaryDNS.Text)) || (ipSecondaryDNS.Text != "" && !CustomFunction.IsValidIP(ipSecondaryDNS.Text)))
+			if (!IsBlankOrValidIP(ipStartIP.Text, ipEndIP.Text, ipSubnet.Text, ipGateway.Text, ipPrimaryDNS.Text, ipSecondaryDNS.Text))
 				return Refuse("Please enter valid addresses.");
 			if (txtDomainName.Text != "" && !CustomFunction.IsValidDomainName(txtDomainName.Text))
 				return Refuse("Please enter a valid domain name.");

@@ -210,7 +210,7 @@ namespace brameTec
 				return false;
 			if (txtZoneName.Text != "" && !CustomFunction.IsValidDomainName(txtZoneName.Text))
 				return Refuse("Please enter a valid zone name.");
-			if (!chkMasterRole.Checked && ipMasterServer.Text != "" && !CustomFunction.IsValidIP(ipMasterServer.Text))
+			if (!chkMasterRole.Checked && !IsBlankOrValidIP(ipMasterServer.Text))
 				return Refuse("Please enter a valid master server address.");
 
 			dnsServer.EnableDNSService = chkDNSService.Checked;

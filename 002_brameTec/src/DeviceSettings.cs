@@ -230,6 +230,17 @@ namespace brameTec
 				return true;
 			return Refuse("Please enter a valid destination, netmask, gateway and interface.");
 		}
+
+		/// <summary>
+		/// Whether each address is left blank or holds a valid address.
+		/// </summary>
+		protected static bool IsBlankOrValidIP(params string[] pAddresses)
+		{
+			foreach (string address in pAddresses)
+				if (address != "" && !CustomFunction.IsValidIP(address))
+					return false;
+			return true;
+		}
 		#endregion
 
 		/// <summary>

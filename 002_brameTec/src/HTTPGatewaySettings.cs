@@ -43,7 +43,7 @@ namespace brameTec
 		{
 			if (!base.SaveSettings())
 				return false;
-			if (ipOriginServer.Text != "" && !CustomFunction.IsValidIP(ipOriginServer.Text))
+			if (!IsBlankOrValidIP(ipOriginServer.Text))
 				return Refuse("Please enter a valid origin server IP address.");
 			oHTTPGateway.OriginServerIP = ipOriginServer.Text;
 			return true;

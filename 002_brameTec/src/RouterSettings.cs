@@ -90,8 +90,7 @@ namespace brameTec
 		/// </summary>
 		protected override bool SaveSettings()
 		{
-			if ((ipPrimaryDNS.Text != "" && !CustomFunction.IsValidIP(ipPrimaryDNS.Text)) ||
-				(ipSecondaryDNS.Text != "" && !CustomFunction.IsValidIP(ipSecondaryDNS.Text)))
+			if (!IsBlankOrValidIP(ipPrimaryDNS.Text, ipSecondaryDNS.Text))
 				return Refuse("Please enter valid DNS server addresses.");
 			for (int i = 0; i < Global.MAX_ROUTER_PORTS; i++)
 				if ((ipPortAddress[i].Text != "" || ipPortSubnetMask[i].Text != "") &&

@@ -226,9 +226,7 @@ namespace brameTec
 			{
 				if (!CustomFunction.IsValidIP(ipDHCPStart.Text) || !CustomFunction.IsValidIP(ipDHCPEnd.Text) || !CustomFunction.IsValidIP(ipDHCPSubnet.Text))
 					return Refuse("Please enter a valid start and end IP address and subnet mask for the DHCP service.");
-				if ((ipDHCPGateway.Text != "" && !CustomFunction.IsValidIP(ipDHCPGateway.Text)) ||
-					(ipDHCPPrimaryDNS.Text != "" && !CustomFunction.IsValidIP(ipDHCPPrimaryDNS.Text)) ||
-					(ipDHCPSecondaryDNS.Text != "" && !CustomFunction.IsValidIP(ipDHCPSecondaryDNS.Text)))
+				if (!IsBlankOrValidIP(ipDHCPGateway.Text, ipDHCPPrimaryDNS.Text, ipDHCPSecondaryDNS.Text))
 					return Refuse("Please enter a valid gateway and DNS server addresses for the DHCP service.");
 				if (txtDHCPDomainName.Text != "" && !CustomFunction.IsValidDomainName(txtDHCPDomainName.Text))
 					return Refuse("Please enter a valid domain name for the DHCP service.");
