@@ -128,8 +128,8 @@ namespace brameTec
             dnsTable[pID, 2] = "";
             dnsTable[pID, 3] = "";
 
-            // Shifts later rows up one place to keep the table packed. The last row is not
-            // cleared, so after a delete on a full table the final row appears twice.
+            // Shifts later rows up one place to keep the table packed. The last row is then
+            // cleared, or after a delete on a full table the final row would appear twice.
             for (int i = pID; i < Global.MAX_DNS_ENTRIES - 1; i++)
             {
                 dnsTable[i, 0] = dnsTable[i + 1, 0];
@@ -137,6 +137,8 @@ namespace brameTec
                 dnsTable[i, 2] = dnsTable[i + 1, 2];
                 dnsTable[i, 3] = dnsTable[i + 1, 3];
             }
+            for (int j = 0; j < 4; j++)
+                dnsTable[Global.MAX_DNS_ENTRIES - 1, j] = "";
         }
 
         public string GetDNSTableName(int pID)
@@ -192,7 +194,7 @@ namespace brameTec
             mxTable[pID, 2] = "";
             mxTable[pID, 3] = "";
 
-            // Same packing shift as the DNS table, and again the last row keeps its old content.
+            // Same packing shift as the DNS table, and again the last row is cleared after it.
             for (int i = pID; i < Global.MAX_MX_ENTRIES - 1; i++)
             {
                 mxTable[i, 0] = mxTable[i + 1, 0];
@@ -200,6 +202,8 @@ namespace brameTec
                 mxTable[i, 2] = mxTable[i + 1, 2];
                 mxTable[i, 3] = mxTable[i + 1, 3];
             }
+            for (int j = 0; j < 4; j++)
+                mxTable[Global.MAX_MX_ENTRIES - 1, j] = "";
         }
 
         public string GetMXTableDomain(int pID)
@@ -258,10 +262,10 @@ namespace brameTec
         public void QuerySuccessReply(Packet pPacket)
         {
             pPacket.SetPacketFrom(this);
-            pPacket.SourcePort = 53;
-            // Set from the port that was just assigned, so the reply's destination port is 53 as
-            // well, not the querier's original source port.
+            // The querier's source port becomes the reply's destination port before the source
+            // port is set to 53.
             pPacket.DestinationPort = pPacket.SourcePort;
+            pPacket.SourcePort = 53;
             pPacket.DestinationMAC = pPacket.SourceMAC;
             // The querier's address must be copied into the destination before the source fields
             // are overwritten with this server's own IP and MAC on the next lines.
@@ -296,8 +300,8 @@ namespace brameTec
         public void QueryFailReply(Packet pPacket)
         {
             pPacket.SetPacketFrom(this);
-            pPacket.SourcePort = 53;
             pPacket.DestinationPort = pPacket.SourcePort;
+            pPacket.SourcePort = 53;
             pPacket.DestinationMAC = pPacket.SourceMAC;
             pPacket.DestinationIP = pPacket.SourceIP;
             pPacket.SourceIP = IPAddress;
@@ -384,13 +388,12 @@ namespace brameTec
 
         public Packet ResolveEmailAddress(Packet pPacket)
         {
-            // Assumes the address passed IsValidEmailAddress, so a part after '@' exists. The
-            // domain part is not lowered, but the table domain is, so a query domain with capitals
-            // never matches.
+            // Assumes the address passed IsValidEmailAddress, so a part after '@' exists. Both the
+            // domain part and the table domain are lowered for comparison.
             string[] stringFragment = pPacket.DNSQueryName.Split('@');
             for (int i = 0; i < Global.MAX_MX_ENTRIES; i++)
             {
-                if (stringFragment[1] == GetMXTableDomain(i).ToLower())
+                if (stringFragment[1].ToLower() == GetMXTableDomain(i).ToLower())
                 {
                     ActivityLog.AddToLog(ComputerName, "DNS Server successfully resolved email address" + Environment.NewLine +
                                                 pPacket.DNSQueryName + " -> " + GetMXTableHost(i), 5);
@@ -414,8 +417,9 @@ namespace brameTec
                 newDomainName = newDomainName + splitString[i] + ".";
 
             // Drops the trailing dot added by the loop. For a single-label name such as "host" the
-            // loop adds nothing, the string is empty, and Remove(-1, 1) throws.
-            newDomainName = newDomainName.Remove(newDomainName.Length - 1, 1);
+            // loop adds nothing and the domain stays empty.
+            if (newDomainName != "")
+                newDomainName = newDomainName.Remove(newDomainName.Length - 1, 1);
 
             for (int i = 0; i < Global.MAX_DNS_ENTRIES; i++)
             {
@@ -424,9 +428,9 @@ namespace brameTec
                 // ignored and only the first label and the "Host" type are checked.
                 if (newDomainName != zoneName)
                 { //manage sub-domain
-                    // Table names and zones are lowered for comparison, but the type must be
-                    // exactly "Host".
-                    if ((newDomainName == GetDNSTableZone(i).ToLower()) && (GetDNSTableName(i).ToLower() == splitString[0].ToLower()) && (GetDNSTableType(i) == "Host"))
+                    // The query's domain, table names and zones are lowered for comparison, but
+                    // the type must be exactly "Host".
+                    if ((newDomainName.ToLower() == GetDNSTableZone(i).ToLower()) && (GetDNSTableName(i).ToLower() == splitString[0].ToLower()) && (GetDNSTableType(i) == "Host"))
                     {
                         // On success DNSResponseName holds the record's data. CreateDNSQueryReply
                         // later treats a non-empty DNSResponseName as success, so on failure this

@@ -478,6 +478,7 @@ namespace brameTec
 				{
 					this.mnuReplyEmail.Enabled = true;
 					this.mnuForwardEmail.Enabled = true;
+					this.mnuDeleteEmail.Enabled = true;
 					itemSelected = item.Index;
 					originalSMTPMessage = pSMTPClient.Mailbox.GetEmailReceived(itemSelected);
 				}
@@ -485,6 +486,7 @@ namespace brameTec
 				{
 					this.mnuReplyEmail.Enabled = false;
 					this.mnuForwardEmail.Enabled = false;
+					this.mnuDeleteEmail.Enabled = false;
 				}
 			}
 			else

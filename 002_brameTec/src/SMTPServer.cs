@@ -138,9 +138,9 @@ namespace brameTec
                         else
                             ActivityLog.AddToLog(this.ComputerName, "SMTP Message failed to send to  " + emailAddress, TraceType.APP);
                     }
-                    else
+                    else if (emailAddress == "")
                     {
-                        //break out from here, recipient is not in the mailbox table
+                        //break out from here, end of the recipient list
                         break;
                     }
                 }
@@ -153,9 +153,9 @@ namespace brameTec
                         if (this.SaveToMailbox(this.mailboxList, emailAddress, this.pSMTPMessage))
                             ActivityLog.AddToLog(this.ComputerName, "SMTP Message successfully sent to " + emailAddress, TraceType.APP);
                     }
-                    else
+                    else if (emailAddress == "")
                     {
-                        //break out from here, recipient is not in the mailbox table
+                        //break out from here, end of the recipient list
                         break;
                     }
                 }
@@ -168,9 +168,9 @@ namespace brameTec
                         if (this.SaveToMailbox(this.mailboxList, emailAddress, this.pSMTPMessage))
                             ActivityLog.AddToLog(this.ComputerName, "SMTP Message successfully sent to " + emailAddress, TraceType.APP);
                     }
-                    else
+                    else if (emailAddress == "")
                     {
-                        //break out from here, recipient is not in the mailbox table
+                        //break out from here, end of the recipient list
                         break;
                     }
                 }
@@ -192,7 +192,7 @@ namespace brameTec
                             for (int j = 1; j < Global.MAX_RECIPIENT_ADDRESSES + 1 && multipleCopies[i, j] != ""; j++)
                             {
                                 emailAddress = multipleCopies[i, j];
-                                if (this.SaveToMailbox(this.mailboxList, emailAddress, this.pSMTPMessage))
+                                if (this.SaveToMailbox(this.mailboxList, emailAddress, smtpMessage))
                                     ActivityLog.AddToLog(this.ComputerName, "SMTP Message successfully sent to " + emailAddress, TraceType.APP);
                                 else
                                     ActivityLog.AddToLog(this.ComputerName, "SMTP Message failed to send to  " + emailAddress, TraceType.APP);
@@ -379,7 +379,7 @@ namespace brameTec
                 if (CustomFunction.IsValidEmailAddress(emailAddress))
                 {
                     if (emailAddress != "")
-                        recipients[i] = emailAddress;
+                        recipients[Array.IndexOf(recipients, "")] = emailAddress;
                 }
             }
 

@@ -288,7 +288,12 @@ namespace Tests
 				Assert.Equal(new string[] { "alice@normeren.invalid / Lunch" }, Rows(lBob));
 				Assert.Equal("Lunch", Global.oSMTPServer[0].GetMailbox(2).GetEmailReceived(0).SubjectHeader);
 
+				// A right-click below the rows leaves nothing to delete.
+				ListView lList = (ListView)Simulator.Field(lBob, "lvInboxTable");
+				Simulator.Call(lBob, "lvInboxTable_MouseDown", lList, new MouseEventArgs(MouseButtons.Right, 1, 5, lList.Height - 5, 0));
+				Assert.False(((MenuItem)Simulator.Field(lBob, "mnuDeleteEmail")).Enabled);
 				RightClick(lBob, 0);
+				Assert.True(((MenuItem)Simulator.Field(lBob, "mnuDeleteEmail")).Enabled);
 				Send(lBob, "mnuReplyEmail_Click", null, null, null);
 				string lForwarded = Send(lBob, "mnuForwardEmail_Click", "alice@normeren.invalid", null, null);
 				Assert.Contains("To: <bob@normeren.invalid>", lForwarded);
@@ -308,13 +313,37 @@ namespace Tests
 				SMTPClient[] lClients = MailNetwork(lSimulator);
 				SMTPInbox lAlice = OpenInbox(lSimulator, lClients[0]);
 
-				Send(lAlice, "mnuNewEmail_Click", "nobody@normeren.invalid", "Hello", "Anyone there?");
+				// The domain is typed with a capital: DNS names the mail server all the same.
+				Send(lAlice, "mnuNewEmail_Click", "nobody@Normeren.invalid", "Hello", "Anyone there?");
 				Assert.Equal(new string[] { "mail-daemon@normeren / Delivery Status Notification (Failure)" }, Rows(lAlice));
 				Assert.Contains("[SMTPServer0] Sending REPLY CODE 550", ActivityWindow());
 
 				// No server has the client's domain: the inbox looks through every server slot.
 				lClients[1].DomainName = "elsewhere";
 				Assert.Empty(Rows(OpenInbox(lSimulator, lClients[1])));
+			}
+		}
+
+		/// <summary>
+		/// A bad address ahead of bob's: one the server lacks, one of a domain whose mail host DNS
+		/// can't find (its bounce comes back before bob's copy is filed), and a malformed one.
+		/// </summary>
+		[Fact]
+		public void AKnownRecipientGetsTheMailWhateverAddressComesBeforeIt()
+		{
+			using (Simulator lSimulator = new Simulator())
+			{
+				SMTPClient[] lClients = MailNetwork(lSimulator);
+				SMTPInbox lAlice = OpenInbox(lSimulator, lClients[0]);
+				SMTPInbox lBob = OpenInbox(lSimulator, lClients[1]);
+				// A bare host name, as a lab file may hold it.
+				Global.oDNSServer[0].AddMXTableEntry("elsewhere.invalid", "MX", "10", "mail");
+
+				Send(lAlice, "mnuNewEmail_Click", "nobody@normeren.invalid, bob@normeren.invalid", "One", "1");
+				Send(lAlice, "mnuNewEmail_Click", "nobody@elsewhere.invalid, bob@normeren.invalid", "Two", "2");
+				Send(lAlice, "mnuNewEmail_Click", "nobody, bob@normeren.invalid", "Three", "3");
+				Assert.Equal(new string[] { "alice@normeren.invalid / One", "alice@normeren.invalid / Two", "alice@normeren.invalid / Three" }, Rows(lBob));
+				Assert.Equal(2, Rows(lAlice).Length);
 			}
 		}
 
@@ -326,6 +355,11 @@ namespace Tests
 				HTTPServer lWebServer = lSimulator.Add("HTTPServer", Global.oHTTPServer);
 				HTTPIntermediaryProxy lProxy = lSimulator.Add("ProxyServer", Global.oHTTPIntermediaryProxy);
 				SMTPServer lMailServer = lSimulator.Add("SMTPServer", Global.oSMTPServer);
+				DNSServer lDNSServer = lSimulator.Add("DNSServer", Global.oDNSServer);
+				for (int i = 0; i < Global.MAX_DNS_ENTRIES; i++)
+					lDNSServer.AddDNSTableEntry("www" + i, "Host", "192.168.1." + i, "normeren.invalid");
+				for (int i = 0; i < Global.MAX_MX_ENTRIES; i++)
+					lDNSServer.AddMXTableEntry("d" + i + ".invalid", "MX", "10", "mail.d" + i + ".invalid");
 				for (int i = 0; i < Global.MAX_WEBSITES_ENTRIES; i++)
 					lWebServer.AddWebsitesTableEntry("site" + i, "html", "www" + i + ".normeren.invalid");
 				for (int i = 0; i < Global.MAX_CACHE_ENTRIES; i++)
@@ -336,12 +370,16 @@ namespace Tests
 				lWebServer.DeleteWebsiteTableEntry(0);
 				lProxy.DeleteCacheTableEntry(0);
 				lMailServer.DeleteMailboxTableEntry(0);
+				lDNSServer.DeleteDNSTableEntry(0);
+				lDNSServer.DeleteMXTableEntry(0);
 
 				Assert.Equal("", lWebServer.GetWebsitesTableName(Global.MAX_WEBSITES_ENTRIES - 1));
 				Assert.Equal("", lProxy.GetCacheTableType(Global.MAX_CACHE_ENTRIES - 1));
 				Assert.Equal("www" + (Global.MAX_CACHE_ENTRIES - 1) + ".normeren.invalid", lProxy.GetCacheTableData(Global.MAX_CACHE_ENTRIES - 2));
 				Assert.Equal("", lMailServer.GetMailboxTableName(Global.MAX_MAILBOX_ENTRIES - 1));
 				Assert.Equal("user1", lMailServer.GetMailboxTableName(0));
+				Assert.Equal("", lDNSServer.GetDNSTableName(Global.MAX_DNS_ENTRIES - 1));
+				Assert.Equal("", lDNSServer.GetMXTableDomain(Global.MAX_MX_ENTRIES - 1));
 			}
 		}
 
