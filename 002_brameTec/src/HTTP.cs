@@ -202,7 +202,8 @@ namespace brameTec
 			// end counts only this request.
 			Global.numberOfHops = 0;
 
-			URL = URLString.Remove(0, 7);
+			// The scheme, when there is one, is dropped from the name of the site.
+			URL = (URLString.IndexOf("://") != -1) ? URLString.Substring(URLString.IndexOf("://") + 3) : URLString;
 
 			// CHECK FOR PROXY SERVER
 			if(SendProxyCheck(oComputer.CableID))
@@ -282,7 +283,9 @@ namespace brameTec
 			pageSource = pageLoaded;
 			
 			htmlEditor1.LoadHtml(pageLoaded);
-			statusBar.Text = "Done";
+			// An error page keeps the error text that its branch put in the status bar.
+			if(pageLoaded != LoadNotFoundWebsite() && pageLoaded != LoadErrorWebsite())
+				statusBar.Text = "Done";
 
 			ActivityLog.AddToLog(oComputer.ComputerName, "Number of hops between HTTP components = " + Global.numberOfHops, 10);
 		}
@@ -309,9 +312,9 @@ namespace brameTec
 			int				fromNodeId = 0;
 			int				toNodeId = 0;
 		
-			// Only HostPC and WirelessWS devices can find a proxy. Any other device type returns
-			// false and goes on to the TCP path.
-			if(oComputer.DeviceType == "HostPC")
+			// Only HostPC and WirelessWS devices can find a proxy. Any other device type, or a
+			// HostPC with no cable, returns false and goes on to the TCP path.
+			if(oComputer.DeviceType == "HostPC" && pSourceCable != -1)
 			{
 				toNodeType = Global.oCable[oComputer.CableID].NodeToType;
 				fromNodeType = Global.oCable[oComputer.CableID].NodeFromType;
@@ -411,8 +414,6 @@ namespace brameTec
 						return status;
 					}
 				}
-					
-				ActivityLog.AddToLog(oComputer.ComputerName, "TCP Persistent Connection closed", 9);
 			}
 
 			return 400;
@@ -451,6 +452,9 @@ namespace brameTec
 			Stream			RSStream;
 			byte[]			readBuffer = new byte[255];
 			int				count;
+			// The decoder keeps the bytes of a character that a read splits until the next read.
+			Decoder			lDecoder = Encoding.UTF8.GetDecoder();
+			char[]			lChars = new char[Encoding.UTF8.GetMaxCharCount(readBuffer.Length)];
 
 			try
 			{
@@ -474,12 +478,14 @@ namespace brameTec
 				// For an HTTP error, the page becomes only the numeric status and its description,
 				// for example "404 Not Found ". When there is no HTTP response, such as a host
 				// that does not resolve, the inner catch returns the default page instead.
-				WebException we = (WebException) e;
-				HttpWebResponse errorResponse = (HttpWebResponse) we.Response;
+				// An address that is no http URL throws no WebException and has no response either.
+				WebException we = e as WebException;
+				HttpWebResponse errorResponse = (we != null) ? (HttpWebResponse) we.Response : null;
 				try
 				{
 					webPage = ((int)errorResponse.StatusCode).ToString() + " ";
 					webPage += errorResponse.StatusDescription.ToString() + " ";
+					errorResponse.Close();
 
 					return webPage;
 				}
@@ -503,8 +509,9 @@ namespace brameTec
 					break;
 				}
 
-				webPage += Encoding.UTF8.GetString(readBuffer, 0, count);
+				webPage += new string(lChars, 0, lDecoder.GetChars(readBuffer, 0, count, lChars, 0));
 			}
+			webResponse.Close();
 
 			return webPage;
 		}

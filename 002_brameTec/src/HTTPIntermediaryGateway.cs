@@ -43,14 +43,15 @@ namespace brameTec
 
             // Kept so ProcessGetRequest can pass the original client on to the server.
             oComputer = pComputer;
+            // Only a server's reply to this request is kept: a cache hit or no origin server leaves none.
+            responseMessage = "";
 
             if (EnableCache)
             {
-                // The full table is scanned, including free rows. A URL of "" therefore matches an
-                // empty row and counts as a hit.
+                // The full table is scanned; free rows, whose type is "", never count as a hit.
                 for (int i = 0; i < Global.MAX_CACHE_ENTRIES; i++)
                 {
-                    if (URL == GetCacheTableData(i))
+                    if (GetCacheTableType(i) != "" && URL == GetCacheTableData(i))
                     {
                         ActivityLog.AddToLog(this.ComputerName, "Successfully found cached website " + System.Environment.NewLine + "Sending Response Code: 200 OK", (int)ActivityLog.LogType.LOGTYPE_NETWORKLAYER_HTTP);
                         ActivityLog.AddToLog(this.ComputerName, "Sending requested content...", (int)ActivityLog.LogType.LOGTYPE_NETWORKLAYER_HTTP);
@@ -221,12 +222,12 @@ namespace brameTec
         /// </summary>
         public override void ProcessTCPConnection(Packet pPacket, int pSourceCable)
         {
-            if ((pPacket.DestinationMAC == this.MACAddress && pPacket.DestinationIP == this.IPAddress) || pPacket.DestinationIP == this.OriginServerIP)
+            if ((pPacket.DestinationMAC == this.MACAddress && pPacket.DestinationIP == this.IPAddress) || pPacket.DestinationIP == this.OriginServerIP || pSourceCable == -1)
             {
                
 
-                // This repeats the outer test, so it is always true here. The else branch that
-                // sends packets never runs.
+                // A connection that this device starts to another address goes to the else
+                // branch, which sends it.
                 if ((pPacket.DestinationMAC == this.MACAddress && pPacket.DestinationIP == this.IPAddress) || pPacket.DestinationIP == this.OriginServerIP)
                 {
 

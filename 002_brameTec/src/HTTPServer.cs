@@ -134,8 +134,9 @@ namespace brameTec
         {
             for (int i = 0; i < Global.MAX_WEBSITES_ENTRIES; i++)
             {
-                // Compares against the Data column, not the name, and the first matching row wins.
-                if (URL == this.GetWebsitesTableData(i))
+                // Compares against the Data column of used rows, not the name, and the first
+                // matching row wins.
+                if (this.GetWebsitesTableName(i) != "" && URL == this.GetWebsitesTableData(i))
                 {
                     ActivityLog.AddToLog(this.ComputerName, "Requested website found", 10);
                     SendReplyCode(200);
@@ -156,7 +157,6 @@ namespace brameTec
                 case 200:
                     responseMessage = "HTTP/1.1 200 OK" +                                           Environment.NewLine +
                                       "Date: " + DateTime.Now.ToString() +                          Environment.NewLine +
-                                                                                                    Environment.NewLine +
                                                          "Connection: keep alive" +                 Environment.NewLine +
                                                          "Transfer-Encoding: chunked" +             Environment.NewLine +
                                                          "Content-Type: text/html";

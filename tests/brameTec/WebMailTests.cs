@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Text;
 using System.Windows.Forms;
 using brameTec;
@@ -47,12 +48,14 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// A host (192.168.1.1, DNS 192.168.1.10) with its HTTP window opened from its menu.
+		/// A host (192.168.1.1, DNS 192.168.1.10) with its HTTP window opened from its menu; with
+		/// no switch given, the host has no cable.
 		/// </summary>
 		private static HTTP OpenBrowser(Simulator pSimulator, Switch pSwitch)
 		{
 			HostPC lHost = pSimulator.Add("HostPC", Global.oHostPC);
-			pSimulator.Connect(lHost, pSwitch);
+			if (pSwitch != null)
+				pSimulator.Connect(lHost, pSwitch);
 			lHost.SetIPAddress("192.168.1.1", "255.255.255.0");
 			lHost.PrimaryDNS = "192.168.1.10";
 			Simulator.Set(pSimulator.Window, "selectedDevice", lHost);
@@ -111,12 +114,47 @@ namespace Tests
 				string lResponse = View(lBrowser, "mnuViewSource_Click");
 				Assert.StartsWith("HTTP/1.1 200 OK", lResponse);
 				Assert.Equal(1, Count(lResponse, "Content: "));
+				// The only blank line is the one that ends the headers before the content.
+				Assert.Equal(1, Count(lResponse, Environment.NewLine + Environment.NewLine));
 				Assert.Equal(lResponse, View(lBrowser, "mnuViewSource_Click"));
 
 				string lActivity = ActivityWindow();
 				Assert.Contains("[work0] Successfully resolved " + Site, lActivity);
 				Assert.Contains("[HTTPServer0] Requested website found", lActivity);
 				Assert.Contains("[work0] Requested Website received", lActivity);
+
+				// An https address and one without a scheme name the same site; an empty one names none.
+				Assert.Contains("Simulation successfully completed!", Fetch(lBrowser, "https://" + Site));
+				Assert.Contains("Simulation successfully completed!", Fetch(lBrowser, Site));
+				Assert.Contains("Error establishing connection with Server", Fetch(lBrowser, ""));
+			}
+		}
+
+		[Fact]
+		public void TheRealFetchKeepsCharactersWholeAndFreesItsConnection()
+		{
+			using (Simulator lSimulator = new Simulator())
+			using (HttpListener lListener = new HttpListener())
+			{
+				// The page's "é" is split by the window's 255-byte reads.
+				byte[] lPage = Encoding.UTF8.GetBytes(new string('a', 254) + "é");
+				lListener.Prefixes.Add("http://127.0.0.1:18765/");
+				lListener.Start();
+				System.Threading.Tasks.Task.Run(() =>
+				{
+					while (true)
+					{
+						HttpListenerContext lContext = lListener.GetContext();
+						lContext.Response.ContentLength64 = lPage.Length;
+						lContext.Response.OutputStream.Write(lPage, 0, lPage.Length);
+						lContext.Response.Close();
+					}
+				});
+				HTTP lBrowser = OpenBrowser(lSimulator, lSimulator.Add("Switch", Global.oSwitch));
+
+				// More fetches than the two connections that a host may hold open at once.
+				for (int i = 0; i < 3; i++)
+					Assert.Equal(Encoding.UTF8.GetString(lPage), Simulator.Call(lBrowser, "GetHTTPRequest", "http://127.0.0.1:18765/"));
 			}
 		}
 
@@ -159,7 +197,7 @@ namespace Tests
 				Switch lHostSwitch = lSimulator.Add("Switch", Global.oSwitch);
 				Switch lServerSwitch = lSimulator.Add("Switch", Global.oSwitch);
 				lSimulator.Connect(lHostSwitch, lServerSwitch);
-				AddDNSServer(lSimulator, lHostSwitch);
+				AddDNSServer(lSimulator, lHostSwitch).AddDNSTableEntry("shop", "Host", "192.168.1.20", "normeren.invalid");
 				AddWebServer(lSimulator, lServerSwitch);
 				HTTPIntermediaryGateway lGateway = lSimulator.Add("GatewayServer", Global.oHTTPIntermediaryGateway);
 				lSimulator.Connect(lGateway, lServerSwitch);
@@ -174,6 +212,21 @@ namespace Tests
 				Assert.Contains("[work0] TCP Persistent Connection Established with 192.168.1.40 on port 80", lActivity);
 				Assert.Contains("[Gateway0] Forwarding request to HTTP Server...", lActivity);
 				Assert.Contains("[HTTPServer0] Requested website found", lActivity);
+
+				// With caching on, a site answered from the cache shows no reply of the server's
+				// to the site fetched before it, and an empty URL is no cached site.
+				lGateway.EnableCache = true;
+				Fetch(lBrowser, "http://" + Site);
+				Fetch(lBrowser, "http://shop.normeren.invalid");
+				Assert.Contains("Simulation successfully completed!", Fetch(lBrowser, "http://" + Site));
+				Assert.DoesNotContain("404", View(lBrowser, "mnuViewSource_Click"));
+				Assert.Equal(404, lGateway.ProcessRequest("GET", "", lGateway));
+
+				// The gateway itself connects to a host beyond it.
+				Simulator.Set(lSimulator.Window, "selectedDevice", lGateway);
+				Simulator.Call(lSimulator.Window, "mnuCommandPrompt_Click", null, EventArgs.Empty);
+				Simulator.Type(Newest<CommandPrompt>(), "tcpconnection 192.168.1.1");
+				Assert.Contains("[Gateway0] TCP Persistent Connection Established with 192.168.1.1 on port 80", ActivityWindow());
 			}
 		}
 
@@ -183,14 +236,24 @@ namespace Tests
 			using (Simulator lSimulator = new Simulator())
 			{
 				Switch lSwitch = lSimulator.Add("Switch", Global.oSwitch);
-				AddDNSServer(lSimulator, lSwitch).AddDNSTableEntry("shop", "Host", "192.168.1.20", "normeren.invalid");
+				DNSServer lDNS = AddDNSServer(lSimulator, lSwitch);
+				lDNS.AddDNSTableEntry("shop", "Host", "192.168.1.20", "normeren.invalid");
+				// ns names the DNS server, which takes a connection but is no web server.
+				lDNS.AddDNSTableEntry("ns", "Host", "192.168.1.10", "normeren.invalid");
 				AddWebServer(lSimulator, lSwitch);
 				HTTP lBrowser = OpenBrowser(lSimulator, lSwitch);
 
 				Assert.Contains("Status Code 404: Requested URI Not Found", Fetch(lBrowser, "http://shop.normeren.invalid"));
+				Assert.StartsWith("Error Loading HTTP request", ((StatusBar)Simulator.Field(lBrowser, "statusBar")).Text);
 				Assert.StartsWith("HTTP/1.1 404 Not Found", View(lBrowser, "mnuViewSource_Click"));
 				Assert.Contains("Error establishing connection with Server", Fetch(lBrowser, "http://ftp.normeren.invalid"));
-				Assert.Contains("[work0] TCP Connection request failed", ActivityWindow());
+				Assert.Contains("Error establishing connection with Server", Fetch(lBrowser, "http://ns.normeren.invalid"));
+				string lActivity = ActivityWindow();
+				Assert.Contains("[work0] TCP Connection request failed", lActivity);
+				// The connections made, to the web server and to the DNS server, are closed once each.
+				Assert.Equal(2, Count(lActivity, "[work0] TCP Persistent Connection closed"));
+				// A host with an address but no cable gets the connection error too.
+				Assert.Contains("Error establishing connection with Server", Fetch(OpenBrowser(lSimulator, null), "http://" + Site));
 			}
 		}
 
