@@ -42,12 +42,15 @@ namespace brameTec
             Global.numberOfHops += 2;
 
             oComputer = pComputer;
+            // Only this request's reply is kept: no origin server leaves none.
+            responseMessage = "";
 
             if (EnableCache)
             {
                 for (int i = 0; i < Global.MAX_CACHE_ENTRIES; i++)
                 {
-                    if (URL == GetCacheTableData(i))
+                    // Free rows, whose type is "", never count as a hit.
+                    if (GetCacheTableType(i) != "" && URL == GetCacheTableData(i))
                     {
                         // The header text is fixed, apart from the current date.
                         responseMessage = "HTTP/1.1 200 OK" + System.Environment.NewLine + "Date: " + DateTime.Now.ToString() + System.Environment.NewLine + "Location: http://www.yahoo.com.au" + System.Environment.NewLine + "Connection: keep alive" + System.Environment.NewLine + "Transfer-Encoding: chunked" + System.Environment.NewLine + "Content-Type: text/html";
@@ -116,8 +119,8 @@ namespace brameTec
         }
 
         /// <summary>
-        /// The first gateway takes priority over the HTTP servers. The gateway branch leaves
-        /// responseMessage unchanged. An empty address or no match gives 400.
+        /// The first gateway takes priority over the HTTP servers. Either one's reply becomes
+        /// responseMessage. An empty address or no match gives 400.
         /// </summary>
         private int SendHTTPRequest(string serverIP, string URL)
         {
@@ -130,6 +133,7 @@ namespace brameTec
                     if (serverIP == Global.oHTTPIntermediaryGateway[0].IPAddress)
                     {
                         responseCode = Global.oHTTPIntermediaryGateway[0].ProcessRequest("GET", URL, oComputer);
+                        responseMessage = Global.oHTTPIntermediaryGateway[0].GetResponseMessage();
                         return responseCode;
                     }
                 }

@@ -185,6 +185,11 @@ namespace Tests
 				Assert.Contains("[Proxy0] URL not found in Cache", lActivity);
 				Assert.Contains("[Proxy0] Successfully found cached website", lActivity);
 				Assert.Equal(1, Count(lActivity, "[HTTPServer0] Requested website found"));
+
+				// A name that no server answers shows no reply of the site's, and an empty URL is no cached site.
+				Fetch(lBrowser, "http://nowhere.normeren.invalid");
+				Assert.DoesNotContain("200 OK", View(lBrowser, "mnuViewSource_Click"));
+				Assert.NotEqual(200, lProxy.ProcessRequest("GET", "", lProxy));
 			}
 		}
 
