@@ -6,6 +6,8 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Windows.Forms;
 using Xunit;
 using SyneTopics = syneTix::syneTix.QuizTopicManager;
@@ -15,6 +17,7 @@ using QuizQuestionForm = syneTix::syneTix.QuizQuestionForm;
 using QuizQuestionPreview = syneTix::syneTix.QuizQuestionPreview;
 using SolTopics = solratec::solratec.QuizTopicManager;
 using SolQuestions = solratec::solratec.QuizQuestionManager;
+using SolDataAccess = solratec::solratec.DataAccess;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -37,6 +40,26 @@ namespace Tests
 			Directory.SetCurrentDirectory(previous);
 			Directory.Delete(Path, true);
 		}
+
+		[DllImport("libc")]
+		private static extern int readlink(string path, byte[] buffer, int size);
+
+		/// <summary>How many files this process holds open on the folder's iNetwork.mdb: one for each open connection.</summary>
+		public int OpenConnections()
+		{
+			byte[] buffer = new byte[4096];
+			return Directory.GetFileSystemEntries("/proc/self/fd").Count(f =>
+			{
+				int length = readlink(f, buffer, buffer.Length);
+				return length > 0 && Encoding.UTF8.GetString(buffer, 0, length) == System.IO.Path.Combine(Path, "iNetwork.mdb");
+			});
+		}
+
+		/// <summary>Leaves iNetwork.mdb an empty file, a database without the quiz tables: it opens, and every query and command on it fails.</summary>
+		public void EmptyDatabase()
+		{
+			File.WriteAllText(System.IO.Path.Combine(Path, "iNetwork.mdb"), "");
+		}
 	}
 
 	public class SyneTixTopicTests
@@ -52,12 +75,24 @@ namespace Tests
 				Assert.Equal(2, topics.viewTopic("all").Tables["QuizTopic"].Rows.Count);
 
 				DataRow routing = topics.viewTopic("Routing").Tables["QuizTopic"].Rows[0];
-				topics.editTopic(routing["ID"].ToString(), "Routing tables", "4", "Tables");
+				Assert.True(topics.editTopic(routing["ID"].ToString(), "Routing tables", "4", "Tables"));
 				Assert.Equal("Tables", topics.viewTopic("Routing tables").Tables["QuizTopic"].Rows[0]["Description"]);
 
 				Assert.True(topics.deleteTopic(routing["ID"].ToString()));
 				Assert.Equal("DNS", topics.viewTopic("all").Tables["QuizTopic"].Rows[0]["Title"]);
 				Assert.Single(topics.viewTopic("all").Tables["QuizTopic"].Rows);
+			}
+		}
+
+		[Fact]
+		public void OnADatabaseWithoutItsTablesEditingATopicOrDeletingAQuestionFailsAndLeavesNoConnectionOpen()
+		{
+			using (WorkingFolder folder = new WorkingFolder())
+			{
+				folder.EmptyDatabase();
+				Assert.False(new SyneTopics(folder.Path).editTopic("1", "DNS", "7", "Names"));
+				Assert.ThrowsAny<Exception>(() => new SyneQuestions(folder.Path).deleteQuestion("1"));
+				Assert.Equal(0, folder.OpenConnections());
 			}
 		}
 	}
@@ -69,8 +104,8 @@ namespace Tests
 			return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 		}
 
-		/// <summary>The form's own buttons show a MessageBox on add, edit and delete, so those go through
-		/// QuizQuestionManager as the form calls it; viewing and previewing go through the form.</summary>
+		/// <summary>The form's own buttons show a MessageBox on add, edit and delete, so those mostly go through
+		/// QuizQuestionManager as the form calls it; viewing, previewing and one edit go through the form.</summary>
 		[Fact]
 		public void QuestionsAreAddedViewedPreviewedEditedAndDeleted()
 		{
@@ -100,9 +135,21 @@ namespace Tests
 				QuizQuestionPreview preview = Application.OpenForms.OfType<QuizQuestionPreview>().Single();
 				Assert.Equal("<html><head></head><body><p>Which layer routes?</p></body></html>", preview.Controls.Find("htmlEditor1", true)[0].Text);
 				preview.Close();
+
+				// Sorted on the image column, as a click on the edit grid's header sorts it under .NET (Mono's grid
+				// finds no column to sort by), the question without an image comes first.
+				Field<TabControl>(form, "questionsTabControl").SelectedIndex = 2;
+				DataGrid grid = Field<DataGrid>(form, "editQuestionsGrid");
+				((DataView)((CurrencyManager)form.BindingContext[grid.DataSource, grid.DataMember]).List).Sort = "QuestionImage";
+				grid.CurrentCell = new DataGridCell(1, 0);
+				Assert.Equal("What is shown?", Field<RichTextBox>(form, "editQuestion").Text);
+				Field<RichTextBox>(form, "editQuestion").Text = "What does the picture show?";
+				Simulator.Answer<Form>(box => { });
+				Field<Button>(form, "SubmitChanges").PerformClick();
 				form.Close();
 
 				DataTable table = questions.viewQuestions(topicID).Tables["QuizQuestion"];
+				Assert.Equal(new object[] { "What does the picture show?", "Which layer routes?" }, table.Rows.Cast<DataRow>().Select(r => r["QuestionText"]));
 				string secondID = table.Rows[1]["ID"].ToString();
 				Assert.True(questions.editQuestion(secondID, "Which layer forwards packets?", "router.png", "d"));
 				Assert.True(questions.deleteQuestion(table.Rows[0]["ID"].ToString()));
@@ -122,7 +169,7 @@ namespace Tests
 				SolTopics topics = new SolTopics();
 				Assert.True(topics.addTopic("DNS", "7", "Names"));
 				int topicID = Convert.ToInt32(topics.viewTopic("DNS").Tables["QuizTopic"].Rows[0]["ID"]);
-				topics.editTopic(topicID.ToString(), "DNS and DHCP", "7, 8", "Names and addresses");
+				Assert.True(topics.editTopic(topicID.ToString(), "DNS and DHCP", "7, 8", "Names and addresses"));
 				Assert.Equal("7, 8", topics.viewTopic("all").Tables["QuizTopic"].Rows[0]["RelatedChapters"]);
 
 				SolQuestions questions = new SolQuestions();
@@ -137,6 +184,25 @@ namespace Tests
 				Assert.Empty(topics.viewTopic("all").Tables["QuizTopic"].Rows);
 			}
 		}
+
+		[Fact]
+		public void OnADatabaseWithoutItsTablesEachJobFailsAndLeavesNoConnectionOpen()
+		{
+			using (WorkingFolder folder = new WorkingFolder())
+			{
+				folder.EmptyDatabase();
+				SolTopics topics = new SolTopics();
+				SolQuestions questions = new SolQuestions();
+				Assert.ThrowsAny<Exception>(() => topics.viewTopic("all"));
+				Assert.ThrowsAny<Exception>(() => questions.viewQuestions("1"));
+				Assert.False(topics.addTopic("DNS", "7", "Names"));
+				Assert.False(topics.editTopic("1", "DNS", "7", "Names"));
+				Assert.False(new SolDataAccess().executeCommand("delete from QuizTopic"));
+				Assert.ThrowsAny<Exception>(() => questions.deleteQuestion("1"));
+				Assert.ThrowsAny<Exception>(() => topics.deleteTopic(1));
+				Assert.Equal(0, folder.OpenConnections());
+			}
+		}
 	}
 
 	public class DataAccessTests
@@ -149,6 +215,7 @@ namespace Tests
 				SyneDataAccess db = new SyneDataAccess(folder.Path);
 				Assert.Empty(db.executeQuery("select * from NoSuchTable", "NoSuchTable").Tables);
 				Assert.False(db.executeCommand("insert into NoSuchTable values (1)"));
+				Assert.Equal(0, folder.OpenConnections());
 			}
 		}
 	}

@@ -48,8 +48,14 @@ namespace solratec
             OleDbDataAdapter adapter = new OleDbDataAdapter();
             OleDbCommandBuilder objCommBuilder = new OleDbCommandBuilder(adapter);
             adapter.SelectCommand = command;
-            adapter.Fill(dataSet, tableName);
-            closeConnection(connection);
+            try
+            {
+                adapter.Fill(dataSet, tableName);
+            }
+            finally
+            {
+                closeConnection(connection);
+            }
             return dataSet;
         }
 
@@ -62,8 +68,14 @@ namespace solratec
             OleDbConnection connection = openConnection();
             OleDbCommand command = createCommand(queryString, connection, parameters);
             OleDbDataAdapter adapter = new OleDbDataAdapter(command);
-            adapter.Fill(dataSet, tableName);
-            closeConnection(connection);
+            try
+            {
+                adapter.Fill(dataSet, tableName);
+            }
+            finally
+            {
+                closeConnection(connection);
+            }
             return dataSet;
         }
 
@@ -78,7 +90,6 @@ namespace solratec
             try
             {
                 command.ExecuteNonQuery();
-                closeConnection(objConn);
 
                 return true;
             }
@@ -86,6 +97,10 @@ namespace solratec
             {
                 System.Console.WriteLine(ex);
                 return false;
+            }
+            finally
+            {
+                closeConnection(objConn);
             }
         }
 
@@ -96,7 +111,6 @@ namespace solratec
             try
             {
                 command.ExecuteNonQuery();
-                closeConnection(objConn);
 
                 return true;
             }
@@ -104,6 +118,10 @@ namespace solratec
             {
                 System.Console.WriteLine(ex);
                 return false;
+            }
+            finally
+            {
+                closeConnection(objConn);
             }
         }
 
@@ -191,8 +209,14 @@ namespace solratec
             OleDbConnection conn = objQuery.openConnection();
             OleDbCommand command = new OleDbCommand("delete from QuizQuestion where ID = ?", conn);
             command.Parameters.AddWithValue("?", DataAccess.idParameter(questionID));
-            command.ExecuteNonQuery();
-            objQuery.closeConnection(conn);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                objQuery.closeConnection(conn);
+            }
             return true;
         }
     }
@@ -231,14 +255,14 @@ namespace solratec
                 return false;
         }
         /// <summary>
-        /// The success flag from executeCommand is discarded, so callers cannot tell whether the
-        /// update happened.
+        /// Returns the success flag from executeCommand, so callers can tell whether the update
+        /// ran.
         /// </summary>
-        public void editTopic(string topicID, string newTopic, string newRelatedChapters, string description)
+        public bool editTopic(string topicID, string newTopic, string newRelatedChapters, string description)
         {
             DataAccess objQuery = new DataAccess();
             string strSQL = "update QuizTopic set Title = ?, RelatedChapters = ?, Description = ? where ID = ?";
-            objQuery.executeCommand(strSQL, newTopic, newRelatedChapters, description, DataAccess.idParameter(topicID));
+            return objQuery.executeCommand(strSQL, newTopic, newRelatedChapters, description, DataAccess.idParameter(topicID));
         }
         public void deleteTopic(int topicID)
         {
@@ -247,8 +271,14 @@ namespace solratec
             // topicID is an int, so only its decimal digits and an optional minus sign end up in
             // the SQL text.
             OleDbCommand command = new OleDbCommand("delete from QuizTopic where ID = " + topicID, conn);
-            command.ExecuteNonQuery();
-            objQuery.closeConnection(conn);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                objQuery.closeConnection(conn);
+            }
         }
     }
 }

@@ -365,9 +365,16 @@ namespace brameTec
             try
             {
                 QuizQuestionManager quizQuestionManager = new QuizQuestionManager(this.workingDirectory);
-                this.questions = quizQuestionManager.viewQuestions(table1.Rows[cell.RowNumber][cell.ColumnNumber].ToString());
+                // The grid sorts on a header click, so its row is looked up in the table.
+                int row = table1.Rows.IndexOf(((System.Data.DataRowView)((CurrencyManager)this.BindingContext[quizTopics, "QuizTopic"]).List[cell.RowNumber]).Row);
+                this.questions = quizQuestionManager.viewQuestions(table1.Rows[row][cell.ColumnNumber].ToString());
                 // There is one answer slot per question, indexed like the question rows.
                 this.studentAnswers = new string[questions.Tables["QuizQuestion"].Rows.Count];
+                if (this.studentAnswers.Length == 0)
+                {
+                    MessageBox.Show("This topic has no questions yet. Please choose another topic.", "No Questions", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return;
+                }
 
                 this.pictureBox1.Visible = false;
                 this.quizInstructions.Visible = false;
@@ -380,8 +387,8 @@ namespace brameTec
             }
             catch (IndexOutOfRangeException exception)
             {
-                // If the topic has no questions, Rows[0] in DisplayQuestion throws this exception.
-                // The exception is only written to the console.
+                // If no listed topic is selected (there are none, or the blank new row is), looking
+                // it up in the table throws this exception. The exception is only written to the console.
                 System.Console.WriteLine(exception);
             }
 
@@ -446,7 +453,7 @@ namespace brameTec
             this.radioButtonB.Checked = false;
             this.radioButtonC.Checked = false;
             this.radioButtonD.Checked = false;
-            this.radioButtonD.Checked = false;
+            this.radioButtonE.Checked = false;
 
             if (this.Finish.Visible)
                 this.Finish.Visible = false;
@@ -481,7 +488,10 @@ namespace brameTec
             // The counter goes up at the end of each Finish click, so the window is closed only on
             // the second click, after the results were shown.
             if (this.finishedPageLoad == 1)
+            {
                 this.Close();
+                return;
+            }
             this.groupBox1.Visible = false;
             this.PreviousQuestion.Visible = false;
             //Instantiate a string variable

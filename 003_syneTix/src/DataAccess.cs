@@ -66,10 +66,14 @@ namespace syneTix
                 da.SelectCommand = cmd;
 
                 // insert the returned records into the ds dataset
-                da.Fill(ds, tableName);
-                // The connection is only closed when Fill succeeds; on an exception it is left
-                // open.
-                closeConnection(conn);
+                try
+                {
+                    da.Fill(ds, tableName);
+                }
+                finally
+                {
+                    closeConnection(conn);
+                }
             }
             catch (Exception e)
             {
@@ -86,8 +90,7 @@ namespace syneTix
         }
 
         /// <summary>
-        /// Returns false on any error, after writing it to the console; the connection is then left
-        /// open.
+        /// Returns false on any error, after writing it to the console.
         /// </summary>
         public bool executeCommand(String commandString, params OleDbParameter[] parameters)
         {
@@ -99,13 +102,16 @@ namespace syneTix
             try
             {
                 cmd.ExecuteNonQuery();
-                closeConnection(conn);
                 return true;
             }
             catch (Exception e)
             {
                 Console.WriteLine(e);
                 return false;
+            }
+            finally
+            {
+                closeConnection(conn);
             }
         }
 

@@ -898,6 +898,8 @@ namespace syneTix
 
 			try
 			{
+				// The edit grid sorts on a header click, so its row is looked up in the table.
+				currentRow = questionsDataset.Tables["QuizQuestion"].Rows.IndexOf(((DataRowView)((CurrencyManager)editQuestionsGrid.BindingContext[questionsDataset, "QuizQuestion"]).List[currentRow]).Row);
 				editQuestion.Text = questionsDataset.Tables["QuizQuestion"].Rows[currentRow]["QuestionText"].ToString() ;
 				
 				answerText = questionsDataset.Tables["QuizQuestion"].Rows[currentRow]["AnswerText"].ToString();
@@ -1021,8 +1023,8 @@ namespace syneTix
 			DataSet questionSet = (DataSet)editQuestionsGrid.DataSource;
 			questionTable = questionSet.Tables["QuizQuestion"];
 
-			//the ID cell of the current row; not made the grid's current cell, since that would show the stored question again over the edits
-			DataGridCell CurrentCell = new DataGridCell(editQuestionsGrid.CurrentRowIndex,0);
+			//the ID cell of the current row, looked up in the table since the grid may be sorted; not made the grid's current cell, since that would show the stored question again over the edits
+			DataGridCell CurrentCell = new DataGridCell(questionTable.Rows.IndexOf(((DataRowView)((CurrencyManager)editQuestionsGrid.BindingContext[questionSet, "QuizQuestion"]).List[editQuestionsGrid.CurrentRowIndex]).Row),0);
 
 			// Copies only when the path differs from the stored image's place in the question
 			// images folder. For example, a row storing "cat.jpg" shown as

@@ -80,8 +80,14 @@ namespace syneTix
             OleDbConnection conn = db.openConnection();
             OleDbCommand cmd = new OleDbCommand("delete from QuizQuestion where ID = ?", conn);
             cmd.Parameters.Add(DataAccess.createParameter(questionID));
-            cmd.ExecuteNonQuery();
-            db.closeConnection(conn);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                db.closeConnection(conn);
+            }
 
             return true;
         }

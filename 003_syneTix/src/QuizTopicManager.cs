@@ -46,9 +46,9 @@ namespace syneTix
             return false;
         }
         /// <summary>
-        /// The result of the update is discarded, so a failed edit goes unreported.
+        /// Returns false when the update fails.
         /// </summary>
-        public void editTopic(String topicID, String newTopic, String newRelatedChapters, String description)
+        public bool editTopic(String topicID, String newTopic, String newRelatedChapters, String description)
         {
             DataAccess db = new DataAccess(workingDirectory);
 
@@ -58,7 +58,7 @@ namespace syneTix
                     " where ID = ?";
 
 
-            db.executeCommand(q, DataAccess.createParameter(newTopic), DataAccess.createParameter(newRelatedChapters),
+            return db.executeCommand(q, DataAccess.createParameter(newTopic), DataAccess.createParameter(newRelatedChapters),
                 DataAccess.createParameter(description), DataAccess.createParameter(topicID));
         }
 

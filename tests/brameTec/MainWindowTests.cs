@@ -257,10 +257,26 @@ namespace Tests
 			{
 				try
 				{
+					// Listed before Routing: Switching with one question, and Addressing with none.
+					new SyneTopics(folder.Path).addTopic("Switching", "3", "Switches");
+					new SyneQuestions(folder.Path).addQuestion("1", "Which device forwards frames?", "", "c");
+					new SyneTopics(folder.Path).addTopic("Addressing", "2", "IP addresses");
 					Quiz lQuiz = OpenQuiz(folder);
-					DataTable lTopics = ((DataSet)((DataGrid)Simulator.Field(lQuiz, "QuizTopicsGrid")).DataSource).Tables["QuizTopic"];
-					Assert.Equal("Routing", lTopics.Rows.Cast<DataRow>().Single()["Title"]);
+					DataGrid lGrid = (DataGrid)Simulator.Field(lQuiz, "QuizTopicsGrid");
+					DataTable lTopics = ((DataSet)lGrid.DataSource).Tables["QuizTopic"];
+					Assert.Equal(new object[] { "Switching", "Addressing", "Routing" }, lTopics.Rows.Cast<DataRow>().Select(r => r["Title"]));
 
+					// A click on the title header sorts the rows: Addressing, Routing, Switching. Addressing has no
+					// questions: the quiz says so and stays on the topics.
+					Rectangle lTitle = lGrid.GetCellBounds(0, 1);
+					Simulator.Call(lGrid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, lTitle.X + 5, lTitle.Y - 5, 0));
+					string lMessage = null;
+					Simulator.Answer<Form>(lBox => lMessage = lBox.Text);
+					((Button)Simulator.Field(lQuiz, "StartQuiz")).PerformClick();
+					Assert.True(lGrid.Visible);
+					Assert.Equal("No Questions", lMessage);
+
+					lGrid.CurrentCell = new DataGridCell(1, 0);
 					TakeQuiz(lQuiz, "B", "C");
 					Assert.Contains("You scored 1 out of 2", ((Control)Simulator.Field(lQuiz, "htmlEditor1")).Text);
 					lQuiz.Close();
@@ -286,7 +302,11 @@ namespace Tests
 					TakeQuiz(lQuiz, "B", "A");
 					Assert.False(lQuiz.IsDisposed);
 					Assert.Contains("You scored 2 out of 2", ((Control)Simulator.Field(lQuiz, "htmlEditor1")).Text);
-					lQuiz.Close();
+
+					// A second click on Finish closes the window, its results left as they were.
+					((Button)Simulator.Field(lQuiz, "Finish")).PerformClick();
+					Assert.True(lQuiz.IsDisposed);
+					Assert.Contains("You scored 2 out of 2", ((Control)Simulator.Field(lQuiz, "htmlEditor1")).Text);
 				}
 				finally
 				{
