@@ -148,6 +148,18 @@ namespace Tests
 				Field<Button>(form, "SubmitChanges").PerformClick();
 				form.Close();
 
+				// On a topic with no questions, Submit Changes says so.
+				topics.addTopic("Switching", "3", "Switches");
+				form = new QuizQuestionForm();
+				form.topicID = topics.viewTopic("Switching").Tables["QuizTopic"].Rows[0]["ID"].ToString();
+				form.Show();
+				Field<TabControl>(form, "questionsTabControl").SelectedIndex = 2;
+				string message = null;
+				Simulator.Answer<Form>(box => message = box.Text);
+				Field<Button>(form, "SubmitChanges").PerformClick();
+				Assert.Equal("No Questions to Edit", message);
+				form.Close();
+
 				DataTable table = questions.viewQuestions(topicID).Tables["QuizQuestion"];
 				Assert.Equal(new object[] { "What does the picture show?", "Which layer routes?" }, table.Rows.Cast<DataRow>().Select(r => r["QuestionText"]));
 				string secondID = table.Rows[1]["ID"].ToString();

@@ -1023,6 +1023,13 @@ namespace syneTix
 			DataSet questionSet = (DataSet)editQuestionsGrid.DataSource;
 			questionTable = questionSet.Tables["QuizQuestion"];
 
+			// As in Delete, an empty table has no current row to look up.
+			if(questionTable.Rows.Count == 0)
+			{
+				MessageBox.Show("There are currently no questions to edit", "No Questions to Edit", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
+
 			//the ID cell of the current row, looked up in the table since the grid may be sorted; not made the grid's current cell, since that would show the stored question again over the edits
 			DataGridCell CurrentCell = new DataGridCell(questionTable.Rows.IndexOf(((DataRowView)((CurrencyManager)editQuestionsGrid.BindingContext[questionSet, "QuizQuestion"]).List[editQuestionsGrid.CurrentRowIndex]).Row),0);
 
