@@ -102,6 +102,7 @@ namespace brameTec
             bool inLine = path.IsOutlineVisible(pnt, p);
 
             p.Dispose();
+            path.Dispose();
 
             if (inLine) { return true; } else return false;
         }

@@ -52,8 +52,11 @@ namespace brameTec
             // GDI+ drawing fails while an HDC is held.
             gPanel.ReleaseHdc(hdc);
             gi_g.ReleaseHdc(hdc2);
+            gi_g.Dispose();
             e.Graphics.DrawImage(myimage, 50, 70);
+            myimage.Dispose();
             e.Graphics.DrawString("iNetwork Simulator Network Schematic", fontMain, Brushes.Black, 50, 48);
+            fontMain.Dispose();
         }
 
         [DllImport("gdi32.dll")]

@@ -42,7 +42,8 @@ namespace brameTec
                 // The loop stops only on the exact closing line, so the file must end with
                 // "</NETWORK>". Each section loader consumes lines up to and including its own
                 // closing tag. When it returns, the next line read here is the next section's
-                // opening tag. Lines that match no tag are skipped.
+                // opening tag. Lines that match no tag are skipped. A file that ends before a closing
+                // tag throws EndOfStreamException, reported below as corrupted.
                 while (cLine != "</NETWORK>" )
                 {
                     // The checks are separate ifs rather than else-ifs. Only one can match,
@@ -63,7 +64,7 @@ namespace brameTec
                     if (cLine == "<WIRELESSWS>") LoadWirelessWS(pINS);
                     if (cLine == "<CABLE>") LoadCable();
 
-                    cLine = sr.ReadLine();
+                    cLine = sr.ReadLine() ?? throw new EndOfStreamException();
                 }
                 sr.Close();
             }
@@ -167,7 +168,7 @@ namespace brameTec
                         break;
                 }
 
-                cLine = sr.ReadLine();
+                cLine = sr.ReadLine() ?? throw new EndOfStreamException();
             }
         }
 
@@ -249,7 +250,7 @@ namespace brameTec
                         break;
                 }
 
-                cLine = sr.ReadLine();
+                cLine = sr.ReadLine() ?? throw new EndOfStreamException();
             }
         }
 
@@ -347,7 +348,7 @@ namespace brameTec
                         break;
                 }
 
-                cLine = sr.ReadLine();
+                cLine = sr.ReadLine() ?? throw new EndOfStreamException();
             }
         }
 
@@ -460,7 +461,7 @@ namespace brameTec
                         break;
                 }
 
-                cLine = sr.ReadLine();
+                cLine = sr.ReadLine() ?? throw new EndOfStreamException();
             }
         }
 
@@ -537,7 +538,7 @@ namespace brameTec
                         break;
                 }
 
-                cLine = sr.ReadLine();
+                cLine = sr.ReadLine() ?? throw new EndOfStreamException();
             }
         }
 
@@ -613,7 +614,7 @@ namespace brameTec
                         break;
                 }
 
-                cLine = sr.ReadLine();
+                cLine = sr.ReadLine() ?? throw new EndOfStreamException();
             }
         }
 
@@ -697,7 +698,7 @@ namespace brameTec
                         break;
                 }
 
-                cLine = sr.ReadLine();
+                cLine = sr.ReadLine() ?? throw new EndOfStreamException();
             }
         }
 
@@ -779,7 +780,7 @@ namespace brameTec
                         break;
                 }
 
-                cLine = sr.ReadLine();
+                cLine = sr.ReadLine() ?? throw new EndOfStreamException();
             }
         }
         
@@ -863,13 +864,13 @@ namespace brameTec
                         break;
                 }
 
-                cLine = sr.ReadLine();
+                cLine = sr.ReadLine() ?? throw new EndOfStreamException();
             }
         }
 
         /// <summary>
-        /// Reads one "&lt;SWITCH&gt;" section. Only the port tags 0 to 7 are recognised here, so
-        /// port lines with a higher number fall through the switch and are skipped.
+        /// Reads one "&lt;SWITCH&gt;" section. Port tags from 8 up, written when the advance
+        /// options give a switch more ports, are read by the default case.
         /// </summary>
         private void LoadSwitch(brameTec pINS)
         {
@@ -918,9 +919,14 @@ namespace brameTec
                     case "PORT_7_CABLE_ID":
                         Global.oSwitch[cID].SetCableID(7, System.Convert.ToInt32(sr.ReadLine()));
                         break;
+                    default:
+                        // "PORT_n_CABLE_ID" for n from 8 up: "PORT_" is 5 characters, "_CABLE_ID" 9.
+                        if (cLine.StartsWith("PORT_") && cLine.EndsWith("_CABLE_ID"))
+                            Global.oSwitch[cID].SetCableID(System.Convert.ToInt32(cLine.Substring(5, cLine.Length - 14)), System.Convert.ToInt32(sr.ReadLine()));
+                        break;
                 }
 
-                cLine = sr.ReadLine();
+                cLine = sr.ReadLine() ?? throw new EndOfStreamException();
             }
         }
 
@@ -1001,7 +1007,7 @@ namespace brameTec
                         break;
                 }
 
-                cLine = sr.ReadLine();
+                cLine = sr.ReadLine() ?? throw new EndOfStreamException();
             }
         }
 
@@ -1125,7 +1131,7 @@ namespace brameTec
                         break;
                 }
 
-                cLine = sr.ReadLine();
+                cLine = sr.ReadLine() ?? throw new EndOfStreamException();
             }
         }
 
@@ -1190,7 +1196,7 @@ namespace brameTec
                         break;
                 }
 
-                cLine = sr.ReadLine();
+                cLine = sr.ReadLine() ?? throw new EndOfStreamException();
             }
         }
 
@@ -1236,7 +1242,7 @@ namespace brameTec
                         break;
                 }
 
-                cLine = sr.ReadLine();
+                cLine = sr.ReadLine() ?? throw new EndOfStreamException();
             }
         }
 
@@ -1823,8 +1829,8 @@ namespace brameTec
             sw.WriteLine("DEVICE_POSITION");
             sw.WriteLine(pSwitch.Left + "|" + pSwitch.Top);
 
-            // Every port is written, including ports with no cable. The loader handles only the
-            // port tags 0 to 7.
+            // Every port is written, including ports with no cable. The loader reads each port
+            // tag back, however many ports the advance options give a switch.
             for (int x = 0; x < Global.MAX_SWITCH_PORTS; x++ )
             {
                 sw.WriteLine("PORT_" + x + "_CABLE_ID");
@@ -2100,58 +2106,65 @@ namespace brameTec
             }
 
             // Each matched key reads its value from the next line. Unknown keys fall to the
-            // default case and are skipped, so keys can be in any order.
-            while( cLine != "</OPTIONS>" )
+            // default case and are skipped, so keys can be in any order. A file cut short before
+            // "</OPTIONS>" is read to its end.
+            try
             {
-                switch( cLine )
+                while( cLine != "</OPTIONS>" && cLine != null )
                 {
-                    case "<MAX_HOST_PC>":
-                        // The conversion throws on a non-numeric value, and nothing in this method
-                        // catches it. Options read before that line keep their new values.
-                        Global.MAX_CLIENTS = System.Convert.ToInt32(sr.ReadLine());
-                        break;
-                    case "<MAX_SERVER>":
-                        Global.MAX_SERVER = System.Convert.ToInt32(sr.ReadLine());
-                        break;
-                    case "<MAX_SWITCH>":
-                        Global.MAX_SWITCH = System.Convert.ToInt32(sr.ReadLine());
-                        break;
-                    case "<MAX_ROUTER>":
-                        Global.MAX_ROUTER = System.Convert.ToInt32(sr.ReadLine());
-                        break;
-                    case "<MAX_CABLE>":
-                        Global.MAX_CABLE = System.Convert.ToInt32(sr.ReadLine());
-                        break;
-                    case "<MAX_ARP_ENTRIES>":
-                        Global.MAX_ARP_ENTRIES = System.Convert.ToInt32(sr.ReadLine());
-                        break;
-                    case "<MAX_ROUTE_ENTRIES>":
-                        Global.MAX_ROUTE_ENTRIES = System.Convert.ToInt32(sr.ReadLine());
-                        break;
-                    case "<MAX_SWITCH_MEMORY_ENTRIES>":
-                        Global.MAX_SWITCH_MEMORY_ENTRIES = System.Convert.ToInt32(sr.ReadLine());
-                        break;
-                    case "<COLOUR_TRACE_PATH>":
-                        // The value is the "True" or "False" text written by SaveAdvanceOptions.
-                        Global.COLOUR_TRACE_PATH = System.Convert.ToBoolean(sr.ReadLine());
-                        break;
-                    case "<MAX_SWITCH_PORTS>":
-                        Global.MAX_SWITCH_PORTS = System.Convert.ToInt32(sr.ReadLine());
-                        break;
-                    case "<MAX_RIP_IP>":
-                        Global.MAX_RIP_IP = System.Convert.ToInt32(sr.ReadLine());
-                        break;
-                    case "<MAX_TRACE_HOPS>":
-                        Global.MAX_TRACE_HOPS = System.Convert.ToInt32(sr.ReadLine());
-                        break;
-                    default:
-                        break;
+                    switch( cLine )
+                    {
+                        case "<MAX_HOST_PC>":
+                            // The conversion throws on a non-numeric value, and nothing in this method
+                            // catches it; the finally still closes the file. Options read before that
+                            // line keep their new values.
+                            Global.MAX_CLIENTS = System.Convert.ToInt32(sr.ReadLine());
+                            break;
+                        case "<MAX_SERVER>":
+                            Global.MAX_SERVER = System.Convert.ToInt32(sr.ReadLine());
+                            break;
+                        case "<MAX_SWITCH>":
+                            Global.MAX_SWITCH = System.Convert.ToInt32(sr.ReadLine());
+                            break;
+                        case "<MAX_ROUTER>":
+                            Global.MAX_ROUTER = System.Convert.ToInt32(sr.ReadLine());
+                            break;
+                        case "<MAX_CABLE>":
+                            Global.MAX_CABLE = System.Convert.ToInt32(sr.ReadLine());
+                            break;
+                        case "<MAX_ARP_ENTRIES>":
+                            Global.MAX_ARP_ENTRIES = System.Convert.ToInt32(sr.ReadLine());
+                            break;
+                        case "<MAX_ROUTE_ENTRIES>":
+                            Global.MAX_ROUTE_ENTRIES = System.Convert.ToInt32(sr.ReadLine());
+                            break;
+                        case "<MAX_SWITCH_MEMORY_ENTRIES>":
+                            Global.MAX_SWITCH_MEMORY_ENTRIES = System.Convert.ToInt32(sr.ReadLine());
+                            break;
+                        case "<COLOUR_TRACE_PATH>":
+                            // The value is the "True" or "False" text written by SaveAdvanceOptions.
+                            Global.COLOUR_TRACE_PATH = System.Convert.ToBoolean(sr.ReadLine());
+                            break;
+                        case "<MAX_SWITCH_PORTS>":
+                            Global.MAX_SWITCH_PORTS = System.Convert.ToInt32(sr.ReadLine());
+                            break;
+                        case "<MAX_RIP_IP>":
+                            Global.MAX_RIP_IP = System.Convert.ToInt32(sr.ReadLine());
+                            break;
+                        case "<MAX_TRACE_HOPS>":
+                            Global.MAX_TRACE_HOPS = System.Convert.ToInt32(sr.ReadLine());
+                            break;
+                        default:
+                            break;
+                    }
+
+                    cLine = sr.ReadLine();
                 }
-
-                cLine = sr.ReadLine();
             }
-
-            sr.Close();
+            finally
+            {
+                sr.Close();
+            }
         }
 
         /// <summary>
@@ -2236,7 +2249,7 @@ namespace brameTec
             string line;
             // Reading and testing in one expression means each pass starts on a fresh key line.
             // Every case must consume its value line itself.
-            while ((line = sr.ReadLine()) != "</FIREWALL>")
+            while ((line = sr.ReadLine() ?? throw new EndOfStreamException()) != "</FIREWALL>")
             {
                 switch (line)
                 {

@@ -393,6 +393,7 @@ namespace brameTec
             mnuTurnOffWirelessWS.Enabled = false;
             mnuConfigureWirelessWS.Enabled = false;
             mnuCommandPrompt.Enabled = false;
+            mnuWSHTTPSimulation.Enabled = false;
             mnuViewWirelessNetworks.Enabled = false;
             mnuConfigureWirelesssWSIP.Enabled = false;
             mnuWirelessWSRouting.Enabled = false;
@@ -554,6 +555,7 @@ namespace brameTec
                             RouterInterface frmRouterInterface = new RouterInterface(Global.oRouter[nodeFrom.DeviceID]);
                             frmRouterInterface.ShowDialog();
                             fromRouterPort = frmRouterInterface.RouterPort;
+                            frmRouterInterface.Dispose();
                             frmRouterInterface = null;
                         }
 
@@ -616,6 +618,7 @@ namespace brameTec
                             frmRouterInterface = new RouterInterface(Global.oRouter[selectedDevice.DeviceID]);
                             frmRouterInterface.ShowDialog();
                             toRouterPort = frmRouterInterface.RouterPort;
+                            frmRouterInterface.Dispose();
                             frmRouterInterface = null;
                         }
 

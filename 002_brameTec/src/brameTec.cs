@@ -56,6 +56,14 @@ namespace brameTec
 			for (int i=0; i<Global.MAX_INTERMEDIARY; i++)
 				if(Global.oHTTPIntermediaryGateway[i] != null)
 					RemoveGateway(i);
+			// There is no RemoveTunnel, so a tunnel is removed here as RemoveGateway removes a gateway.
+			for (int i=0; i<Global.MAX_INTERMEDIARY; i++)
+				if(Global.oHTTPIntermediaryTunnel[i] != null) {
+					if (Global.oHTTPIntermediaryTunnel[i].CableConnected())
+						RemoveCable(Global.oHTTPIntermediaryTunnel[i].CableID);
+					pnlMain.Controls.Remove(Global.oHTTPIntermediaryTunnel[i]);
+					Global.oHTTPIntermediaryTunnel[i] = null;
+				}
 			for (int i=0; i<Global.MAX_SWITCH; i++)
 				if(Global.oSwitch[i] != null)
 					RemoveSwitch(i);
@@ -670,12 +678,12 @@ namespace brameTec
 				if(Global.oHTTPIntermediaryProxy[i] == null &&
 					Global.oHTTPIntermediaryGateway[i] == null &&
 					Global.oHTTPIntermediaryTunnel[i] == null) {
-					Global.oHTTPIntermediaryTunnel[i] = new HTTPIntermediaryTunnel(i, 2);
+					Global.oHTTPIntermediaryTunnel[i] = new HTTPIntermediaryTunnel(i, 3);
 					Global.oHTTPIntermediaryTunnel[i].Left = x;
 					Global.oHTTPIntermediaryTunnel[i].Top = y;
 					Global.oHTTPIntermediaryTunnel[i].ComputerName = Global.oHTTPIntermediaryTunnel[i].DeviceType + Global.oHTTPIntermediaryTunnel[i].DeviceID;
 					Global.oHTTPIntermediaryTunnel[i].DomainName = "normeren";
-					Global.oHTTPIntermediaryTunnel[i].MACAddress = CustomFunction.GetUniqueMACAddress("Gateway");
+					Global.oHTTPIntermediaryTunnel[i].MACAddress = CustomFunction.GetUniqueMACAddress("Tunnel");
 					InitialiseHTTPTunnel(i, 3);
 					break;
 				} else {

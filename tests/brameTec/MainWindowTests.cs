@@ -75,6 +75,13 @@ namespace Tests
 				Simulator.Set(lSimulator.Window, "cursorY", 80);
 				Menu(lSimulator, "mnuAddSwitch").PerformClick();
 				Assert.Equal(new Point(120, 80), Assert.IsType<Switch>(Devices(lSimulator).Single()).Location);
+
+				// A tunnel is added as a tunnel, and New clears it with the rest.
+				Simulator.Call(lSimulator.Window, "mnuAddTunnelServer_Click", null, EventArgs.Empty);
+				Assert.Equal((int)Global.IntermediaryType.TUNNEL, Global.oHTTPIntermediaryTunnel[0].IntermediaryType);
+				Simulator.Call(lSimulator.Window, "NewFile");
+				Assert.Empty(Devices(lSimulator));
+				Assert.Null(Global.oHTTPIntermediaryTunnel[0]);
 			}
 		}
 
@@ -152,6 +159,15 @@ namespace Tests
 				Assert.Same(lOnImage, lHost.BackgroundImage);
 				RightClick(lSimulator, lHost);
 				Assert.True(Menu(lSimulator, "mnuConfigureHostpc").Enabled);
+
+				// An addressed wireless workstation's HTTP simulation goes with its power.
+				WirelessWS lWorkstation = lSimulator.Add("WirelessWS", Global.oWirelessWS);
+				lWorkstation.SetIPAddress("192.168.0.20", "255.255.255.0");
+				RightClick(lSimulator, lWorkstation);
+				Assert.True(Menu(lSimulator, "mnuWSHTTPSimulation").Enabled);
+				Menu(lSimulator, "mnuTurnOffWirelessWS").PerformClick();
+				RightClick(lSimulator, lWorkstation);
+				Assert.False(Menu(lSimulator, "mnuWSHTTPSimulation").Enabled);
 			}
 		}
 
@@ -196,6 +212,59 @@ namespace Tests
 		}
 
 		[Fact]
+		public void SwitchGivenMorePortsByTheOptionsKeepsItsCablesOnThemThroughSaveAndOpen()
+		{
+			int lPorts = Global.MAX_SWITCH_PORTS;
+			using (WorkingFolder folder = new WorkingFolder())
+			using (Simulator lSimulator = new Simulator())
+			{
+				try
+				{
+					// What options.cfg sets at the start, before any switch is made.
+					Global.MAX_SWITCH_PORTS = 9;
+					Switch lSwitch = lSimulator.Add("Switch", Global.oSwitch);
+					for (int i = 0; i < 9; i++)
+						lSimulator.Connect(lSimulator.Add("HostPC", Global.oHostPC), lSwitch);
+					int lLastCable = lSwitch.GetCableID(8);
+					new Storage("plan.pla").SaveToFile();
+					Simulator.Call(lSimulator.Window, "NewFile");
+					new Storage("plan.pla").LoadFromFile(lSimulator.Window);
+					Assert.NotEqual(-1, lLastCable);
+					Assert.Equal(lLastCable, Global.oSwitch[lSwitch.DeviceID].GetCableID(8));
+					Simulator.Call(lSimulator.Window, "NewFile");
+				}
+				finally
+				{
+					Global.MAX_SWITCH_PORTS = lPorts;
+				}
+			}
+		}
+
+		[Fact]
+		public void PlanFileCutShortIsReportedAsCorrupted()
+		{
+			using (WorkingFolder folder = new WorkingFolder())
+			using (Simulator lSimulator = new Simulator())
+			{
+				// Cut inside a section, and after it.
+				foreach (string lEnd in new[] { "", "</HOSTPC>\n" })
+				{
+					File.WriteAllText("cut.pla", "<NETWORK>\n<HOSTPC>\nDEVICE_ID\n0\n" + lEnd);
+					Storage lOpen = new Storage("cut.pla");
+					Form lMessage = null;
+					Simulator.Answer<Form>(f => lMessage = f);
+					// A load that waits for the file's end for ever has its file closed after 10 s.
+					bool lWaited = false;
+					using (new System.Threading.Timer(s => { lWaited = true; ((Stream)Simulator.Field(lOpen, "fs")).Close(); }, null, 10000, -1))
+						lOpen.LoadFromFile(lSimulator.Window);
+					Assert.False(lWaited);
+					Assert.NotNull(lMessage);
+					Simulator.Call(lSimulator.Window, "NewFile");
+				}
+			}
+		}
+
+		[Fact]
 		public void ChangedOptionIsSavedToOptionsFileAndReadAtTheNextStart()
 		{
 			int lHops = Global.MAX_TRACE_HOPS;
@@ -213,6 +282,14 @@ namespace Tests
 					// What the main window's constructor does at the next start.
 					new Storage("options.cfg").LoadAdvanceOptions();
 					Assert.Equal(lHops + 5, Global.MAX_TRACE_HOPS);
+
+					// A file cut short is read to its end; one whose value is no number is closed.
+					File.WriteAllText("options.cfg", "<OPTIONS>\n<MAX_TRACE_HOPS>\n12\n");
+					Assert.True(System.Threading.Tasks.Task.Run(() => new Storage("options.cfg").LoadAdvanceOptions()).Wait(10000));
+					Assert.Equal(12, Global.MAX_TRACE_HOPS);
+					File.WriteAllText("options.cfg", "<OPTIONS>\n<MAX_TRACE_HOPS>\ntwelve\n</OPTIONS>\n");
+					Assert.Throws<FormatException>(() => new Storage("options.cfg").LoadAdvanceOptions());
+					new Storage("options.cfg").SaveAdvanceOptions();
 				}
 				finally
 				{

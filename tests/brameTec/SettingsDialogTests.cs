@@ -90,5 +90,21 @@ namespace Tests
 			Assert.Equal("192.168.0.150", Global.oDHCPServer[0].DHCPEndIP);
 			Global.oDHCPServer[0] = null;
 		}
+
+		[Fact]
+		public void AddressBoxWithEditingDisabledIsGreyedButItsPartsCanStillBeFocused()
+		{
+			using (Form form = new Form())
+			{
+				CustomControls.IPTextBox box = new CustomControls.IPTextBox();
+				form.Controls.Add(box);
+				form.Show();
+				box.Text = "192.168.1.5";
+				box.DisableEditing = true;
+				TextBox part = (TextBox)box.Controls.Find("txtIP1", true)[0];
+				Assert.Equal(System.Drawing.Color.LightGray, part.BackColor);
+				Assert.True(part.CanFocus);
+			}
+		}
 	}
 }

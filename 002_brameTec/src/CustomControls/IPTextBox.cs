@@ -263,7 +263,11 @@ namespace CustomControls
 				if (!disableEdit)
 					EnabledColor();
 				else
+				{
 					DisabledColor();
+					// Only the colours change: the parts stay as focusable as Enabled leaves them.
+					pnlIP.Enabled = enabledControl;
+				}
 			}
 		}
 		private void IPTextBox_SizeChanged(object sender, System.EventArgs e)
