@@ -66,9 +66,9 @@ namespace brameTec
 				tbxDOS.AppendText("                                            "+pComputer.SecondaryDNS+System.Environment.NewLine);
 
 			
-			// Lease dates are printed when EnableDNSDHCP is set; this flag is separate from
-			// EnableIPDHCP.
-			if(pComputer.EnableDNSDHCP==true)
+			// Lease dates are printed when the IP address comes from DHCP (EnableIPDHCP), whatever
+			// EnableDNSDHCP says.
+			if(pComputer.EnableIPDHCP==true)
 			{
 				tbxDOS.AppendText("        Lease Obtained. . . . . . . . . . : "+pComputer.DHCPLeaseDate+System.Environment.NewLine);
 				tbxDOS.AppendText("        Lease Expires . . . . . . . . . . : "+pComputer.DHCPExpiryDate+System.Environment.NewLine);

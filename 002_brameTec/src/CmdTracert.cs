@@ -184,7 +184,7 @@ namespace brameTec
 
       // Check to see if there were actually any routers in the route.  If not, skip to request timed out
       if (pPacket.GetTraceReplyCount() == 0
-          && pPacket.GetTraceTableHostName(pPacket.GetTraceTableCount() - 1).Substring(0, 4) == "Rout")
+          && (pPacket.GetTraceTableCount() == 0 || pPacket.GetTraceTableHostName(pPacket.GetTraceTableCount() - 1).StartsWith("Rout")))
       { }
       else
       {

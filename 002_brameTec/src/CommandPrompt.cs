@@ -105,11 +105,11 @@ namespace brameTec
 		} //tbxDOS_MouseDown
 
 		/// <summary>
-		/// Blocking Left and Up keeps the caret at the end of the text, so every typed character
-		/// lands after the prompt and matches what is added to buffer.
+		/// Blocking Left, Up, Home and PageUp keeps the caret at the end of the text, so every typed
+		/// character lands after the prompt and matches what is added to buffer.
 		/// </summary>
 		private void tbxDOS_KeyDown(object sender, KeyEventArgs e){
-			e.Handled = e.KeyCode == Keys.Left || e.KeyCode == Keys.Up;
+			e.Handled = e.KeyCode == Keys.Left || e.KeyCode == Keys.Up || e.KeyCode == Keys.Home || e.KeyCode == Keys.PageUp;
 		} //tbxDOS_KeyDown
 
 		/// <summary>

@@ -107,17 +107,14 @@ namespace brameTec
 
 			sBroadcastIP = "";
 			iOctet = 0;
-			// A result is produced only when the fourth mask octet is between 1 and 254. Masks
-			// ending in 0 or 255 return an empty string, even though a broadcast address exists
-			// for a mask ending in 0.
-			if (Convert.ToInt32(arrSubnetOctet[3]) != 0 && Convert.ToInt32(arrSubnetOctet[3]) != 255)
+			// A mask ending in 255 leaves no host bits, so it returns an empty string.
+			if (Convert.ToInt32(arrSubnetOctet[3]) != 255)
 			{
-				// The host bits of the last octet are the inverse of the mask, so they are added
-				// to the network's last octet. With mask .192 and network .64, that is 63 + 64 =
-				// 127.
-				iOctet = 255 - Convert.ToInt32(arrSubnetOctet[3]);
-				iOctet += Convert.ToInt32(arrNetIDOctet[3]);
-				sBroadcastIP = arrNetIDOctet[0] + "." + arrNetIDOctet[1] + "." + arrNetIDOctet[2] + "." + Convert.ToString(iOctet);
+				// The host bits of each octet are the inverse of the mask, so they are added to
+				// the network's octet. With mask .192 and network .64, that is 63 + 64 = 127.
+				for (iOctet = 0; iOctet < 4; iOctet++)
+					arrNetIDOctet[iOctet] = Convert.ToString(255 - Convert.ToInt32(arrSubnetOctet[iOctet]) + Convert.ToInt32(arrNetIDOctet[iOctet]));
+				sBroadcastIP = arrNetIDOctet[0] + "." + arrNetIDOctet[1] + "." + arrNetIDOctet[2] + "." + arrNetIDOctet[3];
 			}
 
 			return sBroadcastIP;
@@ -287,7 +284,7 @@ namespace brameTec
 			//--get a random number
 			Random rand = new Random();
 			for(int i=0; i<iRandom.Length; i++)
-				iRandom[i] = rand.Next(1, 15);
+				iRandom[i] = rand.Next(0, 16);
 			//--get the first 6 digit of the random mac address
 			if(pNodeType == "HostPC" || pNodeType == "SMTPClient")
 				sGenerateMAC = "0050BA";
@@ -425,6 +422,59 @@ namespace brameTec
 							if(!bUnique)
 								break;
 						}
+					break;
+				//--check 'SMTPClient'
+				case "SMTPClient":
+					for(int i=0; i<Global.MAX_CLIENTS; i++)
+						if(Global.oSMTPClient[i] != null)
+							if(Global.oSMTPClient[i].MACAddress == pMAC)
+							{
+								bUnique = false;
+								break;
+							}
+					break;
+				//--check the intermediaries: they share one prefix, and a tunnel's MAC is asked for as 'Gateway'
+				case "Proxy":
+				case "Gateway":
+				case "Tunnel":
+					for(int i=0; i<Global.MAX_INTERMEDIARY; i++)
+						if((Global.oHTTPIntermediaryProxy[i] != null && Global.oHTTPIntermediaryProxy[i].MACAddress == pMAC) ||
+							(Global.oHTTPIntermediaryGateway[i] != null && Global.oHTTPIntermediaryGateway[i].MACAddress == pMAC) ||
+							(Global.oHTTPIntermediaryTunnel[i] != null && Global.oHTTPIntermediaryTunnel[i].MACAddress == pMAC))
+						{
+							bUnique = false;
+							break;
+						}
+					break;
+				//--check 'Firewall'
+				case "Firewall":
+					for(int i=0; i<Global.MAX_FIREWALL; i++)
+						if(Global.oFirewall[i] != null)
+							if(Global.oFirewall[i].MACAddress == pMAC)
+							{
+								bUnique = false;
+								break;
+							}
+					break;
+				//--check 'WirelessRouter'
+				case "WirelessRouter":
+					for(int i=0; i<Global.MAX_WIRELESSROUTER; i++)
+						if(Global.oWirelessRouter[i] != null)
+							if(Global.oWirelessRouter[i].MACAddress == pMAC)
+							{
+								bUnique = false;
+								break;
+							}
+					break;
+				//--check 'WirelessWS'
+				case "WirelessWS":
+					for(int i=0; i<Global.MAX_WIRELESSWS; i++)
+						if(Global.oWirelessWS[i] != null)
+							if(Global.oWirelessWS[i].MACAddress == pMAC)
+							{
+								bUnique = false;
+								break;
+							}
 					break;
 			}
 

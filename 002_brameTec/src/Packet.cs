@@ -408,12 +408,11 @@ namespace brameTec
         }
 
         /// <summary>
-        /// Counts hops up to the first empty IP. It returns 0 both for an empty table and for a
-        /// completely full one, because count is only set once an empty slot is found.
+        /// Counts hops up to the first empty IP; a full table counts MAX_TRACE_HOPS.
         /// </summary>
         public int GetTraceTableCount()
         {
-            int count = 0;
+            int count = Global.MAX_TRACE_HOPS;
             for (int i = 0; i < Global.MAX_TRACE_HOPS; i++)
                 if (traceTable[i, 0] == "")
                 {
@@ -425,12 +424,12 @@ namespace brameTec
         }
 
         /// <summary>
-        /// Has the same rule as the trace table count: it returns 0 when every reply slot is
-        /// filled.
+        /// Has the same rule as the trace table count: it returns MAX_TRACE_HOPS when every reply
+        /// slot is filled.
         /// </summary>
         public int GetTraceReplyCount()
         {
-            int count = 0;
+            int count = Global.MAX_TRACE_HOPS;
             for (int i = 0; i < Global.MAX_TRACE_HOPS; i++)
                 if (traceReply[i] == "")
                 {

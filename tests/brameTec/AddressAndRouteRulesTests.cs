@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
 using brameTec;
 using Xunit;
 
@@ -19,6 +22,30 @@ namespace Tests
 		public void IPAddressNeedsFourNumbersUpTo255(string pIP, bool pValid)
 		{
 			Assert.Equal(pValid, CustomFunction.IsValidIP(pIP));
+		}
+
+		[Fact]
+		public void NewMACsUseEveryHexDigitAndNoneHeldByADeviceOfTheKindIsUnique()
+		{
+			using (Simulator lSimulator = new Simulator())
+			{
+				// The random part is what follows a host's fixed 00-50-BA-.
+				HashSet<string> lRandomParts = new HashSet<string>();
+				while (lRandomParts.Count < 50)
+					lRandomParts.Add(CustomFunction.GetUniqueMACAddress("HostPC").Substring(9));
+				string lDigits = string.Join("", lRandomParts);
+				Assert.Contains("0", lDigits);
+				Assert.Contains("F", lDigits);
+
+				// A MAC that a device of the kind holds is not unique.
+				MethodInfo lCheck = typeof(CustomFunction).GetMethod("CheckUniqueMAC", BindingFlags.Static | BindingFlags.NonPublic);
+				Func<string, string, bool> lUnique = (pMAC, pKind) => (bool)lCheck.Invoke(null, new object[] { pMAC, pKind });
+				Assert.False(lUnique(lSimulator.Add("SMTPClient", Global.oSMTPClient).MACAddress, "SMTPClient"));
+				Assert.False(lUnique(lSimulator.Add("ProxyServer", Global.oHTTPIntermediaryProxy).MACAddress, "Proxy"));
+				Assert.False(lUnique(lSimulator.Add("Firewall", Global.oFirewall).MACAddress, "Firewall"));
+				Assert.False(lUnique(lSimulator.Add("WirelessRouter", Global.oWirelessRouter).MACAddress, "WirelessRouter"));
+				Assert.False(lUnique(lSimulator.Add("WirelessWS", Global.oWirelessWS).MACAddress, "WirelessWS"));
+			}
 		}
 
 		[Theory]
@@ -75,6 +102,8 @@ namespace Tests
 		{
 			Assert.Equal(pMask, CustomFunction.GetDefaultSubnet(pIP));
 			Assert.Equal(pBroadcast, CustomFunction.CalculateBroadcastIP(CustomFunction.CalculateNetworkID(pIP, pMask)));
+			// Under its classful mask an address's local broadcast is the same.
+			Assert.Equal(pBroadcast, CustomFunction.GetLocalBroadcastIP(pIP, pMask));
 		}
 
 		[Theory]
@@ -113,6 +142,19 @@ namespace Tests
 			ushort lPort;
 			Assert.Equal(pValid, PortNumber.TryParse(pText, out lPort));
 			Assert.Equal(pPort, lPort);
+		}
+
+		[Fact]
+		public void AFullTraceCountsEveryHopAndReply()
+		{
+			Packet lPacket = new Packet();
+			for (int i = 0; i < Global.MAX_TRACE_HOPS; i++)
+			{
+				lPacket.AddToTraceTable("10.0." + i + ".1", "Router" + i);
+				lPacket.AddToTraceReply("Router" + i);
+			}
+			Assert.Equal(Global.MAX_TRACE_HOPS, lPacket.GetTraceTableCount());
+			Assert.Equal(Global.MAX_TRACE_HOPS, lPacket.GetTraceReplyCount());
 		}
 
 		private static Packet Send(Computer pFrom, string pDestinationIP)

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Reflection;
 using System.Text;
+using System.Windows.Forms;
 using brameTec;
 using Xunit;
 
@@ -47,7 +48,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void PingOfAnAddressNobodyHasTimesOut()
+		public void PingAndTracertOfAnAddressNobodyHasTimeOut()
 		{
 			using (Simulator lSimulator = new Simulator())
 			{
@@ -55,10 +56,32 @@ namespace Tests
 				HostPC lHost = AddHost(lSimulator, lSwitch, "192.168.1.1");
 				AddHost(lSimulator, lSwitch, "192.168.1.2");
 
-				string lReply = Simulator.Type(Prompt(lHost), "ping 192.168.1.9");
+				CommandPrompt lPrompt = Prompt(lHost);
+				string lReply = Simulator.Type(lPrompt, "ping 192.168.1.9");
 				Assert.Contains("Request timed out.", lReply);
 				Assert.Contains("Received = 0, Lost = 4", lReply);
 				Assert.DoesNotContain("Reply from", lReply);
+				// The trace meets no router and no host, so every hop times out.
+				lReply = Simulator.Type(lPrompt, "tracert 192.168.1.9");
+				Assert.Contains("  1     *        *        *     Request timed out.", lReply);
+				Assert.Contains(" 10     *        *        *     Request timed out.", lReply);
+			}
+		}
+
+		[Fact]
+		public void HomeLeavesTheCaretAtTheEndOfTheTypedCommand()
+		{
+			using (Simulator lSimulator = new Simulator())
+			{
+				Switch lSwitch = lSimulator.Add("Switch", Global.oSwitch);
+				CommandPrompt lPrompt = Prompt(AddHost(lSimulator, lSwitch, "192.168.1.1"));
+				TextBox lScreen = (TextBox)Field(lPrompt, "tbxDOS");
+				// Keys as the text box receives them: a, Home, b (WM_CHAR, WM_KEYDOWN, WM_CHAR).
+				Call(lScreen, "WndProc", Message.Create(lScreen.Handle, 0x102, (IntPtr)'a', IntPtr.Zero));
+				Call(lScreen, "WndProc", Message.Create(lScreen.Handle, 0x100, (IntPtr)Keys.Home, IntPtr.Zero));
+				Call(lScreen, "WndProc", Message.Create(lScreen.Handle, 0x102, (IntPtr)'b', IntPtr.Zero));
+				Assert.EndsWith("C:\\WINDOWS>ab", lScreen.Text);
+				Assert.Equal("ab", Field(lPrompt, "buffer"));
 			}
 		}
 
@@ -84,6 +107,13 @@ namespace Tests
 				// A host with a fixed address has no DHCP server, and no DNS servers were set.
 				Assert.DoesNotContain("DHCP Server", lReply);
 				Assert.DoesNotContain("DNS Servers", lReply);
+
+				// The lease lines go with an address from DHCP, not with DNS servers from DHCP.
+				lHost.EnableDNSDHCP = true;
+				Assert.DoesNotContain("Lease Obtained", Simulator.Type(lPrompt, "ipconfig /all"));
+				lHost.EnableIPDHCP = true;
+				lHost.EnableDNSDHCP = false;
+				Assert.Contains("Lease Obtained", Simulator.Type(lPrompt, "ipconfig /all"));
 			}
 		}
 
