@@ -281,11 +281,10 @@ namespace brameTec
         {
 			for (int i = 0; i < Global.MAX_DHCP_LEASE_ENTRIES; i++)
 			{
-                // Only three of the four columns are cleared here. The expiry column keeps its
-                // previous value, or null if it was never set.
                 leaseTable[i, 0] = "";
                 leaseTable[i, 1] = "";
                 leaseTable[i, 2] = "";
+                leaseTable[i, 3] = "";
 			}
         }
 

@@ -532,8 +532,8 @@ namespace brameTec
         /// <summary>
         /// Same flow as the other forwarding handlers. Frames for this port's MAC and one of its
         /// IPs are only logged. Others are routed, have their next-hop MAC resolved by ARP, their
-        /// TTL lowered by one, and are sent out. Frames for this port's MAC but another IP are
-        /// neither routed nor logged.
+        /// TTL lowered by one, and are sent out unless it reaches zero. Frames for this port's MAC
+        /// but another IP are neither routed nor logged.
         /// </summary>
         public void ProcessUDPPacket(Packet packet, int sourceCableId)
         {
@@ -562,6 +562,8 @@ namespace brameTec
                     if (this.CheckARPTable(packet, strNetworkID))
                     {
                         packet.TimeToLive = packet.TimeToLive - 1;
+                        if (packet.TimeToLive <= 0)
+                            return;
                         packet.SourceMAC = Port[this.outgoingPort].MACAddress;
                         ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Forwarding TCP packet through port " + (this.outgoingPort + 1) + Environment.NewLine
                                                     + "ICMP Layer" + Environment.NewLine
@@ -614,6 +616,8 @@ namespace brameTec
                     if (this.CheckARPTable(packet, strNetworkID))
                     {
                         packet.TimeToLive = packet.TimeToLive - 1;
+                        if (packet.TimeToLive <= 0)
+                            return;
                         packet.SourceMAC = Port[this.outgoingPort].MACAddress;
                         ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Forwarding UDP packet through port " + (this.outgoingPort + 1) + Environment.NewLine
                                                     + "ICMP Layer" + Environment.NewLine
@@ -669,6 +673,8 @@ namespace brameTec
                     if (this.CheckARPTable(packet, strNetworkID))
                     {
                         packet.TimeToLive = packet.TimeToLive - 1;
+                        if (packet.TimeToLive <= 0)
+                            return;
                         packet.SourceMAC = Port[this.outgoingPort].MACAddress;
                         ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Forwarding ICMP (Destination Unreachable) packet through port " + (this.outgoingPort + 1) + Environment.NewLine
                                                     + "ICMP Layer" + Environment.NewLine
@@ -729,6 +735,8 @@ namespace brameTec
                         if (this.CheckARPTable(pPacket, strNetworkID))
                         {
                             pPacket.TimeToLive = pPacket.TimeToLive - 1;
+                            if (pPacket.TimeToLive <= 0)
+                                return;
                             pPacket.SourceMAC = Port[this.outgoingPort].MACAddress;
                             ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Forwarding ICMP (Tracert) packet through port " + (this.outgoingPort + 1) + Environment.NewLine
                                                         + "ICMP Layer" + Environment.NewLine
@@ -889,6 +897,8 @@ namespace brameTec
                         if (this.CheckARPTable(pPacket, strNetworkID))
                         {
                             pPacket.TimeToLive = pPacket.TimeToLive - 1;
+                            if (pPacket.TimeToLive <= 0)
+                                return;
                             pPacket.SourceMAC = Port[this.outgoingPort].MACAddress;
                             ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Sending TCP request" + Environment.NewLine
                                                         + "Source IP: " + pPacket.SourceIP + Environment.NewLine
@@ -969,9 +979,11 @@ namespace brameTec
                         // check arp table for dstmac address
                         if (this.CheckARPTable(pPacket, strNetworkID))
                         {
-                            // TTL drops by one per router hop. Nothing here stops forwarding when
-                            // it reaches zero.
+                            // TTL drops by one per router hop, and a packet whose TTL runs out is
+                            // not forwarded.
                             pPacket.TimeToLive = pPacket.TimeToLive - 1;
+                            if (pPacket.TimeToLive <= 0)
+                                return;
                             // Only the source MAC is rewritten on forwarding. Source IP stays the
                             // original sender's, and the destination MAC was set by CheckARPTable.
                             pPacket.SourceMAC = Port[this.outgoingPort].MACAddress;
@@ -1127,6 +1139,8 @@ namespace brameTec
                         if (this.CheckARPTable(pPacket, strNetworkID))
                         {
                             pPacket.TimeToLive = pPacket.TimeToLive - 1;
+                            if (pPacket.TimeToLive <= 0)
+                                return;
                             pPacket.SourceMAC = Port[this.outgoingPort].MACAddress;
                             ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Forwarding UDP (DNS) packet through port " + (this.outgoingPort + 1) + Environment.NewLine
                                                         + "DNS Layer" + Environment.NewLine
@@ -1189,14 +1203,16 @@ namespace brameTec
                         pPacket.GatewayIP = "";
 
                     // Interface holds a port IP, not an index. If no port has that IP,
-                    // outgoingPort becomes -1, and any later Port[outgoingPort] access will throw.
+                    // outgoingPort becomes -1, and the route is not used (see the return).
                     this.outgoingPort = this.GetOutgoingPort(RouteTable[i].Interface);
                     blnResult = true;
                     break;
                 }
 
-                // if there are no specific rules, look for any default rules (0.0.0.0)
-                if (RouteTable[i].Destination == "0.0.0.0" && RouteTable[i].Destination == "0.0.0.0")
+                // if there are no specific rules, look for any default rules (0.0.0.0). It is
+                // taken here only when the second pass would look for this same network ID;
+                // otherwise that pass may still find a classful route before the default.
+                if (RouteTable[i].Destination == "0.0.0.0" && strNetworkID == CustomFunction.CalculateNetworkID(pPacket.DestinationIP, CustomFunction.GetDefaultSubnet(pPacket.DestinationIP)))
                 {
                     ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Route found in the routing table" + Environment.NewLine
                                             + RouteTable[i].Destination + " | " + RouteTable[i].Netmask + " | " + RouteTable[i].Gateway + " | " + RouteTable[i].Interface, Global.ACTIVITY_RIP);
@@ -1250,7 +1266,8 @@ namespace brameTec
                 }
             }
 
-            return blnResult;
+            // A route whose interface is no longer the address of a port cannot be used.
+            return blnResult && this.outgoingPort != -1;
         }
 
         public void ProcessDHCPPacket(Packet pPacket, int pSourceCable)

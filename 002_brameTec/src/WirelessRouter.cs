@@ -58,6 +58,7 @@ namespace brameTec
             connectionStatus = "Available";
             SetImage();
             ResetPortInfo();
+            ResetWirelessWSARPTable();
             ResetRoutingTable();
             // The loopback route must be added after ResetRoutingTable, which would otherwise
             // clear it. Slot 0 keeps it ahead of every other entry in CheckRoutingTable.
@@ -165,6 +166,7 @@ namespace brameTec
                 leaseTable[i, 0] = "";
                 leaseTable[i, 1] = "";
                 leaseTable[i, 2] = "";
+                leaseTable[i, 3] = "";
             }
         }
 
@@ -632,13 +634,13 @@ namespace brameTec
 
         /// <summary>
         /// For probes, pID is the index of the station in Global.oWirelessWS, not a cable. An empty
-        /// key means an open network: the response is sent back to that station without checking
-        /// the SSID.
+        /// key is taken only by an open network (no WEP or WPA mode): the response is sent back to
+        /// that station without checking the SSID.
         /// </summary>
         public void CreateProbeResponse(Packet pPacket, int pID, string pNetworkKey)
         {
             string nk = pNetworkKey;
-            if (nk == "")  //wireless connection is Open
+            if (nk == "" && securityMode != "WEP" && securityMode != "WPA")  //wireless connection is Open
             {
                 
                 pPacket.MessageType = 2;
@@ -650,7 +652,7 @@ namespace brameTec
                 pPacket.TimeToLive = 128;
                 Global.oWirelessWS[pID].ReceivePacket(pPacket, "");
             }
-            else if (nk == wepKey || nk == wpaSharedKey)
+            else if (nk != "" && (nk == wepKey || nk == wpaSharedKey))
             {
                 if (ssid == pPacket.SSID)
                 {
@@ -820,15 +822,16 @@ namespace brameTec
                     break;
                 }
                 // The default-route test sits inside the same pass, after the exact-match test for
-                // each slot. The default route in slot MAX_WIRELESSROUTER_PORTS - 1 therefore wins
-                // over any matching network entry stored in a higher slot.
-                if (RouteTable[i].Destination == "0.0.0.0" && RouteTable[i].Netmask == "0.0.0.0")
+                // each slot. The default route in slot MAX_WIRELESSROUTER_PORTS - 1 is therefore
+                // taken only when no slot, higher ones included, holds the destination's network.
+                if (RouteTable[i].Destination == "0.0.0.0" && RouteTable[i].Netmask == "0.0.0.0" && Array.FindIndex(RouteTable, lRoute => lRoute.Destination == dest) == -1)
                 {
                     ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Route found in the routing table" + Environment.NewLine +
                         RouteTable[i].Destination + " | " + RouteTable[i].Netmask + " | " + RouteTable[i].Gateway + " | " + RouteTable[i].Interface, 3);
                     // A default-route hit always sets GatewayIP, even when that gateway is the
-                    // router itself, and it does not update outgoingPort.
+                    // router itself.
                     pPacket.GatewayIP = RouteTable[i].Gateway;
+                    outgoingPort = GetOutgoingPort(RouteTable[i].Interface);
                     routeExist = true;
                     break;
                 }
@@ -944,6 +947,8 @@ namespace brameTec
                         if (CheckARPTable(pPacket, destination))
                         {
                             pPacket.TimeToLive -= 1;
+                            if (pPacket.TimeToLive <= 0)
+                                return;
                             pPacket.SourceMAC = macAddress;
                             ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Sending TCP request" + Environment.NewLine +
                                                 "Source IP: " + pPacket.SourceIP + Environment.NewLine +
@@ -1111,6 +1116,12 @@ namespace brameTec
         /// </summary>
         public void DeliveryPacketToNode(Packet pPacket, int pOutPort)
         {
+            // Port -1 is the air: the packet goes to the connected station holding its destination IP.
+            if (pOutPort == -1)
+            {
+                SendToAllWirelessWS(pPacket, pOutPort);
+                return;
+            }
             if (GetCableID(pOutPort) == -1) return;
             string nodeType = Global.oCable[GetCableID(pOutPort)].NodeToType;
             int nodeID = Global.oCable[GetCableID(pOutPort)].NodeToID;
@@ -1312,11 +1323,15 @@ namespace brameTec
             return -1;
         }
 
+        /// <summary>
+        /// The router's one address serves every port and the air, so a route through it leaves
+        /// by the way the packet came in: its port, or -1 (the air) for a wireless station.
+        /// </summary>
         public int GetOutgoingPort(string pPortIP)
         {
             for (int i = 0; i < Global.MAX_ROUTER_PORTS; i++)
                 if (ipAddress == pPortIP)
-                    return i;
+                    return incommingPort;
             return -1;
         }
 
@@ -1437,6 +1452,7 @@ namespace brameTec
                     leaseTable[i, 0] = "";
                     leaseTable[i, 1] = "";
                     leaseTable[i, 2] = "";
+                    leaseTable[i, 3] = "";
                     return 1;
                 }
             }
@@ -1465,6 +1481,8 @@ namespace brameTec
                     if (CheckARPTable(packet, destination))
                     {
                         packet.TimeToLive -= 1;
+                        if (packet.TimeToLive <= 0)
+                            return;
                         packet.SourceMAC = macAddress;
                         ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Forwarding UDP packet through port " + (outgoingPort + 1) + Environment.NewLine +
                                                 "ICMP Layer" + Environment.NewLine +
@@ -1510,6 +1528,8 @@ namespace brameTec
                     if (CheckARPTable(packet, destination))
                     {
                         packet.TimeToLive -= 1;
+                        if (packet.TimeToLive <= 0)
+                            return;
                         packet.SourceMAC = macAddress;
                         ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Forwarding ICMP (Destination Unreachable) packet through port " + (outgoingPort + 1) + Environment.NewLine +
                                                 "ICMP Layer" + Environment.NewLine +

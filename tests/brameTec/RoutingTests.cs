@@ -69,6 +69,61 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ARouterTakesAKnownNetworkBeforeItsDefaultRouteAndNoRouteThroughAnAddressItNoLongerHas()
+		{
+			using (Simulator lSimulator = new Simulator())
+			{
+				HostPC lFirst = lSimulator.Add("HostPC", Global.oHostPC);
+				HostPC lSecond = lSimulator.Add("HostPC", Global.oHostPC);
+				Router lRouter = AddRouter(lSimulator, 400);
+				lSimulator.Connect(lFirst, lRouter, 0);
+				lSimulator.Connect(lRouter, lSecond, 1);
+				// Port 1's network is known only by its classful ID, port 0 is subnetted, and the
+				// default route leads nowhere.
+				lRouter.SetIPAddress(0, "192.168.1.1", "255.255.255.128");
+				lRouter.SetIPAddress(1, "172.16.0.254", "255.255.0.0");
+				lRouter.AddToRoutingTable("0.0.0.0", "0.0.0.0", "192.168.1.100", "192.168.1.1", 1);
+				lFirst.SetIPAddress("192.168.1.2", "255.255.255.128");
+				lFirst.GatewayAddress = "192.168.1.1";
+				lSecond.SetIPAddress("172.16.5.9", "255.255.0.0");
+				lSecond.GatewayAddress = "172.16.0.254";
+
+				CommandPrompt lPrompt = new CommandPrompt(lFirst);
+				lPrompt.Show();
+				Assert.Contains("Reply from 172.16.5.9", Simulator.Type(lPrompt, "ping 172.16.5.9"));
+				// A route added through port 1's address, which then changes.
+				lRouter.AddToRoutingTable("10.0.0.0", "255.0.0.0", "172.16.5.9", "172.16.0.254", 1);
+				lRouter.SetIPAddress(1, "172.16.0.253", "255.255.0.0");
+				Assert.Contains("Request timed out.", Simulator.Type(lPrompt, "ping 10.0.0.1"));
+				Assert.Contains("[Router 0] Transmission failed!, route not found", ActivityWindow());
+			}
+		}
+
+		[Fact]
+		public void APingForANetworkTwoRoutersSendToEachOtherEndsWhenItsTimeToLiveRunsOut()
+		{
+			using (Simulator lSimulator = new Simulator())
+			{
+				HostPC lHost = lSimulator.Add("HostPC", Global.oHostPC);
+				Router lNear = AddRouter(lSimulator, 100);
+				Router lFar = AddRouter(lSimulator, 300);
+				lSimulator.Connect(lHost, lNear, 0);
+				lSimulator.Connect(lNear, lFar, 1);
+				lNear.SetIPAddress(0, "192.168.1.254", "255.255.255.0");
+				lNear.SetIPAddress(1, "10.0.0.1", "255.0.0.0");
+				lFar.SetIPAddress(1, "10.0.0.2", "255.0.0.0");
+				lNear.AddToRoutingTable("0.0.0.0", "0.0.0.0", "10.0.0.2", "10.0.0.1", 1);
+				lFar.AddToRoutingTable("0.0.0.0", "0.0.0.0", "10.0.0.1", "10.0.0.2", 1);
+				lHost.SetIPAddress("192.168.1.1", "255.255.255.0");
+				lHost.GatewayAddress = "192.168.1.254";
+
+				CommandPrompt lPrompt = new CommandPrompt(lHost);
+				lPrompt.Show();
+				Assert.Contains("Request timed out.", Simulator.Type(lPrompt, "ping 172.16.0.1"));
+			}
+		}
+
+		[Fact]
 		public void RIPRequestsFillTheRoutingTablesOfBothRouters()
 		{
 			using (Simulator lSimulator = new Simulator())

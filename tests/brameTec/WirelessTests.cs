@@ -55,16 +55,33 @@ namespace Tests
 				Assert.Equal("192.168.5.100", station.IPAddress);
 				Assert.Equal(station.MACAddress, router.GetLeaseTableMAC(0));
 				Assert.Equal("192.168.5.100", router.GetWirelessMACTableIP(0));
+				Assert.Equal(station.MACAddress, router.WirelessWSArpTable[0].MACAddress);
 
-				// A ping as the ping command sends it: the ARP and ping replies come back over the air.
-				Packet ping = new Packet(station);
-				ping.PacketType = (int)Global.PacketType.PING;
-				ping.MessageType = 1;
-				ping.SourceIP = station.IPAddress;
-				ping.SourceMAC = station.MACAddress;
-				ping.DestinationIP = "192.168.5.1";
-				ping.TransmitPacket();
-				Assert.True(ping.Success);
+				// A ping, a trace and a TCP connection as the commands send them: the ARP reply and
+				// the router's answers come back over the air.
+				foreach (Global.PacketType lType in new[] { Global.PacketType.PING, Global.PacketType.TRACERT, Global.PacketType.TCP_CONNECTION })
+				{
+					Packet lPacket = new Packet(station);
+					lPacket.PacketType = (int)lType;
+					lPacket.MessageType = 1;
+					lPacket.SourceIP = station.IPAddress;
+					lPacket.SourceMAC = station.MACAddress;
+					lPacket.DestinationIP = "192.168.5.1";
+					lPacket.TransmitPacket();
+					Assert.True(lPacket.Success, lType.ToString());
+				}
+
+				// A network the router knows, here through the station, goes before its default route.
+				router.AddToRoutingTable("0.0.0.0", "0.0.0.0", "192.168.5.254", "192.168.5.1", 1);
+				router.AddToRoutingTable("10.0.0.0", "255.0.0.0", "192.168.5.100", "192.168.5.1", 1);
+				Packet lRouted = new Packet(station);
+				lRouted.PacketType = (int)Global.PacketType.TCP_CONNECTION;
+				lRouted.MessageType = 1;
+				lRouted.SourceIP = station.IPAddress;
+				lRouted.SourceMAC = station.MACAddress;
+				lRouted.DestinationIP = "10.0.0.5";
+				lRouted.TransmitPacket();
+				Assert.Contains("10.0.0.0 | 255.0.0.0 | 192.168.5.100", Simulator.ActivityWindow());
 
 				router.DeviceOn = false;
 				Assert.Equal(-1, station.WirelessRouterConnected());
