@@ -1956,9 +1956,8 @@ namespace brameTec
             sw.WriteLine("CONNECTION_STATUS");
             sw.WriteLine(pWirelessRouter.ConnectionStatus);
 
-            // This scan is bounded by MAX_WIRELESS_ROUTER_ENTRIES rather than MAX_ROUTE_ENTRIES,
-            // so it covers only that many route slots.
-            for (int x = 0; x < Global.MAX_WIRELESS_ROUTER_ENTRIES; x++)
+            // Every route slot is scanned, as the table has MAX_ROUTE_ENTRIES of them.
+            for (int x = 0; x < Global.MAX_ROUTE_ENTRIES; x++)
                 if (pWirelessRouter.RouteTable[x].Destination != string.Empty)
                 {
                     sw.WriteLine("ROUTING_TABLE_ENTRY");

@@ -184,6 +184,8 @@ namespace Tests
 				lSimulator.Connect(lSwitch, lRouter);
 				lHost.SetIPAddress("192.168.1.10", "255.255.255.0");
 				lRouter.SetIPAddress(0, "192.168.1.1", "255.255.255.0");
+				WirelessRouter lWireless = lSimulator.Add("WirelessRouter", Global.oWirelessRouter);
+				lWireless.AddToRoutingTable(Global.MAX_ROUTE_ENTRIES - 1, "10.0.0.0", "255.0.0.0", "192.168.1.1", "192.168.1.2", 1);
 
 				// What SaveFile and OpenFile do with the file the dialog names.
 				Storage lSave = new Storage("plan.pla");
@@ -196,7 +198,8 @@ namespace Tests
 				lOpen.LoadFromFile(lSimulator.Window);
 				lOpen.Dispose();
 
-				Assert.Equal(3, Devices(lSimulator).Length);
+				Assert.Equal(4, Devices(lSimulator).Length);
+				Assert.Equal("10.0.0.0", Global.oWirelessRouter[lWireless.DeviceID].RouteTable[Global.MAX_ROUTE_ENTRIES - 1].Destination);
 				HostPC lOpenedHost = Global.oHostPC[lHost.DeviceID];
 				Assert.Equal("192.168.1.10", lOpenedHost.IPAddress);
 				Assert.Equal(lHost.Location, lOpenedHost.Location);
