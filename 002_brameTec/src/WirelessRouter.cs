@@ -1329,9 +1329,8 @@ namespace brameTec
         /// </summary>
         public int GetOutgoingPort(string pPortIP)
         {
-            for (int i = 0; i < Global.MAX_ROUTER_PORTS; i++)
-                if (ipAddress == pPortIP)
-                    return incommingPort;
+            if (ipAddress == pPortIP)
+                return incommingPort;
             return -1;
         }
 

@@ -885,6 +885,13 @@ namespace syneTix
 			
 		}
 
+		// the edit grid sorts on a header click, so the table row of a grid row is looked up through the grid's own list
+		private int editGridTableRow(int gridRow)
+		{
+			DataSet questionSet = (DataSet)editQuestionsGrid.DataSource;
+			return questionSet.Tables["QuizQuestion"].Rows.IndexOf(((DataRowView)((CurrencyManager)editQuestionsGrid.BindingContext[questionSet, "QuizQuestion"]).List[gridRow]).Row);
+		}
+
 		// displays the components of the selected row of the editquestions tab
 		private void displayEditQuestionComponents()
 		{
@@ -898,8 +905,7 @@ namespace syneTix
 
 			try
 			{
-				// The edit grid sorts on a header click, so its row is looked up in the table.
-				currentRow = questionsDataset.Tables["QuizQuestion"].Rows.IndexOf(((DataRowView)((CurrencyManager)editQuestionsGrid.BindingContext[questionsDataset, "QuizQuestion"]).List[currentRow]).Row);
+				currentRow = editGridTableRow(currentRow);
 				editQuestion.Text = questionsDataset.Tables["QuizQuestion"].Rows[currentRow]["QuestionText"].ToString() ;
 				
 				answerText = questionsDataset.Tables["QuizQuestion"].Rows[currentRow]["AnswerText"].ToString();
@@ -1031,7 +1037,7 @@ namespace syneTix
 			}
 
 			//the ID cell of the current row, looked up in the table since the grid may be sorted; not made the grid's current cell, since that would show the stored question again over the edits
-			DataGridCell CurrentCell = new DataGridCell(questionTable.Rows.IndexOf(((DataRowView)((CurrencyManager)editQuestionsGrid.BindingContext[questionSet, "QuizQuestion"]).List[editQuestionsGrid.CurrentRowIndex]).Row),0);
+			DataGridCell CurrentCell = new DataGridCell(editGridTableRow(editQuestionsGrid.CurrentRowIndex),0);
 
 			// Copies only when the path differs from the stored image's place in the question
 			// images folder. For example, a row storing "cat.jpg" shown as
