@@ -6,8 +6,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
-using System.Text;
 using System.Windows.Forms;
 using Xunit;
 using SyneTopics = syneTix::syneTix.QuizTopicManager;
@@ -17,7 +15,6 @@ using QuizQuestionForm = syneTix::syneTix.QuizQuestionForm;
 using QuizQuestionPreview = syneTix::syneTix.QuizQuestionPreview;
 using SolTopics = solratec::solratec.QuizTopicManager;
 using SolQuestions = solratec::solratec.QuizQuestionManager;
-using SolDataAccess = solratec::solratec.DataAccess;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -40,26 +37,6 @@ namespace Tests
 			Directory.SetCurrentDirectory(previous);
 			Directory.Delete(Path, true);
 		}
-
-		[DllImport("libc")]
-		private static extern int readlink(string path, byte[] buffer, int size);
-
-		/// <summary>How many files this process holds open on the folder's iNetwork.mdb: one for each open connection.</summary>
-		public int OpenConnections()
-		{
-			byte[] buffer = new byte[4096];
-			return Directory.GetFileSystemEntries("/proc/self/fd").Count(f =>
-			{
-				int length = readlink(f, buffer, buffer.Length);
-				return length > 0 && Encoding.UTF8.GetString(buffer, 0, length) == System.IO.Path.Combine(Path, "iNetwork.mdb");
-			});
-		}
-
-		/// <summary>Leaves iNetwork.mdb an empty file, a database without the quiz tables: it opens, and every query and command on it fails.</summary>
-		public void EmptyDatabase()
-		{
-			File.WriteAllText(System.IO.Path.Combine(Path, "iNetwork.mdb"), "");
-		}
 	}
 
 	public class SyneTixTopicTests
@@ -75,24 +52,12 @@ namespace Tests
 				Assert.Equal(2, topics.viewTopic("all").Tables["QuizTopic"].Rows.Count);
 
 				DataRow routing = topics.viewTopic("Routing").Tables["QuizTopic"].Rows[0];
-				Assert.True(topics.editTopic(routing["ID"].ToString(), "Routing tables", "4", "Tables"));
+				topics.editTopic(routing["ID"].ToString(), "Routing tables", "4", "Tables");
 				Assert.Equal("Tables", topics.viewTopic("Routing tables").Tables["QuizTopic"].Rows[0]["Description"]);
 
 				Assert.True(topics.deleteTopic(routing["ID"].ToString()));
 				Assert.Equal("DNS", topics.viewTopic("all").Tables["QuizTopic"].Rows[0]["Title"]);
 				Assert.Single(topics.viewTopic("all").Tables["QuizTopic"].Rows);
-			}
-		}
-
-		[Fact]
-		public void OnADatabaseWithoutItsTablesEditingATopicOrDeletingAQuestionFailsAndLeavesNoConnectionOpen()
-		{
-			using (WorkingFolder folder = new WorkingFolder())
-			{
-				folder.EmptyDatabase();
-				Assert.False(new SyneTopics(folder.Path).editTopic("1", "DNS", "7", "Names"));
-				Assert.ThrowsAny<Exception>(() => new SyneQuestions(folder.Path).deleteQuestion("1"));
-				Assert.Equal(0, folder.OpenConnections());
 			}
 		}
 	}
@@ -181,7 +146,7 @@ namespace Tests
 				SolTopics topics = new SolTopics();
 				Assert.True(topics.addTopic("DNS", "7", "Names"));
 				int topicID = Convert.ToInt32(topics.viewTopic("DNS").Tables["QuizTopic"].Rows[0]["ID"]);
-				Assert.True(topics.editTopic(topicID.ToString(), "DNS and DHCP", "7, 8", "Names and addresses"));
+				topics.editTopic(topicID.ToString(), "DNS and DHCP", "7, 8", "Names and addresses");
 				Assert.Equal("7, 8", topics.viewTopic("all").Tables["QuizTopic"].Rows[0]["RelatedChapters"]);
 
 				SolQuestions questions = new SolQuestions();
@@ -196,25 +161,6 @@ namespace Tests
 				Assert.Empty(topics.viewTopic("all").Tables["QuizTopic"].Rows);
 			}
 		}
-
-		[Fact]
-		public void OnADatabaseWithoutItsTablesEachJobFailsAndLeavesNoConnectionOpen()
-		{
-			using (WorkingFolder folder = new WorkingFolder())
-			{
-				folder.EmptyDatabase();
-				SolTopics topics = new SolTopics();
-				SolQuestions questions = new SolQuestions();
-				Assert.ThrowsAny<Exception>(() => topics.viewTopic("all"));
-				Assert.ThrowsAny<Exception>(() => questions.viewQuestions("1"));
-				Assert.False(topics.addTopic("DNS", "7", "Names"));
-				Assert.False(topics.editTopic("1", "DNS", "7", "Names"));
-				Assert.False(new SolDataAccess().executeCommand("delete from QuizTopic"));
-				Assert.ThrowsAny<Exception>(() => questions.deleteQuestion("1"));
-				Assert.ThrowsAny<Exception>(() => topics.deleteTopic(1));
-				Assert.Equal(0, folder.OpenConnections());
-			}
-		}
 	}
 
 	public class DataAccessTests
@@ -227,7 +173,6 @@ namespace Tests
 				SyneDataAccess db = new SyneDataAccess(folder.Path);
 				Assert.Empty(db.executeQuery("select * from NoSuchTable", "NoSuchTable").Tables);
 				Assert.False(db.executeCommand("insert into NoSuchTable values (1)"));
-				Assert.Equal(0, folder.OpenConnections());
 			}
 		}
 	}

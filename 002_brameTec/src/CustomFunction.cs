@@ -423,59 +423,6 @@ namespace brameTec
 								break;
 						}
 					break;
-				//--check 'SMTPClient'
-				case "SMTPClient":
-					for(int i=0; i<Global.MAX_CLIENTS; i++)
-						if(Global.oSMTPClient[i] != null)
-							if(Global.oSMTPClient[i].MACAddress == pMAC)
-							{
-								bUnique = false;
-								break;
-							}
-					break;
-				//--check the intermediaries: they share one prefix, and a tunnel's MAC is asked for as 'Gateway'
-				case "Proxy":
-				case "Gateway":
-				case "Tunnel":
-					for(int i=0; i<Global.MAX_INTERMEDIARY; i++)
-						if((Global.oHTTPIntermediaryProxy[i] != null && Global.oHTTPIntermediaryProxy[i].MACAddress == pMAC) ||
-							(Global.oHTTPIntermediaryGateway[i] != null && Global.oHTTPIntermediaryGateway[i].MACAddress == pMAC) ||
-							(Global.oHTTPIntermediaryTunnel[i] != null && Global.oHTTPIntermediaryTunnel[i].MACAddress == pMAC))
-						{
-							bUnique = false;
-							break;
-						}
-					break;
-				//--check 'Firewall'
-				case "Firewall":
-					for(int i=0; i<Global.MAX_FIREWALL; i++)
-						if(Global.oFirewall[i] != null)
-							if(Global.oFirewall[i].MACAddress == pMAC)
-							{
-								bUnique = false;
-								break;
-							}
-					break;
-				//--check 'WirelessRouter'
-				case "WirelessRouter":
-					for(int i=0; i<Global.MAX_WIRELESSROUTER; i++)
-						if(Global.oWirelessRouter[i] != null)
-							if(Global.oWirelessRouter[i].MACAddress == pMAC)
-							{
-								bUnique = false;
-								break;
-							}
-					break;
-				//--check 'WirelessWS'
-				case "WirelessWS":
-					for(int i=0; i<Global.MAX_WIRELESSWS; i++)
-						if(Global.oWirelessWS[i] != null)
-							if(Global.oWirelessWS[i].MACAddress == pMAC)
-							{
-								bUnique = false;
-								break;
-							}
-					break;
 			}
 
 			//-----return result

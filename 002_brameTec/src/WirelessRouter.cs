@@ -634,13 +634,13 @@ namespace brameTec
 
         /// <summary>
         /// For probes, pID is the index of the station in Global.oWirelessWS, not a cable. An empty
-        /// key is taken only by an open network (no WEP or WPA mode): the response is sent back to
-        /// that station without checking the SSID.
+        /// key means an open network: the response is sent back to that station without checking
+        /// the SSID.
         /// </summary>
         public void CreateProbeResponse(Packet pPacket, int pID, string pNetworkKey)
         {
             string nk = pNetworkKey;
-            if (nk == "" && securityMode != "WEP" && securityMode != "WPA")  //wireless connection is Open
+            if (nk == "")  //wireless connection is Open
             {
                 
                 pPacket.MessageType = 2;
@@ -652,7 +652,7 @@ namespace brameTec
                 pPacket.TimeToLive = 128;
                 Global.oWirelessWS[pID].ReceivePacket(pPacket, "");
             }
-            else if (nk != "" && (nk == wepKey || nk == wpaSharedKey))
+            else if (nk == wepKey || nk == wpaSharedKey)
             {
                 if (ssid == pPacket.SSID)
                 {

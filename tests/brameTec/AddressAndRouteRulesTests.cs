@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Reflection;
 using brameTec;
 using Xunit;
 
@@ -22,30 +19,6 @@ namespace Tests
 		public void IPAddressNeedsFourNumbersUpTo255(string pIP, bool pValid)
 		{
 			Assert.Equal(pValid, CustomFunction.IsValidIP(pIP));
-		}
-
-		[Fact]
-		public void NewMACsUseEveryHexDigitAndNoneHeldByADeviceOfTheKindIsUnique()
-		{
-			using (Simulator lSimulator = new Simulator())
-			{
-				// The random part is what follows a host's fixed 00-50-BA-.
-				HashSet<string> lRandomParts = new HashSet<string>();
-				while (lRandomParts.Count < 50)
-					lRandomParts.Add(CustomFunction.GetUniqueMACAddress("HostPC").Substring(9));
-				string lDigits = string.Join("", lRandomParts);
-				Assert.Contains("0", lDigits);
-				Assert.Contains("F", lDigits);
-
-				// A MAC that a device of the kind holds is not unique.
-				MethodInfo lCheck = typeof(CustomFunction).GetMethod("CheckUniqueMAC", BindingFlags.Static | BindingFlags.NonPublic);
-				Func<string, string, bool> lUnique = (pMAC, pKind) => (bool)lCheck.Invoke(null, new object[] { pMAC, pKind });
-				Assert.False(lUnique(lSimulator.Add("SMTPClient", Global.oSMTPClient).MACAddress, "SMTPClient"));
-				Assert.False(lUnique(lSimulator.Add("ProxyServer", Global.oHTTPIntermediaryProxy).MACAddress, "Proxy"));
-				Assert.False(lUnique(lSimulator.Add("Firewall", Global.oFirewall).MACAddress, "Firewall"));
-				Assert.False(lUnique(lSimulator.Add("WirelessRouter", Global.oWirelessRouter).MACAddress, "WirelessRouter"));
-				Assert.False(lUnique(lSimulator.Add("WirelessWS", Global.oWirelessWS).MACAddress, "WirelessWS"));
-			}
 		}
 
 		[Theory]

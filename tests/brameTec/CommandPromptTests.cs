@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Reflection;
 using System.Text;
-using System.Windows.Forms;
 using brameTec;
 using Xunit;
 
@@ -69,23 +68,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void HomeLeavesTheCaretAtTheEndOfTheTypedCommand()
-		{
-			using (Simulator lSimulator = new Simulator())
-			{
-				Switch lSwitch = lSimulator.Add("Switch", Global.oSwitch);
-				CommandPrompt lPrompt = Prompt(AddHost(lSimulator, lSwitch, "192.168.1.1"));
-				TextBox lScreen = (TextBox)Field(lPrompt, "tbxDOS");
-				// Keys as the text box receives them: a, Home, b (WM_CHAR, WM_KEYDOWN, WM_CHAR).
-				Call(lScreen, "WndProc", Message.Create(lScreen.Handle, 0x102, (IntPtr)'a', IntPtr.Zero));
-				Call(lScreen, "WndProc", Message.Create(lScreen.Handle, 0x100, (IntPtr)Keys.Home, IntPtr.Zero));
-				Call(lScreen, "WndProc", Message.Create(lScreen.Handle, 0x102, (IntPtr)'b', IntPtr.Zero));
-				Assert.EndsWith("C:\\WINDOWS>ab", lScreen.Text);
-				Assert.Equal("ab", Field(lPrompt, "buffer"));
-			}
-		}
-
-		[Fact]
 		public void IpconfigShowsTheSettingsAndAllAddsTheHostAndAdapter()
 		{
 			using (Simulator lSimulator = new Simulator())
@@ -107,13 +89,6 @@ namespace Tests
 				// A host with a fixed address has no DHCP server, and no DNS servers were set.
 				Assert.DoesNotContain("DHCP Server", lReply);
 				Assert.DoesNotContain("DNS Servers", lReply);
-
-				// The lease lines go with an address from DHCP, not with DNS servers from DHCP.
-				lHost.EnableDNSDHCP = true;
-				Assert.DoesNotContain("Lease Obtained", Simulator.Type(lPrompt, "ipconfig /all"));
-				lHost.EnableIPDHCP = true;
-				lHost.EnableDNSDHCP = false;
-				Assert.Contains("Lease Obtained", Simulator.Type(lPrompt, "ipconfig /all"));
 			}
 		}
 

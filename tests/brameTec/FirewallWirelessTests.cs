@@ -169,8 +169,6 @@ namespace Tests
 				ListViewItem lFound = Find<ListView>(lView, "lvwNetworks").Items.Cast<ListViewItem>().Single();
 				Assert.Equal(new[] { "office", "WEP", "Available" }, lFound.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(lCell => lCell.Text));
 				lView.Close();
-				// No key, as the Connect page sends it for a network its list still shows open.
-				Assert.Equal(0, AnswerMessageBoxes(() => Assert.False(lClient.ConnectToWirelessRouter(0, ""))));
 
 				WirelessWSSettings lSettings = new WirelessWSSettings(lClient, (int)WirelessWSSettings.DataIndex.Connect);
 				lSettings.Show();

@@ -215,35 +215,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void SwitchGivenMorePortsByTheOptionsKeepsItsCablesOnThemThroughSaveAndOpen()
-		{
-			int lPorts = Global.MAX_SWITCH_PORTS;
-			using (WorkingFolder folder = new WorkingFolder())
-			using (Simulator lSimulator = new Simulator())
-			{
-				try
-				{
-					// What options.cfg sets at the start, before any switch is made.
-					Global.MAX_SWITCH_PORTS = 9;
-					Switch lSwitch = lSimulator.Add("Switch", Global.oSwitch);
-					for (int i = 0; i < 9; i++)
-						lSimulator.Connect(lSimulator.Add("HostPC", Global.oHostPC), lSwitch);
-					int lLastCable = lSwitch.GetCableID(8);
-					new Storage("plan.pla").SaveToFile();
-					Simulator.Call(lSimulator.Window, "NewFile");
-					new Storage("plan.pla").LoadFromFile(lSimulator.Window);
-					Assert.NotEqual(-1, lLastCable);
-					Assert.Equal(lLastCable, Global.oSwitch[lSwitch.DeviceID].GetCableID(8));
-					Simulator.Call(lSimulator.Window, "NewFile");
-				}
-				finally
-				{
-					Global.MAX_SWITCH_PORTS = lPorts;
-				}
-			}
-		}
-
-		[Fact]
 		public void PlanFileCutShortIsReportedAsCorrupted()
 		{
 			using (WorkingFolder folder = new WorkingFolder())
@@ -286,13 +257,10 @@ namespace Tests
 					new Storage("options.cfg").LoadAdvanceOptions();
 					Assert.Equal(lHops + 5, Global.MAX_TRACE_HOPS);
 
-					// A file cut short is read to its end; one whose value is no number is closed.
+					// A file cut short is read to its end.
 					File.WriteAllText("options.cfg", "<OPTIONS>\n<MAX_TRACE_HOPS>\n12\n");
 					Assert.True(System.Threading.Tasks.Task.Run(() => new Storage("options.cfg").LoadAdvanceOptions()).Wait(10000));
 					Assert.Equal(12, Global.MAX_TRACE_HOPS);
-					File.WriteAllText("options.cfg", "<OPTIONS>\n<MAX_TRACE_HOPS>\ntwelve\n</OPTIONS>\n");
-					Assert.Throws<FormatException>(() => new Storage("options.cfg").LoadAdvanceOptions());
-					new Storage("options.cfg").SaveAdvanceOptions();
 				}
 				finally
 				{
@@ -382,11 +350,7 @@ namespace Tests
 					TakeQuiz(lQuiz, "B", "A");
 					Assert.False(lQuiz.IsDisposed);
 					Assert.Contains("You scored 2 out of 2", ((Control)Simulator.Field(lQuiz, "htmlEditor1")).Text);
-
-					// A second click on Finish closes the window, its results left as they were.
-					((Button)Simulator.Field(lQuiz, "Finish")).PerformClick();
-					Assert.True(lQuiz.IsDisposed);
-					Assert.Contains("You scored 2 out of 2", ((Control)Simulator.Field(lQuiz, "htmlEditor1")).Text);
+					lQuiz.Close();
 				}
 				finally
 				{

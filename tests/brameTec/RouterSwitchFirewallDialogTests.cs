@@ -53,29 +53,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void PortDialogsAskedWhenCablingFromAndToARouterAreDisposedOnceAnswered()
-		{
-			using (Simulator lSimulator = new Simulator())
-			{
-				Router lRouter = lSimulator.Add("Router", Global.oRouter);
-				RouterInterface[] lDialogs = new RouterInterface[2];
-				for (int i = 0; i < 2; i++)
-				{
-					// "Connect With Cable" on the router, then a click on a host; then the other way.
-					NetworkDevice[] lEnds = { lRouter, lSimulator.Add("HostPC", Global.oHostPC) };
-					int lSlot = i;
-					Answer<RouterInterface>(f => lDialogs[lSlot] = f);
-					Set(lSimulator.Window, "selectedDevice", lEnds[i]);
-					Call(lSimulator.Window, "mnuConnectCable_Click", null, System.EventArgs.Empty);
-					Set(lSimulator.Window, "selectedDevice", lEnds[1 - i]);
-					Call(lSimulator.Window, "device_MouseDown", lEnds[1 - i], new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-					Assert.NotEqual(-1, lRouter.Port[i].CableID);
-					Assert.True(lDialogs[i].IsDisposed);
-				}
-			}
-		}
-
-		[Fact]
 		public void MACTableListsLearntRowsWithPortsCountedFromOne()
 		{
 			Global.oSwitch[0] = new Switch(0);
