@@ -4,13 +4,6 @@ using System.Data.OleDb;
 
 namespace solratec
 {
-    public class AssemblyPlaceholder
-    {
-        public AssemblyPlaceholder()
-        {
-        }
-    }
-
     public class DataAccess
     {
         public DataAccess()
@@ -170,9 +163,7 @@ namespace solratec
             string queryString = "select QuizQuestion.ID, QuizQuestion.TopicID, QuizQuestion.QuestionText, QuizQuestion.QuestionImage, QuizQuestion.AnswerText"
                 + " from QuizQuestion, QuizTopic where QuizQuestion.TopicID = QuizTopic.ID and QuizTopic.ID = ?";
             DataAccess objquery = new DataAccess();
-            DataSet mydata = objquery.executeQuery(queryString, "QuizQuestion", DataAccess.idParameter(topicID));
-            return mydata;
-            
+            return objquery.executeQuery(queryString, "QuizQuestion", DataAccess.idParameter(topicID));
         }
 
         public bool addQuestion(string topicID, string questionText, string questionImagePath, string answerText)
