@@ -98,10 +98,9 @@ namespace brameTec
     {
       string strIPAddress = "";
       // Check to see if we are querying a base name or Fully Qualified Domain Name
-      string strName = pQueryName;
       // A name with no dot gets this computer's domain appended, for example "host" becomes
-      // "host.example". The local strName copy is only used for this test.
-      if (strName.Split('.').Length == 1)
+      // "host.example".
+      if (pQueryName.Split('.').Length == 1)
         pQueryName = pQueryName + "." + pComputer.DomainName;
       // Prepare a packet to send to the DNS Server to resolve the name
       Packet objPacket = new Packet(pComputer);

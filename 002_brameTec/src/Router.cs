@@ -549,17 +549,17 @@ namespace brameTec
             {
                 if (this.CheckRoutingTable(packet)) // router found in routing table
                 {
-                    string strNetworkID;
+                    string strNextHopIP;
                     // With a gateway set by the routing lookup, ARP resolves the next hop.
                     // Otherwise the destination is on a directly connected network and is resolved
                     // itself.
                     if (packet.GatewayIP != "")
-                        strNetworkID = packet.GatewayIP;
+                        strNextHopIP = packet.GatewayIP;
                     else
-                        strNetworkID = packet.DestinationIP;
+                        strNextHopIP = packet.DestinationIP;
 
                     // check arp table for dstmac address
-                    if (this.CheckARPTable(packet, strNetworkID))
+                    if (this.CheckARPTable(packet, strNextHopIP))
                     {
                         packet.TimeToLive = packet.TimeToLive - 1;
                         if (packet.TimeToLive <= 0)
@@ -580,7 +580,7 @@ namespace brameTec
                         this.DeliveryPacketToNode(packet, outgoingPort);
                     }
                     else
-                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Unable to determine destination MAC address - " + strNetworkID, Global.ACTIVITY_NORMAL);
+                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Unable to determine destination MAC address - " + strNextHopIP, Global.ACTIVITY_NORMAL);
                 }
                 else
                 {
@@ -606,14 +606,14 @@ namespace brameTec
             {
                 if (this.CheckRoutingTable(packet)) // router found in routing table
                 {
-                    string strNetworkID;
+                    string strNextHopIP;
                     if (packet.GatewayIP != "")
-                        strNetworkID = packet.GatewayIP;
+                        strNextHopIP = packet.GatewayIP;
                     else
-                        strNetworkID = packet.DestinationIP;
+                        strNextHopIP = packet.DestinationIP;
 
                     // check arp table for dstmac address
-                    if (this.CheckARPTable(packet, strNetworkID))
+                    if (this.CheckARPTable(packet, strNextHopIP))
                     {
                         packet.TimeToLive = packet.TimeToLive - 1;
                         if (packet.TimeToLive <= 0)
@@ -635,7 +635,7 @@ namespace brameTec
                         this.DeliveryPacketToNode(packet, outgoingPort);
                     }
                     else
-                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Unable to determine destination MAC address - " + strNetworkID, Global.ACTIVITY_NORMAL);
+                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Unable to determine destination MAC address - " + strNextHopIP, Global.ACTIVITY_NORMAL);
                 }
                 else
                 {
@@ -663,14 +663,14 @@ namespace brameTec
             {
                 if (this.CheckRoutingTable(packet)) // router found in routing table
                 {
-                    string strNetworkID;
+                    string strNextHopIP;
                     if (packet.GatewayIP != "")
-                        strNetworkID = packet.GatewayIP;
+                        strNextHopIP = packet.GatewayIP;
                     else
-                        strNetworkID = packet.DestinationIP;
+                        strNextHopIP = packet.DestinationIP;
 
                     // check arp table for dstmac address
-                    if (this.CheckARPTable(packet, strNetworkID))
+                    if (this.CheckARPTable(packet, strNextHopIP))
                     {
                         packet.TimeToLive = packet.TimeToLive - 1;
                         if (packet.TimeToLive <= 0)
@@ -691,7 +691,7 @@ namespace brameTec
                         this.DeliveryPacketToNode(packet, outgoingPort);
                     }
                     else
-                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Unable to determine destination MAC address - " + strNetworkID, Global.ACTIVITY_NORMAL);
+                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Unable to determine destination MAC address - " + strNextHopIP, Global.ACTIVITY_NORMAL);
                 }
                 else
                 {
@@ -725,14 +725,14 @@ namespace brameTec
                 {
                     if (this.CheckRoutingTable(pPacket)) // router found in routing table
                     {
-                        string strNetworkID;
+                        string strNextHopIP;
                         if (pPacket.GatewayIP != "")
-                            strNetworkID = pPacket.GatewayIP;
+                            strNextHopIP = pPacket.GatewayIP;
                         else
-                            strNetworkID = pPacket.DestinationIP;
+                            strNextHopIP = pPacket.DestinationIP;
 
                         // check arp table for dstmac address
-                        if (this.CheckARPTable(pPacket, strNetworkID))
+                        if (this.CheckARPTable(pPacket, strNextHopIP))
                         {
                             pPacket.TimeToLive = pPacket.TimeToLive - 1;
                             if (pPacket.TimeToLive <= 0)
@@ -753,7 +753,7 @@ namespace brameTec
                             this.DeliveryPacketToNode(pPacket, outgoingPort);
                         }
                         else
-                            ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Unable to determine destination MAC address - " + strNetworkID, Global.ACTIVITY_NORMAL);
+                            ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Unable to determine destination MAC address - " + strNextHopIP, Global.ACTIVITY_NORMAL);
                     }
                     else
                     {
@@ -866,11 +866,11 @@ namespace brameTec
                 {
                     if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                     {
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP reply from " + pPacket.SourceIP, Global.ACTIVITY_PLN);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP reply from " + pPacket.SourceIP, Global.ACTIVITY_TCP);
                         pPacket.Success = true;
                     }
                     else
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "TCP Persistent Connection established " + pPacket.SourceIP, Global.ACTIVITY_PLN);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "TCP Persistent Connection established " + pPacket.SourceIP, Global.ACTIVITY_TCP);
                     // Every connection packet addressed to this router gets a reply, including one
                     // that is already a reply.
                     this.CreateTCPReply(pPacket);
@@ -879,22 +879,22 @@ namespace brameTec
                 {
                     if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                     {
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP reply from " + pPacket.SourceIP, Global.ACTIVITY_PLN);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP reply from " + pPacket.SourceIP, Global.ACTIVITY_TCP);
                         pPacket.Success = true;
                     }
                     else
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP request from " + pPacket.SourceIP, Global.ACTIVITY_PLN);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP request from " + pPacket.SourceIP, Global.ACTIVITY_TCP);
 
                     if (this.CheckRoutingTable(pPacket)) // router found in routing table
                     {
-                        string strNetworkID;
+                        string strNextHopIP;
                         if (pPacket.GatewayIP != "")
-                            strNetworkID = pPacket.GatewayIP;
+                            strNextHopIP = pPacket.GatewayIP;
                         else
-                            strNetworkID = pPacket.DestinationIP;
+                            strNextHopIP = pPacket.DestinationIP;
 
                         // check arp table for dstmac address
-                        if (this.CheckARPTable(pPacket, strNetworkID))
+                        if (this.CheckARPTable(pPacket, strNextHopIP))
                         {
                             pPacket.TimeToLive = pPacket.TimeToLive - 1;
                             if (pPacket.TimeToLive <= 0)
@@ -904,11 +904,11 @@ namespace brameTec
                                                         + "Source IP: " + pPacket.SourceIP + Environment.NewLine
                                                         + "Destination IP: " + pPacket.DestinationIP + Environment.NewLine
                                                         + "Source address: " + pPacket.SourceMAC + Environment.NewLine
-                                                        + "Destination address: " + pPacket.DestinationMAC, Global.ACTIVITY_PLN);
+                                                        + "Destination address: " + pPacket.DestinationMAC, Global.ACTIVITY_TCP);
                             this.DeliveryPacketToNode(pPacket, outgoingPort);
                         }
                         else
-                            ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Unable to determine destination MAC address - " + strNetworkID, Global.ACTIVITY_NORMAL);
+                            ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Unable to determine destination MAC address - " + strNextHopIP, Global.ACTIVITY_NORMAL);
                     }
                     else
                     {
@@ -925,8 +925,8 @@ namespace brameTec
         /// </summary>
         public void CreateTCPReply(Packet pPacket)
         {
-            ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP request from " + pPacket.SourceIP, Global.ACTIVITY_PLN);
-            ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Preparing to establish TCP connection", Global.ACTIVITY_PLN);
+            ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP request from " + pPacket.SourceIP, Global.ACTIVITY_TCP);
+            ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Preparing to establish TCP connection", Global.ACTIVITY_TCP);
             // swap to send ping back to source
             pPacket.DestinationMAC = pPacket.SourceMAC;
             pPacket.DestinationIP = pPacket.SourceIP;
@@ -934,7 +934,7 @@ namespace brameTec
             // CheckRoutingTable will return true if the router routing table already contains the information
             if (this.CheckRoutingTable(pPacket))
             {
-                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Sending TCP reply to " + pPacket.DestinationIP + " from " + Port[this.outgoingPort].IPAddress, Global.ACTIVITY_PLN);
+                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Sending TCP reply to " + pPacket.DestinationIP + " from " + Port[this.outgoingPort].IPAddress, Global.ACTIVITY_TCP);
                 pPacket.SourceIP = Port[this.outgoingPort].IPAddress;
                 pPacket.SourceMAC = Port[this.outgoingPort].MACAddress;
                 pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
@@ -970,14 +970,14 @@ namespace brameTec
                         ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received ICMP (Ping) request packet from " + pPacket.SourceIP, Global.ACTIVITY_PING);
                     if (this.CheckRoutingTable(pPacket)) // router found in routing table
                     {
-                        string strNetworkID;
+                        string strNextHopIP;
                         if (pPacket.GatewayIP != "")
-                            strNetworkID = pPacket.GatewayIP;
+                            strNextHopIP = pPacket.GatewayIP;
                         else
-                            strNetworkID = pPacket.DestinationIP;
+                            strNextHopIP = pPacket.DestinationIP;
 
                         // check arp table for dstmac address
-                        if (this.CheckARPTable(pPacket, strNetworkID))
+                        if (this.CheckARPTable(pPacket, strNextHopIP))
                         {
                             // TTL drops by one per router hop, and a packet whose TTL runs out is
                             // not forwarded.
@@ -1002,7 +1002,7 @@ namespace brameTec
                             this.DeliveryPacketToNode(pPacket, outgoingPort);
                         }
                         else
-                            ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Unable to determine destination MAC address - " + strNetworkID, Global.ACTIVITY_NORMAL);
+                            ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Unable to determine destination MAC address - " + strNextHopIP, Global.ACTIVITY_NORMAL);
                     }
                     else
                     {
@@ -1129,14 +1129,14 @@ namespace brameTec
                 {
                     if (this.CheckRoutingTable(pPacket)) // router found in routing table
                     {
-                        string strNetworkID;
+                        string strNextHopIP;
                         if (pPacket.GatewayIP != "")
-                            strNetworkID = pPacket.GatewayIP;
+                            strNextHopIP = pPacket.GatewayIP;
                         else
-                            strNetworkID = pPacket.DestinationIP;
+                            strNextHopIP = pPacket.DestinationIP;
 
                         // check arp table for dstmac address
-                        if (this.CheckARPTable(pPacket, strNetworkID))
+                        if (this.CheckARPTable(pPacket, strNextHopIP))
                         {
                             pPacket.TimeToLive = pPacket.TimeToLive - 1;
                             if (pPacket.TimeToLive <= 0)
@@ -1161,7 +1161,7 @@ namespace brameTec
                             this.DeliveryPacketToNode(pPacket, outgoingPort);
                         }
                         else
-                            ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Unable to determine destination MAC address - " + strNetworkID, Global.ACTIVITY_NORMAL);
+                            ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Unable to determine destination MAC address - " + strNextHopIP, Global.ACTIVITY_NORMAL);
                     }
                     else
                     {

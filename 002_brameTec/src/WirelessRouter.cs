@@ -590,31 +590,31 @@ namespace brameTec
             incommingPort = GetIncommingPort(pSourceCable);
             switch (pPacket.PacketType)
             {
-                case 1: //ARP
+                case Global.PACKET_ARP: //ARP
                     ProcessArpPacket(pPacket, pSourceCable);
                     break;
-                case 4: //ICMP
+                case Global.PACKET_PING: //ICMP
                     ProcessPingPacket(pPacket, pSourceCable);
                     break;
-                case 3: //DNS
+                case Global.PACKET_DNS: //DNS
                     ProcessDNSQuery(pPacket, pSourceCable);
                     break;
-                case 2: // DHCP
+                case Global.PACKET_DHCP: // DHCP
                     ProcessDHCPPacket(pPacket, pSourceCable);
                     break;
-                case 5: //TRACERT
+                case Global.PACKET_TRACERT: //TRACERT
                     ProcessTracertPacket(pPacket, pSourceCable);
                     break;
-                case 10: // TCP
+                case Global.PACKET_TCP_CONNECTION: // TCP
                     ProcessTCPConnection(pPacket, pSourceCable);
                     break;
-                case 11: // PROBE
+                case (int)Global.PacketType.PROBE: // PROBE
                     ProcessProbePacket(pPacket, pSourceCable, pNetworkKey);
                     break;
-                case 7:
+                case Global.PACKET_ICMP_UNREACHABLE:
                     ProcessICMPUnreachablePacket(pPacket, pSourceCable);
                     break;
-                case 8:
+                case Global.PACKET_TCP:
                     ProcessTCPPacket(pPacket, pSourceCable);
                     break;
             }
@@ -1138,70 +1138,70 @@ namespace brameTec
                     if (Global.oHostPC[nodeID].DeviceOn)
                         Global.oHostPC[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oHostPC[nodeID].ComputerName + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oHostPC[nodeID].ComputerName + " is off", Global.ACTIVITY_IMPORTANT);
                     break;
 
                 case "DNSServer":
                     if (Global.oDNSServer[nodeID].DeviceOn)
                         Global.oDNSServer[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oDNSServer[nodeID].ComputerName + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oDNSServer[nodeID].ComputerName + " is off", Global.ACTIVITY_IMPORTANT);
                     break;
 
                 case "DHCPServer":
                     if (Global.oDHCPServer[nodeID].DeviceOn)
                         Global.oDHCPServer[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oDHCPServer[nodeID].ComputerName + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oDHCPServer[nodeID].ComputerName + " is off", Global.ACTIVITY_IMPORTANT);
                     break;
 
                 case "HTTPServer":
                     if (Global.oHTTPServer[nodeID].DeviceOn)
                         Global.oHTTPServer[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oHTTPServer[nodeID].ComputerName + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oHTTPServer[nodeID].ComputerName + " is off", Global.ACTIVITY_IMPORTANT);
                     break;
 
                 case "SMTPServer":
                     if (Global.oSMTPServer[nodeID].DeviceOn)
                         Global.oSMTPServer[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oSMTPServer[nodeID].ComputerName + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oSMTPServer[nodeID].ComputerName + " is off", Global.ACTIVITY_IMPORTANT);
                     break;
 
                 case "Switch":
                     if (Global.oSwitch[nodeID].DeviceOn)
                         Global.oSwitch[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oSwitch[nodeID].DeviceType + " " + Global.oSwitch[nodeID].DeviceID + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oSwitch[nodeID].DeviceType + " " + Global.oSwitch[nodeID].DeviceID + " is off", Global.ACTIVITY_IMPORTANT);
                     break;
 
                 case "Router":
                     if (Global.oRouter[nodeID].DeviceOn)
                         Global.oRouter[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oRouter[nodeID].DeviceType + " " + Global.oRouter[nodeID].DeviceID + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oRouter[nodeID].DeviceType + " " + Global.oRouter[nodeID].DeviceID + " is off", Global.ACTIVITY_IMPORTANT);
                     break;
 
                 case "Proxy":
                     if (Global.oHTTPIntermediaryProxy[nodeID].DeviceOn)
                         Global.oHTTPIntermediaryProxy[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else // Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oHTTPIntermediaryProxy[nodeID].ComputerName + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oHTTPIntermediaryProxy[nodeID].ComputerName + " is off", Global.ACTIVITY_IMPORTANT);
                     break;
 
                 case "Gateway":
                     if (Global.oHTTPIntermediaryGateway[nodeID].DeviceOn)
                         Global.oHTTPIntermediaryGateway[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oHTTPIntermediaryGateway[nodeID].ComputerName + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + Global.oHTTPIntermediaryGateway[nodeID].ComputerName + " is off", Global.ACTIVITY_IMPORTANT);
                     break;
                     
                 case "Firewall":
                     if (Global.oFirewall[nodeID].DeviceOn)
                         Global.oFirewall[nodeID].ReceivePacket(pPacket, GetCableID(pOutPort));
                     else //Transmission failed, destination is off
-                        ActivityLog.AddToLog(DeviceType, "Transmission failed!, Firewall " + Global.oFirewall[nodeID].DeviceID + " is off", Global.cREDFAILED);
+                        ActivityLog.AddToLog(DeviceType, "Transmission failed!, Firewall " + Global.oFirewall[nodeID].DeviceID + " is off", Global.ACTIVITY_IMPORTANT);
                     break;
             }
         }
@@ -1227,10 +1227,10 @@ namespace brameTec
 
         private void RetrieveDHCPIP(Packet pPacket)
         {
-            string[] intSplitStart = DHCPStartIP.Split('.');
-            string[] intSplitEnd = DHCPEndIP.Split('.');
-            int start = Convert.ToInt32(intSplitStart[3]), end = Convert.ToInt32(intSplitEnd[3]);
-            string ipBase = intSplitEnd[0] + "." + intSplitEnd[1] + "." + intSplitEnd[2] + ".";
+            string[] startOctets = DHCPStartIP.Split('.');
+            string[] endOctets = DHCPEndIP.Split('.');
+            int start = Convert.ToInt32(startOctets[3]), end = Convert.ToInt32(endOctets[3]);
+            string ipBase = endOctets[0] + "." + endOctets[1] + "." + endOctets[2] + ".";
             // The lease date and the expiry date, seven days later, are computed here rather than
             // when the request is acknowledged. A renewal therefore carries the times of the
             // Discover that preceded it.
@@ -1400,8 +1400,7 @@ namespace brameTec
             if (Global.oWirelessWS[pID] != null)
                 if (wirelessMACTable[pID, 1] != "")
                 {
-                    int deviceID = Convert.ToInt32(wirelessMACTable[pID, 3]);
-                    return deviceID;
+                    return Convert.ToInt32(wirelessMACTable[pID, 3]);
                 }
                 else
                     return -1;
@@ -1657,7 +1656,7 @@ namespace brameTec
                 // A fresh packet is built so that the original packet's addressing is left
                 // unchanged when the lookup fails.
                 Packet packet = new Packet();
-                packet.PacketType = 1;
+                packet.PacketType = Global.PACKET_ARP;
                 packet.MessageType = 1;
                 packet.SourceIP = ipAddress;
                 packet.SourceMAC = macAddress;
