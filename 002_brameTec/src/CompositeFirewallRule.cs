@@ -29,14 +29,13 @@ public class CompositeFirewallRule : BaseFirewallRule {
 		if(packet == null) throw new ArgumentNullException("Packet");
 
     // Get the first rule that matches this packet
-    int nCount = GetFirstMatchingRule(packet);
+    int nIndex = GetFirstMatchingRule(packet);
     // If a rule matches this packet, get the firewall action and return it
-    if (nCount != -1)
+    if (nIndex != -1)
     {
       // The matched rule gives its own action, so the order of rules in the list decides which
       // rule applies when several match.
-      BaseFirewallRule fr = (BaseFirewallRule)GetRule(nCount);
-      result = fr.GetAction(packet);
+      result = GetRule(nIndex).GetAction(packet);
     }
     return result;
 	}

@@ -286,7 +286,7 @@ namespace brameTec
         {
             Packet outPacket = new Packet();
 
-            outPacket.PacketType = 7;
+            outPacket.PacketType = Global.PACKET_ICMP_UNREACHABLE;
             outPacket.MessageType = 1;
 
             outPacket.DestinationIP = packet.SourceIP;
@@ -355,7 +355,7 @@ namespace brameTec
                         // no reply and is not passed on.
                         if (packet.DestinationIP == ipAddress.DottedDecimalNotation)
                         {
-                            if (packet.PacketType == 4)
+                            if (packet.PacketType == Global.PACKET_PING)
                             {
                                 // ICMP (Ping) packet
                                 // Reply to the sender because the gateway is the receiver
@@ -364,7 +364,7 @@ namespace brameTec
                                 ActivityLog.AddToLog("Firewall " + DeviceID, "Sending ICMP (Ping) reply packet to " + packet.DestinationIP, 4);
                                 SendPacket(packet, cableId);
                             }
-                            else if (packet.PacketType == 1)
+                            else if (packet.PacketType == Global.PACKET_ARP)
                             {
                                 // ARP packet
                                 // Reply to the ARP request because the packet is intended for the gateway
@@ -391,7 +391,7 @@ namespace brameTec
                 // Received packet from an internal host, intended for either the external gateway port or another internal host port
                 if (packet.DestinationIP == this.ipAddress.DottedDecimalNotation)
                 {
-                    if (packet.PacketType == 4)
+                    if (packet.PacketType == Global.PACKET_PING)
                     {
                         // ICMP (Ping) packet
                         // Reply to the sender because the gateway is the receiver
@@ -400,7 +400,7 @@ namespace brameTec
                         ActivityLog.AddToLog("Firewall " + DeviceID, "Sending ICMP (Ping) reply packet to " + packet.DestinationIP, 4);
                         SendPacket(packet, cableId);
                     }
-                    else if (packet.PacketType == 1)
+                    else if (packet.PacketType == Global.PACKET_ARP)
                     {
                         // ARP packet
                         // Reply to the ARP request because the packet is intended for the gateway

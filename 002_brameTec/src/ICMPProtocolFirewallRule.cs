@@ -17,11 +17,11 @@ namespace brameTec
 
         public override bool IsMatch(Packet packet)
         {
-            // The numeric codes 7, 4 and 5 are the packet types this rule treats as control
-            // messages; any other packet type is not matched.
-            return packet.PacketType == 7 ||
-                packet.PacketType == 4 ||
-                packet.PacketType == 5;
+            // Destination unreachable, ping and tracert are the packet types this rule treats as
+            // control messages; any other packet type is not matched.
+            return packet.PacketType == Global.PACKET_ICMP_UNREACHABLE ||
+                packet.PacketType == Global.PACKET_PING ||
+                packet.PacketType == Global.PACKET_TRACERT;
         }
 
         public override string ToString() => "ICMP";
