@@ -33,13 +33,13 @@ namespace brameTec
 					// 1. Send a Discover packet to DHCP
 					// 2. Then send a Request pakcet to DHCP
 					// 3. Set the IP address and subnet mask
-					ActivityLog.AddToLog(this.ComputerName,"Sending DHCP Discover Packet"+System.Environment.NewLine+"Bootstrap Layer"+System.Environment.NewLine+"Opcode: 1 (Boot Request)"+System.Environment.NewLine+"Client IP Address: 0.0.0.0"+System.Environment.NewLine+"Your IP Address: 0.0.0.0"+System.Environment.NewLine+"Server IP Address: 0.0.0.0"+System.Environment.NewLine+"Client Hardware: "+MACAddress+System.Environment.NewLine+"UDP Layer"+System.Environment.NewLine+"Source Port: 68"+System.Environment.NewLine+"Destination Port: 67"+System.Environment.NewLine+"IP Layer"+System.Environment.NewLine+"Protocol: 0x11 (UDP)"+System.Environment.NewLine+"Source IP: 0.0.0.0"+System.Environment.NewLine+"Destination IP: 255.255.255.255"+System.Environment.NewLine+"Ethernet Layer"+System.Environment.NewLine+"Source: "+MACAddress+System.Environment.NewLine+"Destination: FF-FF-FF-FF-FF-FF",6);
+					ActivityLog.AddToLog(this.ComputerName,"Sending DHCP Discover Packet"+System.Environment.NewLine+"Bootstrap Layer"+System.Environment.NewLine+"Opcode: 1 (Boot Request)"+System.Environment.NewLine+"Client IP Address: 0.0.0.0"+System.Environment.NewLine+"Your IP Address: 0.0.0.0"+System.Environment.NewLine+"Server IP Address: 0.0.0.0"+System.Environment.NewLine+"Client Hardware: "+MACAddress+System.Environment.NewLine+"UDP Layer"+System.Environment.NewLine+"Source Port: 68"+System.Environment.NewLine+"Destination Port: 67"+System.Environment.NewLine+"IP Layer"+System.Environment.NewLine+"Protocol: 0x11 (UDP)"+System.Environment.NewLine+"Source IP: 0.0.0.0"+System.Environment.NewLine+"Destination IP: 255.255.255.255"+System.Environment.NewLine+"Ethernet Layer"+System.Environment.NewLine+"Source: "+MACAddress+System.Environment.NewLine+"Destination: FF-FF-FF-FF-FF-FF",(int)Global.LogType.DHCPInfo);
 
 					// One packet object carries both the Discover and, if an Offer comes back, the
 					// Request; TransmitPacket sets Success and fills the reply fields on it.
 					Packet lDhcpDiscover = new Packet(this);
-					lDhcpDiscover.PacketType	   = 2;
-					lDhcpDiscover.MessageType	   = 1;
+					lDhcpDiscover.PacketType	   = (int)Global.PacketType.DHCP;
+					lDhcpDiscover.MessageType	   = (int)Global.MessageType.SendMsg;
 					lDhcpDiscover.DHCPType		   = "DHCP_DISCOVER";
 					lDhcpDiscover.SourceIP		   = "0.0.0.0";
 					lDhcpDiscover.SourceMAC		   = this.MACAddress;
@@ -51,9 +51,9 @@ namespace brameTec
 					// Check whether the Dhcp Offer was successful
 					if(lDhcpDiscover.Success==true)
 					{
-						ActivityLog.AddToLog(this.ComputerName,"Received DHCP Offer packet from " + lDhcpDiscover.SourceIP,6);
+						ActivityLog.AddToLog(this.ComputerName,"Received DHCP Offer packet from " + lDhcpDiscover.SourceIP,(int)Global.LogType.DHCPInfo);
 
-						ActivityLog.AddToLog(this.ComputerName,"Sending DHCP Request packet"+System.Environment.NewLine+"Bootstrap Layer"+System.Environment.NewLine+"Client IP: 0.0.0.0"+System.Environment.NewLine+"Your IP Address: 0.0.0.0"+System.Environment.NewLine+"Server IP: 0.0.0.0"+System.Environment.NewLine+"Client Hardware: "+MACAddress+System.Environment.NewLine+"UDP Layer"+System.Environment.NewLine+"Source Port: 68"+System.Environment.NewLine+"Destination Port: 67"+System.Environment.NewLine+"IP Layer"+System.Environment.NewLine+"Protocol: 0x11 (UDP)"+System.Environment.NewLine+"Source: 0.0.0.0"+System.Environment.NewLine+"Destination: 255.255.255.255"+System.Environment.NewLine+"Ethernet Layer"+System.Environment.NewLine+"Source: "+MACAddress+System.Environment.NewLine+"Destination: FF-FF-FF-FF-FF-FF",6);
+						ActivityLog.AddToLog(this.ComputerName,"Sending DHCP Request packet"+System.Environment.NewLine+"Bootstrap Layer"+System.Environment.NewLine+"Client IP: 0.0.0.0"+System.Environment.NewLine+"Your IP Address: 0.0.0.0"+System.Environment.NewLine+"Server IP: 0.0.0.0"+System.Environment.NewLine+"Client Hardware: "+MACAddress+System.Environment.NewLine+"UDP Layer"+System.Environment.NewLine+"Source Port: 68"+System.Environment.NewLine+"Destination Port: 67"+System.Environment.NewLine+"IP Layer"+System.Environment.NewLine+"Protocol: 0x11 (UDP)"+System.Environment.NewLine+"Source: 0.0.0.0"+System.Environment.NewLine+"Destination: 255.255.255.255"+System.Environment.NewLine+"Ethernet Layer"+System.Environment.NewLine+"Source: "+MACAddress+System.Environment.NewLine+"Destination: FF-FF-FF-FF-FF-FF",(int)Global.LogType.DHCPInfo);
 
 						// Reuse the Dhcp Discover packet as a Dhcp Request Packet
 						lDhcpDiscover.Success		   = false;
@@ -61,7 +61,7 @@ namespace brameTec
 						// again, because TransmitPacket may have overwritten them with the Offer's
 						// values.
 						lDhcpDiscover.SetPacketFrom(this);
-						lDhcpDiscover.MessageType	   = 1;
+						lDhcpDiscover.MessageType	   = (int)Global.MessageType.SendMsg;
 						lDhcpDiscover.DHCPType		   = "DHCP_REQUEST";
 						lDhcpDiscover.SourceIP		   = "0.0.0.0";
 						lDhcpDiscover.SourceMAC		   = this.MACAddress;
@@ -72,7 +72,7 @@ namespace brameTec
 						// Check whether the Dhcp Request was successful
 						if(lDhcpDiscover.Success==true)
 						{
-							ActivityLog.AddToLog(this.ComputerName,"Received DHCP Ack packet from " + lDhcpDiscover.SourceIP,6);
+							ActivityLog.AddToLog(this.ComputerName,"Received DHCP Ack packet from " + lDhcpDiscover.SourceIP,(int)Global.LogType.DHCPInfo);
 						
 							// Address, mask, gateway and lease dates are applied only after both
 							// Offer and Ack succeed; on any failure the PC keeps its previous
@@ -98,10 +98,10 @@ namespace brameTec
 							}
 						}
 						else
-							ActivityLog.AddToLog(this.ComputerName,"DHCP Request failed"+System.Environment.NewLine+"Have not yet received a DHCP Ack packet",6);
+							ActivityLog.AddToLog(this.ComputerName,"DHCP Request failed"+System.Environment.NewLine+"Have not yet received a DHCP Ack packet",(int)Global.LogType.DHCPInfo);
 					}
 					else
-						ActivityLog.AddToLog(this.ComputerName,"DHCP Request failed"+System.Environment.NewLine+"Have not yet received a DHCP Offer packet",6);
+						ActivityLog.AddToLog(this.ComputerName,"DHCP Request failed"+System.Environment.NewLine+"Have not yet received a DHCP Offer packet",(int)Global.LogType.DHCPInfo);
 
 
 					lDhcpDiscover = null;
@@ -110,7 +110,7 @@ namespace brameTec
 			else	
 			{
 				// Reset ARP Cache
-				ActivityLog.AddToLog(this.ComputerName,"PC turned off, Arp cache is lost",2);
+				ActivityLog.AddToLog(this.ComputerName,"PC turned off, Arp cache is lost",(int)Global.LogType.ARPInfo);
 				// The ARP cache is cleared on power-off, so entries added with arp -s are lost
 				// too.
 				this.ResetARPTable();

@@ -43,47 +43,47 @@ namespace brameTec
 				else
 				{	// Destination is not an IP Address
 					// Contact the Primary DNS
-					ActivityLog.AddToLog(pComputer.ComputerName,"Attempt to resolve: "+pDestination,5);
+					ActivityLog.AddToLog(pComputer.ComputerName,"Attempt to resolve: "+pDestination,(int)Global.LogType.DNSInfo);
 
 					// The secondary DNS server is tried only when a primary DNS server is set and
 					// it fails; with no primary, resolution fails at once.
 					if(pComputer.PrimaryDNS!="")
 					{		
-						ActivityLog.AddToLog(pComputer.ComputerName,"Contacting Primary DNS Server: "+pComputer.PrimaryDNS,5);
+						ActivityLog.AddToLog(pComputer.ComputerName,"Contacting Primary DNS Server: "+pComputer.PrimaryDNS,(int)Global.LogType.DNSInfo);
 						lDestinationIP = this.ContactDNSServer(pComputer,pComputer.PrimaryDNS,pDestination);
 						
 						if(lDestinationIP!="") 
 						{
-							ActivityLog.AddToLog(pComputer.ComputerName,"Successfully resolved "+pDestination+System.Environment.NewLine+"to "+lDestinationIP+" using Primary DNS Server",5);
+							ActivityLog.AddToLog(pComputer.ComputerName,"Successfully resolved "+pDestination+System.Environment.NewLine+"to "+lDestinationIP+" using Primary DNS Server",(int)Global.LogType.DNSInfo);
 							PingDestination(pComputer,lDestinationIP,pDestination);
 						}
 						else if(pComputer.SecondaryDNS!="")
 						{	
-							ActivityLog.AddToLog(pComputer.ComputerName,"Contacting Secondary DNS Server: "+pComputer.SecondaryDNS,5);
+							ActivityLog.AddToLog(pComputer.ComputerName,"Contacting Secondary DNS Server: "+pComputer.SecondaryDNS,(int)Global.LogType.DNSInfo);
 							// Resolve using the the Secondary DNS Server
 							lDestinationIP = this.ContactDNSServer(pComputer,pComputer.SecondaryDNS,pDestination);
 							
 							if(lDestinationIP!="")
 							{
-								ActivityLog.AddToLog(pComputer.ComputerName,"Successfully resolved "+pDestination+System.Environment.NewLine+"to "+lDestinationIP+" using Secondary DNS Server",5);
+								ActivityLog.AddToLog(pComputer.ComputerName,"Successfully resolved "+pDestination+System.Environment.NewLine+"to "+lDestinationIP+" using Secondary DNS Server",(int)Global.LogType.DNSInfo);
 								PingDestination(pComputer,lDestinationIP,pDestination);
 							}
 							else
 							{
-								ActivityLog.AddToLog(pComputer.ComputerName,"Unable to resolve: "+pDestination,5);
+								ActivityLog.AddToLog(pComputer.ComputerName,"Unable to resolve: "+pDestination,(int)Global.LogType.DNSInfo);
 								tbxDOS.AppendText(System.Environment.NewLine+"Ping request could not find host "+pDestination+". Please check the name and try again."+System.Environment.NewLine);
 							}
 						}
 						else
 						{
-							ActivityLog.AddToLog(pComputer.ComputerName,"Unable to resolve: "+pDestination,5);
+							ActivityLog.AddToLog(pComputer.ComputerName,"Unable to resolve: "+pDestination,(int)Global.LogType.DNSInfo);
 							tbxDOS.AppendText(System.Environment.NewLine+"Ping request could not find host "+pDestination+". Please check the name and try again."+System.Environment.NewLine);
 							// No Secondary DNS Server,so return Unable to Resolve Host
 						}
 					}
 					else
 					{
-						ActivityLog.AddToLog(pComputer.ComputerName,"Unable to resolve: "+pDestination+", no DNS Server specified",5);
+						ActivityLog.AddToLog(pComputer.ComputerName,"Unable to resolve: "+pDestination+", no DNS Server specified",(int)Global.LogType.DNSInfo);
 						tbxDOS.AppendText(System.Environment.NewLine+"Ping request could not find host "+pDestination+". Please check the name and try again."+System.Environment.NewLine);
 					}
 			
@@ -100,16 +100,15 @@ namespace brameTec
 		{
 			string lResolvedIP = "";
 
-			string lTemp = pQueryName;
 			// A name without dots gets the computer's domain appended; e.g. "server" with domain
 			// "lab.local" becomes "server.lab.local".
-			if(lTemp.Split('.').Length==1) 
+			if(pQueryName.Split('.').Length==1) 
 				pQueryName = pQueryName+"."+pComputer.DomainName;
 
 			Packet lDNS = new Packet(pComputer);
 
-			lDNS.PacketType		= 3;
-			lDNS.MessageType	= 1;
+			lDNS.PacketType		= (int)Global.PacketType.DNS_QUERY;
+			lDNS.MessageType	= (int)Global.MessageType.SendMsg;
 			lDNS.SourceIP		= pComputer.IPAddress;
 			lDNS.SourceMAC		= pComputer.MACAddress;
 			lDNS.DestinationIP	= pDNSServer;
@@ -135,12 +134,12 @@ namespace brameTec
 		/// </summary>
 		private void  PingDestination(Computer pComputer,string pDstIP,string pDstHostName)
 		{
-			ActivityLog.AddToLog(pComputer.ComputerName,"Preparing to send ICMP (Ping) packet",4);
+			ActivityLog.AddToLog(pComputer.ComputerName,"Preparing to send ICMP (Ping) packet",(int)Global.LogType.ICMPInfo);
 			// Send ICMP Packet
 			Packet lICMP = new Packet(pComputer);
 
-			lICMP.PacketType	 = 4;
-			lICMP.MessageType	 = 1;
+			lICMP.PacketType	 = (int)Global.PacketType.PING;
+			lICMP.MessageType	 = (int)Global.MessageType.SendMsg;
 			lICMP.SourceIP		 = pComputer.IPAddress;
 			lICMP.SourceMAC		 = pComputer.MACAddress;
 			lICMP.DestinationIP	 = pDstIP;

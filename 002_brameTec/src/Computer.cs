@@ -428,31 +428,31 @@ namespace brameTec
             // Route Packet -> Where to?
             switch (pPacket.PacketType)
             {
-                case 1: // ARP Packet Type
+                case (int)Global.PacketType.ARP: // ARP Packet Type
                     ProcessArpPacket(pPacket, pSourceCable);
                     break;
-                case 4: // ICMP Ping Packet Type
+                case (int)Global.PacketType.PING: // ICMP Ping Packet Type
                     ProcessPingPacket(pPacket, pSourceCable);
                     break;
-                case 3: // DNS Query Type
+                case (int)Global.PacketType.DNS_QUERY: // DNS Query Type
                     ProcessDNSQuery(pPacket, pSourceCable);
                     break;
-                case 2: // DHCP Discover Type
+                case (int)Global.PacketType.DHCP: // DHCP Discover Type
                     ProcessDHCPPacket(pPacket, pSourceCable);
                     break;
-                case 5: // ICMP Tracert Packet Type
+                case (int)Global.PacketType.TRACERT: // ICMP Tracert Packet Type
                     ProcessTracertPacket(pPacket, pSourceCable);
                     break;
-                case 10: // TCP Packet
+                case (int)Global.PacketType.TCP_CONNECTION: // TCP Packet
                     ProcessTCPConnection(pPacket, pSourceCable);
                     break;
-                case 7: // ICMP UNREACHABLE
+                case (int)Global.PacketType.ICMP_UNREACHABLE: // ICMP UNREACHABLE
                     ProcessICMPUnreachablePacket(pPacket, pSourceCable);
                     break;
-                case 8: // TCP Packet Type
+                case (int)Global.PacketType.TCP: // TCP Packet Type
                     ProcessTCPPacket(pPacket, pSourceCable);
                     break;
-                case 9: // UDP Packet Type
+                case (int)Global.PacketType.UDP: // UDP Packet Type
                     ProcessUDPPacket(pPacket, pSourceCable);
                     break;
             }

@@ -137,7 +137,7 @@ namespace brameTec
 			{
 				// The value is compared against the current bit weight. The double cast avoids
 				// integer division truncating toward zero.
-				if (((double)iResDec/(double)Math.Pow(2, i)) >= 1)
+				if (((double)iResDec/Math.Pow(2, i)) >= 1)
 				{
 					sBinaryIP += 1;
 					iResDec -= (int)Math.Pow(2, i);
@@ -434,16 +434,13 @@ namespace brameTec
 		/// </summary>
 		public static ushort GetRandomPortNumber()
 		{
-			ushort iPortNum;
 			ushort uLower = 1024;
 			ushort uUpper = 65535;
 
 			//-----get a random number
 			Random rand = new Random();
 			// Next's upper bound is exclusive, so ports fall in 1024–65534.
-			iPortNum = (ushort)rand.Next(uLower, uUpper);
-
-			return iPortNum;
+			return (ushort)rand.Next(uLower, uUpper);
 		}
 
 		/// <summary>

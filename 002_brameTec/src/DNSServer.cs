@@ -231,8 +231,8 @@ namespace brameTec
             // Learns the querier's MAC from the query so the reply can be addressed without an ARP
             // exchange.
             AddToARPTable(pPacket.SourceIP, pPacket.SourceMAC, "dynamic");
-            ActivityLog.AddToLog(ComputerName, "Received UDP (DNS) packet from " + pPacket.SourceIP, 5);
-            ActivityLog.AddToLog(ComputerName, "Preparing to send UDP (DNS) reply packet", 5);
+            ActivityLog.AddToLog(ComputerName, "Received UDP (DNS) packet from " + pPacket.SourceIP, (int)Global.LogType.DNSInfo);
+            ActivityLog.AddToLog(ComputerName, "Preparing to send UDP (DNS) reply packet", (int)Global.LogType.DNSInfo);
 
             //check containment inside routing table
             if (CheckRoutingTable(pPacket))
@@ -253,10 +253,10 @@ namespace brameTec
                         QueryFailReply(pPacket);
                 }
                 else
-                    ActivityLog.AddToLog(ComputerName, "Unable to determine destination MAC address - " + routerIP, 2);
+                    ActivityLog.AddToLog(ComputerName, "Unable to determine destination MAC address - " + routerIP, (int)Global.LogType.ARPInfo);
             }
             else
-                ActivityLog.AddToLog(ComputerName, "Transmission failed! No route to host", 3);
+                ActivityLog.AddToLog(ComputerName, "Transmission failed! No route to host", (int)Global.LogType.RouteInfo);
         }
 
         public void QuerySuccessReply(Packet pPacket)
@@ -272,7 +272,7 @@ namespace brameTec
             pPacket.DestinationIP = pPacket.SourceIP;
             pPacket.SourceIP = IPAddress;
             pPacket.SourceMAC = MACAddress;
-            pPacket.MessageType = 2;
+            pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
 
             // Flags, lengths and layer headers are fixed display text, and the checksums are
             // random values for the log only. The log is written after the packet's addresses are
@@ -292,7 +292,7 @@ namespace brameTec
                                         "Ethernet Layer" + Environment.NewLine +
                                         "Type: 0x0800 (IP)" + Environment.NewLine +
                                         "Source: " + MACAddress + Environment.NewLine +
-                                        "Destination: " + pPacket.DestinationMAC, 5);
+                                        "Destination: " + pPacket.DestinationMAC, (int)Global.LogType.DNSInfo);
 
             DeliveryPacketToNode(pPacket);
         }
@@ -306,7 +306,7 @@ namespace brameTec
             pPacket.DestinationIP = pPacket.SourceIP;
             pPacket.SourceIP = IPAddress;
             pPacket.SourceMAC = MACAddress;
-            pPacket.MessageType = 2;
+            pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
 
             ActivityLog.AddToLog(ComputerName, "Sending UDP (DNS) reply packet" + Environment.NewLine +
                                         "DNS Layer" + Environment.NewLine +
@@ -323,7 +323,7 @@ namespace brameTec
                                         "Ethernet Layer" + Environment.NewLine +
                                         "Type: 0x0800 (IP)" + Environment.NewLine +
                                         "Source: " + MACAddress + Environment.NewLine +
-                                        "Destination: " + pPacket.DestinationMAC, 5);
+                                        "Destination: " + pPacket.DestinationMAC, (int)Global.LogType.DNSInfo);
 
             DeliveryPacketToNode(pPacket);
         }
@@ -336,14 +336,14 @@ namespace brameTec
             {
                 // A message type of 2 marks a reply, which is the same value this server stamps on
                 // the replies it sends.
-                if (pPacket.MessageType == 2)  //process UDP response
+                if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)  //process UDP response
                 {
-                    ActivityLog.AddToLog(ComputerName, "Received UDP (DNS) reply packet from " + pPacket.SourceIP, 5);
+                    ActivityLog.AddToLog(ComputerName, "Received UDP (DNS) reply packet from " + pPacket.SourceIP, (int)Global.LogType.DNSInfo);
                     pPacket.Success = true;
                 }
                 else
                 {
-                    ActivityLog.AddToLog(ComputerName, "Received UDP (DNS) packet from " + pPacket.SourceIP, 5);
+                    ActivityLog.AddToLog(ComputerName, "Received UDP (DNS) packet from " + pPacket.SourceIP, (int)Global.LogType.DNSInfo);
                     // Email addresses are checked first. A query that is neither an email address
                     // nor an FQDN gets no reply and no log entry.
                     if (CustomFunction.IsValidEmailAddress(pPacket.DNSQueryName))
@@ -396,7 +396,7 @@ namespace brameTec
                 if (stringFragment[1].ToLower() == GetMXTableDomain(i).ToLower())
                 {
                     ActivityLog.AddToLog(ComputerName, "DNS Server successfully resolved email address" + Environment.NewLine +
-                                                pPacket.DNSQueryName + " -> " + GetMXTableHost(i), 5);
+                                                pPacket.DNSQueryName + " -> " + GetMXTableHost(i), (int)Global.LogType.DNSInfo);
                     // Replaces the queried address with the mail host, so ResolveHostName then
                     // looks up that host. If no entry matches, the address is passed on unchanged.
                     pPacket.DNSQueryName = GetMXTableHost(i);
@@ -404,7 +404,7 @@ namespace brameTec
                 }
             }
 
-            ActivityLog.AddToLog(ComputerName, "DNS Server unable to resolve " + pPacket.DNSQueryName, 5);
+            ActivityLog.AddToLog(ComputerName, "DNS Server unable to resolve " + pPacket.DNSQueryName, (int)Global.LogType.DNSInfo);
             return pPacket;
         }
 
@@ -437,7 +437,7 @@ namespace brameTec
                         // field is left as it arrived.
                         pPacket.DNSResponseName = GetDNSTableData(i);
                         ActivityLog.AddToLog(ComputerName, "DNS Server successfully resolved hostname" + Environment.NewLine +
-                                                pPacket.DNSQueryName + " -> " + pPacket.DNSResponseName, 5);
+                                                pPacket.DNSQueryName + " -> " + pPacket.DNSResponseName, (int)Global.LogType.DNSInfo);
                         return;
                     }
                 }
@@ -445,12 +445,12 @@ namespace brameTec
                 {
                     pPacket.DNSResponseName = GetDNSTableData(i);
                     ActivityLog.AddToLog(ComputerName, "DNS Server successfully resolved hostname" + Environment.NewLine +
-                                                pPacket.DNSQueryName + " -> " + pPacket.DNSResponseName, 5);
+                                                pPacket.DNSQueryName + " -> " + pPacket.DNSResponseName, (int)Global.LogType.DNSInfo);
                     return;
                 }
             }
 
-            ActivityLog.AddToLog(ComputerName, "DNS Server unable to resolve " + pPacket.DNSQueryName, 5);
+            ActivityLog.AddToLog(ComputerName, "DNS Server unable to resolve " + pPacket.DNSQueryName, (int)Global.LogType.DNSInfo);
         }
         #endregion
     }

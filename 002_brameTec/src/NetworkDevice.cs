@@ -65,11 +65,11 @@ namespace brameTec
         {
             // Centre on the parent in pixels. Integer division drops a half pixel: a width of 5 at
             // Left 10 gives 12.
-            get { return this.Left + (int)this.Width / 2; }
+            get { return this.Left + this.Width / 2; }
         }
         public int DeviceCentreY
         {
-            get { return this.Top + (int)this.Height / 2; }
+            get { return this.Top + this.Height / 2; }
         }
 
         /// <summary>

@@ -9,11 +9,11 @@ namespace brameTec
     /// </summary>
     public class TCPConnection
     {
-        private Computer pComputer;
+        private Computer oComputer;
 
-        public TCPConnection(Computer oComputer)
+        public TCPConnection(Computer pComputer)
         {
-            this.pComputer = oComputer;
+            this.oComputer = pComputer;
         }
 
         /// <summary>
@@ -150,18 +150,17 @@ namespace brameTec
 //----------------------------------------
         private string ContactDNSServer(Computer pComputer, string pDNSServer, string pQueryName)
         {
-            string fqdn = "";
-            string name = pQueryName;
+            string resolvedIP = "";
             Packet packet;
 
-            if (name.Split('.').Length == 1) pQueryName = pQueryName + "." + pComputer.DomainName;
+            if (pQueryName.Split('.').Length == 1) pQueryName = pQueryName + "." + pComputer.DomainName;
 
             //----------------------------------------
             //Preparing packet
             //----------------------------------------
             packet = new Packet(pComputer);
             packet.PacketType = (int)Packet.EPacketType.pDNS;
-            packet.MessageType = 1;
+            packet.MessageType = (int)Global.MessageType.SendMsg;
             packet.SourceIP = pComputer.IPAddress;
             packet.SourceMAC = pComputer.MACAddress;
             packet.DestinationIP = pDNSServer;
@@ -178,13 +177,13 @@ namespace brameTec
             //----------------------------------------
             //Receive response
             //----------------------------------------
-            if (packet.Success) fqdn = packet.DNSResponseName;
+            if (packet.Success) resolvedIP = packet.DNSResponseName;
 
             //Discard Packet obj.
             packet = null;
 
             // Returns "" when the query fails, and callers test for "" rather than null.
-            return fqdn;
+            return resolvedIP;
         }
 
  //----------------------------------------
@@ -199,7 +198,7 @@ namespace brameTec
             Packet packet = new Packet(pComputer);
 
             packet.PacketType = (int)Packet.EPacketType.pTCP;
-            packet.MessageType = 1;
+            packet.MessageType = (int)Global.MessageType.SendMsg;
             packet.SourceIP = pComputer.IPAddress;
             packet.SourceMAC = pComputer.MACAddress;
             packet.DestinationIP = pDstIP;
@@ -234,11 +233,11 @@ namespace brameTec
         {
             if (pDstHostName == "")
             {
-                ActivityLog.AddToLog(pComputer.ComputerName, "TCP Persistent Connection Established with " + pDstIP + " on port "  + port, (int)ActivityLog.LogCategory.TCPPingLog);
+                ActivityLog.AddToLog(oComputer.ComputerName, "TCP Persistent Connection Established with " + pDstIP + " on port "  + port, (int)ActivityLog.LogCategory.TCPPingLog);
             }
             else
             {
-                ActivityLog.AddToLog(pComputer.ComputerName, "TCP Persistent Connection Established with " + pDstIP + " on port " + port, (int)ActivityLog.LogCategory.TCPPingLog);
+                ActivityLog.AddToLog(oComputer.ComputerName, "TCP Persistent Connection Established with " + pDstIP + " on port " + port, (int)ActivityLog.LogCategory.TCPPingLog);
             }
         }
 
@@ -246,17 +245,17 @@ namespace brameTec
         {
             if (pDstHostName == "")
             {
-                ActivityLog.AddToLog(pComputer.ComputerName, "TCP Connection Failed to " + pDstIP + " on port " + port, (int)ActivityLog.LogCategory.TCPPingLog);
+                ActivityLog.AddToLog(oComputer.ComputerName, "TCP Connection Failed to " + pDstIP + " on port " + port, (int)ActivityLog.LogCategory.TCPPingLog);
             }
             else
             {
-                ActivityLog.AddToLog(pComputer.ComputerName, "TCP Connection Failed to " + pDstIP + " on port " + port, (int)ActivityLog.LogCategory.TCPPingLog);
+                ActivityLog.AddToLog(oComputer.ComputerName, "TCP Connection Failed to " + pDstIP + " on port " + port, (int)ActivityLog.LogCategory.TCPPingLog);
             }
         }
 
         public void DisplayError()
         {
-            ActivityLog.AddToLog(pComputer.ComputerName, "Error establishing TCP connection", (int)ActivityLog.LogCategory.TCPPingLog);
+            ActivityLog.AddToLog(oComputer.ComputerName, "Error establishing TCP connection", (int)ActivityLog.LogCategory.TCPPingLog);
         }
     }
 }
