@@ -208,29 +208,29 @@ namespace brameTec
 			// CHECK FOR PROXY SERVER
 			if(SendProxyCheck(oComputer.CableID))
 			{
-				ActivityLog.AddToLog(oComputer.ComputerName, "Proxy Server found" + Environment.NewLine + "Forwarding request to Proxy Server", 10);
+				ActivityLog.AddToLog(oComputer.ComputerName, "Proxy Server found" + Environment.NewLine + "Forwarding request to Proxy Server", (int)Global.LogType.HTTPInfo);
 			
 				requestMessage = "GET " + URLString + " HTTP/1.1" + Environment.NewLine + 
 					"Host: " + URLString + Environment.NewLine + "Connection: keep alive" + Environment.NewLine + 
 					"User-agent: Internet Explorer 6.0 iNetworks";
 
-				ActivityLog.AddToLog(oComputer.ComputerName, "Sending Request Message:" + Environment.NewLine + requestMessage, 10);
+				ActivityLog.AddToLog(oComputer.ComputerName, "Sending Request Message:" + Environment.NewLine + requestMessage, (int)Global.LogType.HTTPInfo);
 
 				switch(SendHTTPRequestToProxy("GET", URL))
 				{
 					case 200: // OK - Website successfully Retrieved
-						ActivityLog.AddToLog(oComputer.ComputerName, "Requested Website received", 10);
+						ActivityLog.AddToLog(oComputer.ComputerName, "Requested Website received", (int)Global.LogType.HTTPInfo);
 						// A 200 from the simulated server is the only case where the real page is
 						// fetched, using the full URL including its scheme.
 						pageLoaded = GetHTTPRequest(URLString);
 						break;
 					case 404: // NOT FOUND - Website not Found
-						ActivityLog.AddToLog(oComputer.ComputerName, "Requested Website not found", 10);
+						ActivityLog.AddToLog(oComputer.ComputerName, "Requested Website not found", (int)Global.LogType.HTTPInfo);
 						pageLoaded = LoadNotFoundWebsite();
 						statusBar.Text = "Error Loading HTTP request " + URLString;
 						break;
 					default:
-						ActivityLog.AddToLog(oComputer.ComputerName, "Error Requesting Website", 10);
+						ActivityLog.AddToLog(oComputer.ComputerName, "Error Requesting Website", (int)Global.LogType.HTTPInfo);
 						pageLoaded = LoadErrorWebsite();
 						statusBar.Text = "Error Loading HTTP request " + URLString;
 						break;
@@ -243,7 +243,7 @@ namespace brameTec
 
 				if(serverConnectionIP == null)
 				{
-					ActivityLog.AddToLog(oComputer.ComputerName, "TCP Connection request failed", 9);
+					ActivityLog.AddToLog(oComputer.ComputerName, "TCP Connection request failed", (int)Global.LogType.TCPInfo);
 					pageLoaded = LoadErrorWebsite();
 					statusBar.Text = "Error Loading HTTP request " + URLString;
 				}
@@ -254,27 +254,27 @@ namespace brameTec
 						"Host: " + URLString + Environment.NewLine + "Connection: keep alive" + Environment.NewLine + 
 						"User-agent: Internet Explorer 6.0 iNetworks";
 
-					ActivityLog.AddToLog(oComputer.ComputerName, "Sending Request Message:" + Environment.NewLine + requestMessage, 10);
+					ActivityLog.AddToLog(oComputer.ComputerName, "Sending Request Message:" + Environment.NewLine + requestMessage, (int)Global.LogType.HTTPInfo);
 
 					switch(SendHTTPRequest(serverConnectionIP, URL))
 					{
 						case 200: // OK - Website successfully Retrieved
-							ActivityLog.AddToLog(oComputer.ComputerName, "Requested Website received", 10);
+							ActivityLog.AddToLog(oComputer.ComputerName, "Requested Website received", (int)Global.LogType.HTTPInfo);
 							pageLoaded = GetHTTPRequest(URLString);
 							break;
 						case 404: // NOT FOUND - Website not Found
-							ActivityLog.AddToLog(oComputer.ComputerName, "Requested Website not found", 10);
+							ActivityLog.AddToLog(oComputer.ComputerName, "Requested Website not found", (int)Global.LogType.HTTPInfo);
 							pageLoaded = LoadNotFoundWebsite();
 							statusBar.Text = "Error Loading HTTP request " + URLString;
 							break;
 						default:
-							ActivityLog.AddToLog(oComputer.ComputerName, "Error Requesting Website", 10);
+							ActivityLog.AddToLog(oComputer.ComputerName, "Error Requesting Website", (int)Global.LogType.HTTPInfo);
 							pageLoaded = LoadErrorWebsite();
 							statusBar.Text = "Error Loading HTTP request " + URLString;
 							break;
 					}
 
-					ActivityLog.AddToLog(oComputer.ComputerName, "TCP Persistent Connection closed", 9);
+					ActivityLog.AddToLog(oComputer.ComputerName, "TCP Persistent Connection closed", (int)Global.LogType.TCPInfo);
 				}
 			}
 
@@ -287,7 +287,7 @@ namespace brameTec
 			if(pageLoaded != LoadNotFoundWebsite() && pageLoaded != LoadErrorWebsite())
 				statusBar.Text = "Done";
 
-			ActivityLog.AddToLog(oComputer.ComputerName, "Number of hops between HTTP components = " + Global.numberOfHops, 10);
+			ActivityLog.AddToLog(oComputer.ComputerName, "Number of hops between HTTP components = " + Global.numberOfHops, (int)Global.LogType.HTTPInfo);
 		}
 
 		private int SendHTTPRequestToProxy(string requestMethod, string URL)
@@ -336,7 +336,7 @@ namespace brameTec
 					{
 						// A powered-off switch stops the proxy check at once. The caller then
 						// still tries a direct TCP connection.
-						ActivityLog.AddToLog(oComputer.DeviceType+" "+oComputer.DeviceID, "Transmission failed!, " + Global.oSwitch[toNodeId].DeviceType + Global.oSwitch[toNodeId].DeviceID + " is off", 1);
+						ActivityLog.AddToLog(oComputer.DeviceType+" "+oComputer.DeviceID, "Transmission failed!, " + Global.oSwitch[toNodeId].DeviceType + Global.oSwitch[toNodeId].DeviceID + " is off", (int)Global.LogType.General);
 						return false;
 					}															
 				}
@@ -351,12 +351,12 @@ namespace brameTec
 					}
 					else
 					{
-						ActivityLog.AddToLog(oComputer.DeviceType+" "+oComputer.DeviceID, "Transmission failed!, " + Global.oSwitch[fromNodeId].DeviceType + Global.oSwitch[fromNodeId].DeviceID + " is off", 1);
+						ActivityLog.AddToLog(oComputer.DeviceType+" "+oComputer.DeviceID, "Transmission failed!, " + Global.oSwitch[fromNodeId].DeviceType + Global.oSwitch[fromNodeId].DeviceID + " is off", (int)Global.LogType.General);
 						return false;
 					}	
 				}
 				else
-					ActivityLog.AddToLog(oComputer.DeviceType+" "+oComputer.DeviceID, "is not connected to a switch", 1);
+					ActivityLog.AddToLog(oComputer.DeviceType+" "+oComputer.DeviceID, "is not connected to a switch", (int)Global.LogType.General);
 			}
 			else if(oComputer.DeviceType == "WirelessWS")
 			{
@@ -373,12 +373,12 @@ namespace brameTec
 					}
 					else
 					{
-						ActivityLog.AddToLog(oComputer.DeviceType+" "+oComputer.DeviceID, "Transmission failed!, " + Global.oWirelessRouter[oWirelessRouterIndex].DeviceType + Global.oWirelessRouter[oWirelessRouterIndex].DeviceID + " is off", 1);
+						ActivityLog.AddToLog(oComputer.DeviceType+" "+oComputer.DeviceID, "Transmission failed!, " + Global.oWirelessRouter[oWirelessRouterIndex].DeviceType + Global.oWirelessRouter[oWirelessRouterIndex].DeviceID + " is off", (int)Global.LogType.General);
 						return false;
 					}	
 				}
 				else
-					ActivityLog.AddToLog(oComputer.DeviceType+" "+oComputer.DeviceID, "is not connected to a wireless router", 1);
+					ActivityLog.AddToLog(oComputer.DeviceType+" "+oComputer.DeviceID, "is not connected to a wireless router", (int)Global.LogType.General);
 			}
 
 			return false;
@@ -545,8 +545,8 @@ namespace brameTec
 
 			Packet oPacket = new Packet(pComputer);
 		
-			oPacket.PacketType = 3;
-			oPacket.MessageType = 1;
+			oPacket.PacketType = (int)Global.PacketType.DNS_QUERY;
+			oPacket.MessageType = (int)Global.MessageType.SendMsg;
 			oPacket.SourceIP = pComputer.IPAddress;
 			oPacket.SourceMAC = pComputer.MACAddress;		
 			oPacket.DestinationIP = pDNSServer;

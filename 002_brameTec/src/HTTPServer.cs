@@ -138,12 +138,12 @@ namespace brameTec
                 // matching row wins.
                 if (this.GetWebsitesTableName(i) != "" && URL == this.GetWebsitesTableData(i))
                 {
-                    ActivityLog.AddToLog(this.ComputerName, "Requested website found", 10);
+                    ActivityLog.AddToLog(this.ComputerName, "Requested website found", (int)Global.LogType.HTTPInfo);
                     SendReplyCode(200);
                     return 200;
                 }
             }
-            ActivityLog.AddToLog(this.ComputerName, "Requested website not found", 10);
+            ActivityLog.AddToLog(this.ComputerName, "Requested website not found", (int)Global.LogType.HTTPInfo);
             SendReplyCode(404);
             return 404;
         }
@@ -161,8 +161,8 @@ namespace brameTec
                                                          "Transfer-Encoding: chunked" +             Environment.NewLine +
                                                          "Content-Type: text/html";
                     ActivityLog.AddToLog(this.ComputerName, "Successfully found website " +  Environment.NewLine +
-                                      "Sending Response Message: " + Environment.NewLine + responseMessage, 10);
-                    ActivityLog.AddToLog(this.ComputerName, "Sending requested content...", 10);
+                                      "Sending Response Message: " + Environment.NewLine + responseMessage, (int)Global.LogType.HTTPInfo);
+                    ActivityLog.AddToLog(this.ComputerName, "Sending requested content...", (int)Global.LogType.HTTPInfo);
                     break;
                 case 305:
                     break;
@@ -175,7 +175,7 @@ namespace brameTec
                                                          "Transfer-Encoding: chunked" +             Environment.NewLine +
                                                          "Content-Type: text/html";
                     ActivityLog.AddToLog(this.ComputerName, "Website not found" +           Environment.NewLine +
-                                      "Sending Response Message: " + Environment.NewLine + responseMessage, 10);
+                                      "Sending Response Message: " + Environment.NewLine + responseMessage, (int)Global.LogType.HTTPInfo);
                     break;
                 case 500:
                     break;

@@ -106,7 +106,7 @@ namespace brameTec
                 }
                 else
                 {
-                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + "Switch " + iNodeToID + " is off", 1);
+                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + "Switch " + iNodeToID + " is off", (int)Global.LogType.General);
                     return false;
                 }
             }
@@ -121,14 +121,14 @@ namespace brameTec
                 }
                 else
                 {
-                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + "Switch " + iNodeFromID + " is off", 1);
+                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, " + "Switch " + iNodeFromID + " is off", (int)Global.LogType.General);
                     return false;
                 }
             }
             else
             {
                 // No switch at either end: the failure is logged and false is returned.
-                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "is not connected to a switch", 1);
+                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "is not connected to a switch", (int)Global.LogType.General);
             }
 
             return false;

@@ -23,7 +23,7 @@ namespace brameTec
 		private System.Windows.Forms.MenuItem mnuFileNewMail;
 		private System.Windows.Forms.MenuItem mnuCheckMail;
 		private System.Windows.Forms.MenuItem mnuFileExit;
-		private SMTPClient pSMTPClient;
+		private SMTPClient oSMTPClient;
 		private System.Windows.Forms.ContextMenu mnuMailbox;
 		private System.Windows.Forms.MenuItem mnuReplyEmail;
 		private System.Windows.Forms.MenuItem mnuForwardEmail;
@@ -49,20 +49,20 @@ namespace brameTec
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
-		public SMTPInbox(SMTPClient oSMTPClient)
+		public SMTPInbox(SMTPClient pSMTPClient)
 		{
 			//
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
 
-			pSMTPClient = oSMTPClient;
+			oSMTPClient = pSMTPClient;
 
 			this.lvInboxTable.ContextMenu = this.mnuMailbox;
 			
-			// This must run before LoadInboxTable, because it may replace pSMTPClient.Mailbox with
+			// This must run before LoadInboxTable, because it may replace oSMTPClient.Mailbox with
 			// the server's mailbox that the table is built from.
-			CheckSMTPServerForEmailList(pSMTPClient.Mailbox.EmailAddress);
+			CheckSMTPServerForEmailList(oSMTPClient.Mailbox.EmailAddress);
 
 			LoadInboxTable();
 		}
@@ -380,11 +380,11 @@ namespace brameTec
 
 			for (int i = 0; i < Global.MAX_EMAILS_RECEIVED; i++)
 			{
-				if (pSMTPClient.Mailbox.GetEmailReceived(i) != null)
+				if (oSMTPClient.Mailbox.GetEmailReceived(i) != null)
 				{	
-					sInboxItem[0] = pSMTPClient.Mailbox.GetEmailReceived(i).SenderAddress;
-					sInboxItem[1] = pSMTPClient.Mailbox.GetEmailReceived(i).SubjectHeader;
-					sInboxItem[2] = pSMTPClient.Mailbox.GetEmailReceived(i).DateOfMessage.ToString();
+					sInboxItem[0] = oSMTPClient.Mailbox.GetEmailReceived(i).SenderAddress;
+					sInboxItem[1] = oSMTPClient.Mailbox.GetEmailReceived(i).SubjectHeader;
+					sInboxItem[2] = oSMTPClient.Mailbox.GetEmailReceived(i).DateOfMessage.ToString();
 
 					lvInboxTable.Items.Add(new ListViewItem(sInboxItem));
 				}
@@ -402,7 +402,7 @@ namespace brameTec
 			
 			// Compare domain name of user with the domain names of all where Smtp servers in the lab
 			// If the domain name matches one of the ones in the lab then collect the emails based on user email address
-			localSMTPServer = pSMTPClient.CheckForLocalSMTPServer(pSMTPClient.DomainName);
+			localSMTPServer = oSMTPClient.CheckForLocalSMTPServer(oSMTPClient.DomainName);
 			
 			if (localSMTPServer != null)
 			{
@@ -412,9 +412,9 @@ namespace brameTec
 
 					if (mailbox != null)
 					{
-						if (mailbox.EmailAddress == pSMTPClient.Mailbox.EmailAddress)
+						if (mailbox.EmailAddress == oSMTPClient.Mailbox.EmailAddress)
 						{
-							pSMTPClient.Mailbox = mailbox;
+							oSMTPClient.Mailbox = mailbox;
 							break;
 						}
 					}
@@ -424,7 +424,7 @@ namespace brameTec
 
 		private void mnuFileNewMail_Click(object sender, System.EventArgs e)
 		{
-			SMTPComposeEmail smtpComposeEmail = new SMTPComposeEmail(pSMTPClient, originalSMTPMessage, Global.EmailType.NEW);
+			SMTPComposeEmail smtpComposeEmail = new SMTPComposeEmail(oSMTPClient, originalSMTPMessage, Global.EmailType.NEW);
 
 			smtpComposeEmail.Show();
 		}
@@ -434,7 +434,7 @@ namespace brameTec
 			// A fresh message is made here so the compose form does not start from the message
 			// last picked by a right-click.
 			originalSMTPMessage = new SMTPMessage();
-			SMTPComposeEmail smtpComposeEmail = new SMTPComposeEmail(pSMTPClient, originalSMTPMessage, Global.EmailType.NEW);
+			SMTPComposeEmail smtpComposeEmail = new SMTPComposeEmail(oSMTPClient, originalSMTPMessage, Global.EmailType.NEW);
 	
 			smtpComposeEmail.Show();
 		}
@@ -445,21 +445,21 @@ namespace brameTec
 		/// </summary>
 		private void mnuReplyEmail_Click(object sender, System.EventArgs e)
 		{
-			SMTPComposeEmail smtpComposeEmail = new SMTPComposeEmail(pSMTPClient, originalSMTPMessage, Global.EmailType.REPLY);
+			SMTPComposeEmail smtpComposeEmail = new SMTPComposeEmail(oSMTPClient, originalSMTPMessage, Global.EmailType.REPLY);
 
 			smtpComposeEmail.Show();
 		}
 
 		private void mnuForwardEmail_Click(object sender, System.EventArgs e)
 		{
-			SMTPComposeEmail smtpComposeEmail = new SMTPComposeEmail(pSMTPClient, originalSMTPMessage, Global.EmailType.FORWARD);
+			SMTPComposeEmail smtpComposeEmail = new SMTPComposeEmail(oSMTPClient, originalSMTPMessage, Global.EmailType.FORWARD);
 
 			smtpComposeEmail.Show();
 		}
 
 		private void mnuCheckMail_Click(object sender, System.EventArgs e)
 		{
-			CheckSMTPServerForEmailList(pSMTPClient.Mailbox.EmailAddress);
+			CheckSMTPServerForEmailList(oSMTPClient.Mailbox.EmailAddress);
 
 			LoadInboxTable();
 		}
@@ -480,7 +480,7 @@ namespace brameTec
 					this.mnuForwardEmail.Enabled = true;
 					this.mnuDeleteEmail.Enabled = true;
 					itemSelected = item.Index;
-					originalSMTPMessage = pSMTPClient.Mailbox.GetEmailReceived(itemSelected);
+					originalSMTPMessage = oSMTPClient.Mailbox.GetEmailReceived(itemSelected);
 				}
 				else
 				{
@@ -496,26 +496,26 @@ namespace brameTec
 				if (item != null)
 				{
 					itemSelected = item.Index;
-					this.tbxEmailBody.Text = pSMTPClient.Mailbox.GetEmailReceived(itemSelected).BodyText;
+					this.tbxEmailBody.Text = oSMTPClient.Mailbox.GetEmailReceived(itemSelected).BodyText;
 
 					// The title labels start hidden and appear the first time a message is shown.
 					lbSubjectTitle.Visible = true;
-					lbSubject.Text = pSMTPClient.Mailbox.GetEmailReceived(itemSelected).SubjectHeader;;
+					lbSubject.Text = oSMTPClient.Mailbox.GetEmailReceived(itemSelected).SubjectHeader;;
 
 					lbFromTitle.Visible = true;
-					lbFrom.Text = pSMTPClient.Mailbox.GetEmailReceived(itemSelected).SenderAddress;
+					lbFrom.Text = oSMTPClient.Mailbox.GetEmailReceived(itemSelected).SenderAddress;
 
 					lbDateTitle.Visible = true;
-					lbDate.Text = pSMTPClient.Mailbox.GetEmailReceived(itemSelected).DateOfMessage.ToString();
+					lbDate.Text = oSMTPClient.Mailbox.GetEmailReceived(itemSelected).DateOfMessage.ToString();
 
 					lbToTitle.Visible = true;
 
 					for (int i = 0; i < Global.MAX_RECIPIENT_ADDRESSES; i++)
 					{
 						// An empty string marks an unused recipient slot.
-						if (pSMTPClient.Mailbox.GetEmailReceived(itemSelected).GetRecipientAddress(i) != "")
+						if (oSMTPClient.Mailbox.GetEmailReceived(itemSelected).GetRecipientAddress(i) != "")
 						{
-							txtTo = txtTo + pSMTPClient.Mailbox.GetEmailReceived(itemSelected).GetRecipientAddress(i) + ", ";
+							txtTo = txtTo + oSMTPClient.Mailbox.GetEmailReceived(itemSelected).GetRecipientAddress(i) + ", ";
 						}
 					}
 
@@ -529,9 +529,9 @@ namespace brameTec
 
 					for (int i = 0; i < Global.MAX_RECIPIENT_ADDRESSES; i++)
 					{
-						if (pSMTPClient.Mailbox.GetEmailReceived(itemSelected).GetCCRecipientAddress(i) != "")
+						if (oSMTPClient.Mailbox.GetEmailReceived(itemSelected).GetCCRecipientAddress(i) != "")
 						{
-							lbCc.Text += pSMTPClient.Mailbox.GetEmailReceived(itemSelected).GetCCRecipientAddress(i) + ", ";
+							lbCc.Text += oSMTPClient.Mailbox.GetEmailReceived(itemSelected).GetCCRecipientAddress(i) + ", ";
 						}
 					}
 
@@ -549,7 +549,7 @@ namespace brameTec
 		{
 			// itemSelected is the row from the most recent click with either button. The table is
 			// then rebuilt to match.
-			pSMTPClient.Mailbox.DeleteFromEmailList(itemSelected);
+			oSMTPClient.Mailbox.DeleteFromEmailList(itemSelected);
 
 			this.LoadInboxTable();
 		}

@@ -6,7 +6,7 @@ namespace brameTec
     public class SMTPServer : Server
     {
         private string[,] mailboxTable = new string[Global.MAX_MAILBOX_ENTRIES, 2];
-        private SMTPMessage pSMTPMessage = new SMTPMessage();
+        private SMTPMessage receivedMessage = new SMTPMessage();
         private Mailbox[] mailboxList = new Mailbox[Global.MAX_MAILBOX_ENTRIES];
 
         private System.Drawing.Bitmap imgSMTPServerPC = new System.Drawing.Bitmap(typeof(brameTec), "bmpImage.SMTPServer.bmp");
@@ -114,26 +114,26 @@ namespace brameTec
         {
             string[,] multipleCopies;
             string emailAddress = "";
-            string[] validEmailAddresses = new string[Global.MAX_RECIPIENT_ADDRESSES];
+            string[] domainAddresses = new string[Global.MAX_RECIPIENT_ADDRESSES];
 
             SMTPMessage undeliverableMessage = new SMTPMessage();
             string receivingSMTPServerIP = null;
 
 
             SMTPServer receivingSMTPServer;
-            TCPConnection pTCPConnection = new TCPConnection(this);
+            TCPConnection oTCPConnection = new TCPConnection(this);
 
-            this.pSMTPMessage = smtpMessage;
-            if (this.pSMTPMessage.SentFromSMTPServer)
+            this.receivedMessage = smtpMessage;
+            if (this.receivedMessage.SentFromSMTPServer)
             {
                 this.InitMailboxList();
                 ActivityLog.AddToLog(this.ComputerName, "SMTP Message received from " + (smtpMessage.SenderAddress) + System.Environment.NewLine + " to be delivered to mailbox", TraceType.APP);
                 for (int i = 0; i < Global.MAX_RECIPIENT_ADDRESSES; i++)
                 {
-                    emailAddress = this.pSMTPMessage.GetRecipientAddress(i);
+                    emailAddress = this.receivedMessage.GetRecipientAddress(i);
                     if ((emailAddress != "") && this.EmailExistsOnServer(this, emailAddress))
                     {
-                        if (this.SaveToMailbox(this.mailboxList, emailAddress, this.pSMTPMessage))
+                        if (this.SaveToMailbox(this.mailboxList, emailAddress, this.receivedMessage))
                             ActivityLog.AddToLog(this.ComputerName, "SMTP Message successfully sent to " + emailAddress, TraceType.APP);
                         else
                             ActivityLog.AddToLog(this.ComputerName, "SMTP Message failed to send to  " + emailAddress, TraceType.APP);
@@ -147,10 +147,10 @@ namespace brameTec
 
                 for (int i = 0; i < Global.MAX_RECIPIENT_ADDRESSES; i++)
                 {
-                    emailAddress = this.pSMTPMessage.GetCCRecipientAddress(i);
+                    emailAddress = this.receivedMessage.GetCCRecipientAddress(i);
                     if ((emailAddress != "") && this.EmailExistsOnServer(this, emailAddress))
                     {
-                        if (this.SaveToMailbox(this.mailboxList, emailAddress, this.pSMTPMessage))
+                        if (this.SaveToMailbox(this.mailboxList, emailAddress, this.receivedMessage))
                             ActivityLog.AddToLog(this.ComputerName, "SMTP Message successfully sent to " + emailAddress, TraceType.APP);
                     }
                     else if (emailAddress == "")
@@ -162,10 +162,10 @@ namespace brameTec
 
                 for (int i = 0; i < Global.MAX_RECIPIENT_ADDRESSES; i++)
                 {
-                    emailAddress = this.pSMTPMessage.GetBCCRecipientAddress(i);
+                    emailAddress = this.receivedMessage.GetBCCRecipientAddress(i);
                     if ((emailAddress != "") && this.EmailExistsOnServer(this, emailAddress))
                     {
-                        if (this.SaveToMailbox(this.mailboxList, emailAddress, this.pSMTPMessage))
+                        if (this.SaveToMailbox(this.mailboxList, emailAddress, this.receivedMessage))
                             ActivityLog.AddToLog(this.ComputerName, "SMTP Message successfully sent to " + emailAddress, TraceType.APP);
                     }
                     else if (emailAddress == "")
@@ -207,9 +207,9 @@ namespace brameTec
                                 if (multipleCopies[i, 1] != null)
                                 {
                                     for (int j = 0; j < Global.MAX_RECIPIENT_ADDRESSES; j++)
-                                        validEmailAddresses[j] = multipleCopies[i, j + 1];
+                                        domainAddresses[j] = multipleCopies[i, j + 1];
 
-                                    undeliverableMessage = DomainNotExistEmail(validEmailAddresses, smtpMessage.BodyText);
+                                    undeliverableMessage = DomainNotExistEmail(domainAddresses, smtpMessage.BodyText);
                                     undeliverableMessage.SetRecipientAddress(smtpMessage.SenderAddress);
                                     this.DeliverSMTPMessageToServer(undeliverableMessage, -1);
                                 }
@@ -221,8 +221,8 @@ namespace brameTec
 
                                 //send to Destination SMTP Server
                                 for (int j = 0; j < Global.MAX_RECIPIENT_ADDRESSES; j++)
-                                    validEmailAddresses[j] = multipleCopies[i, j + 1];
-                                this.ProcessMailTransaction(this, receivingSMTPServer, smtpMessage, validEmailAddresses);
+                                    domainAddresses[j] = multipleCopies[i, j + 1];
+                                this.ProcessMailTransaction(this, receivingSMTPServer, smtpMessage, domainAddresses);
                             }
                         }
                     }
@@ -250,7 +250,7 @@ namespace brameTec
         private bool ProcessMailTransaction(SMTPServer senderSMTPServer, SMTPServer receiverSMTPServer, SMTPMessage smtpMessage, string[] emailAddresses)
         {
             string[] validEmailAddresses = new string[Global.MAX_RECIPIENT_ADDRESSES];
-            SMTPMessage pSMTPMessage = new SMTPMessage();
+            SMTPMessage notification = new SMTPMessage();
 
             for (int i = 0; i < Global.MAX_RECIPIENT_ADDRESSES; i++)
                 validEmailAddresses[i] = "";
@@ -274,9 +274,9 @@ namespace brameTec
                         
                         ActivityLog.AddToLog(senderSMTPServer.ComputerName, "REPLY CODE 550 received...", TraceType.APP);
 
-                        pSMTPMessage = UserNotExistEmail(emailAddresses[i], smtpMessage.BodyText);
-                        pSMTPMessage.SetRecipientAddress(smtpMessage.SenderAddress);
-                        senderSMTPServer.DeliverSMTPMessageToServer(pSMTPMessage, -1);
+                        notification = UserNotExistEmail(emailAddresses[i], smtpMessage.BodyText);
+                        notification.SetRecipientAddress(smtpMessage.SenderAddress);
+                        senderSMTPServer.DeliverSMTPMessageToServer(notification, -1);
                     }
                     else
                     {
@@ -325,8 +325,7 @@ namespace brameTec
             {
                 if (this.mailboxTable[i, 0] != "")
                 {
-                    string temp = this.mailboxTable[i, 1];
-                    emailArray = temp.Split(new Char[] { '@' });
+                    emailArray = this.mailboxTable[i, 1].Split(new Char[] { '@' });
 
                     if (emailAddress == emailArray[1])
                         return true;
@@ -341,14 +340,14 @@ namespace brameTec
             string receivingSMTPServerIP = "";
             int requestedPort = 25;
 
-            TCPConnection pTCPConnection = new TCPConnection(this);
+            TCPConnection oTCPConnection = new TCPConnection(this);
 
-            receivingSMTPServerIP = pTCPConnection.PingNode(this, emailDomain, requestedPort);
+            receivingSMTPServerIP = oTCPConnection.PingNode(this, emailDomain, requestedPort);
             if (receivingSMTPServerIP != null)
                 return receivingSMTPServerIP;
             else //Destination SMTP Server not found
             {
-                pTCPConnection = null;
+                oTCPConnection = null;
                 return null;
             }
         }
@@ -520,54 +519,50 @@ namespace brameTec
 
         private SMTPMessage UserNotExistEmail(string invalidEmailAddress, string emailBody)
         {
-            SMTPMessage pSMTPMessage = new SMTPMessage();
+            SMTPMessage notification = new SMTPMessage();
             //build error message
-            pSMTPMessage.DateOfMessage = DateTime.Now;
-            string fromInformation = "mail-daemon@" + this.DomainName;
-            pSMTPMessage.SenderAddress = fromInformation;
+            notification.DateOfMessage = DateTime.Now;
+            notification.SenderAddress = "mail-daemon@" + this.DomainName;
 
-            string subjectInformation = "Delivery Status Notification (Failure)";
-            pSMTPMessage.SubjectHeader = subjectInformation;
+            notification.SubjectHeader = "Delivery Status Notification (Failure)";
 
-            pSMTPMessage.BodyText = (
+            notification.BodyText = (
                 "This is an automatically generated Delivery Status Notification" + System.Environment.NewLine +
                 "Delivery to the following recipient failed permanently: " + System.Environment.NewLine +
                 invalidEmailAddress + System.Environment.NewLine +
                 System.Environment.NewLine +
                 emailBody);
-            return pSMTPMessage;
+            return notification;
         }
 
         private SMTPMessage DomainNotExistEmail(string[] invalidEmailAddress, string emailBody)
         {
             int i = 0;
-            SMTPMessage pSMTPMessage = new SMTPMessage();
+            SMTPMessage notification = new SMTPMessage();
             //build error message
-            pSMTPMessage.DateOfMessage = DateTime.Now;
-            string fromInformation = "mail-daemon@" + this.DomainName;
-            pSMTPMessage.SenderAddress = fromInformation;
+            notification.DateOfMessage = DateTime.Now;
+            notification.SenderAddress = "mail-daemon@" + this.DomainName;
 
-            string subjectInformation = "Delivery Status Notification (Failure)";
-            pSMTPMessage.SubjectHeader = subjectInformation;
+            notification.SubjectHeader = "Delivery Status Notification (Failure)";
 
-            pSMTPMessage.BodyText = (
+            notification.BodyText = (
                 "This is an automatically generated Delivery Status Notification" + System.Environment.NewLine +
                 "Delivery to the following recipient failed permanently: " + System.Environment.NewLine);
 
             while (i < invalidEmailAddress.Length && invalidEmailAddress[i] != "")
             {
-                pSMTPMessage.BodyText = pSMTPMessage.BodyText +
+                notification.BodyText = notification.BodyText +
                 invalidEmailAddress[i] + System.Environment.NewLine;
                 i++;
             }
 
-            pSMTPMessage.BodyText = pSMTPMessage.BodyText +
+            notification.BodyText = notification.BodyText +
                 System.Environment.NewLine +
                 System.Environment.NewLine +
                 "----- Original message -----" + System.Environment.NewLine +
                 System.Environment.NewLine +
                 emailBody;
-            return pSMTPMessage;
+            return notification;
         }
 
         public override void SetImage()
