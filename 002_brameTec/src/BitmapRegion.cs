@@ -23,10 +23,9 @@ namespace brameTec
             control.BackgroundImage = bitmap;
 
             //Code to get and set the actual region of control
-            GraphicsPath _GraphicsPath = CalculateControlGraphicsPath(bitmap);
             // The size is set first, because the region is built in bitmap pixels from the
             // top-left corner.
-            control.Region = new Region(_GraphicsPath);
+            control.Region = new Region(CalculateControlGraphicsPath(bitmap));
         }
 
         /// <summary>

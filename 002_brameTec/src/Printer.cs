@@ -25,8 +25,7 @@ namespace brameTec
         public void Print()
         {
             stbMain.Text = "Printing";
-            PrintController pcMain = new StandardPrintController();
-            printDoc.PrintController = pcMain;
+            printDoc.PrintController = new StandardPrintController();
             printDoc.PrinterSettings.MaximumPage = 1;
             printDoc.DefaultPageSettings.Landscape = true;
             printDoc.Print();
@@ -42,17 +41,17 @@ namespace brameTec
             Font fontMain = new Font("Verdana", 8);
             Size sizePanel = pnlMain.Size;
             Image myimage = new Bitmap(sizePanel.Width, sizePanel.Height, gPanel);
-            Graphics gi_g = Graphics.FromImage(myimage);
+            Graphics gImage = Graphics.FromImage(myimage);
             IntPtr hdc = gPanel.GetHdc();
-            IntPtr hdc2 = gi_g.GetHdc();
+            IntPtr hdc2 = gImage.GetHdc();
             // Copies from the panel starting 3 pixels down, with the width reduced by 5 and the
             // height by 3. The raster operation is a plain source copy.
             BitBlt(hdc2, 0, 0, pnlMain.ClientRectangle.Width - 5, pnlMain.ClientRectangle.Height - 3, hdc, 0, 3, 0x00CC0020);
             // Both device contexts must be released before the Graphics objects are used again;
             // GDI+ drawing fails while an HDC is held.
             gPanel.ReleaseHdc(hdc);
-            gi_g.ReleaseHdc(hdc2);
-            gi_g.Dispose();
+            gImage.ReleaseHdc(hdc2);
+            gImage.Dispose();
             e.Graphics.DrawImage(myimage, 50, 70);
             myimage.Dispose();
             e.Graphics.DrawString("iNetwork Simulator Network Schematic", fontMain, Brushes.Black, 50, 48);

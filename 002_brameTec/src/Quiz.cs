@@ -463,7 +463,7 @@ namespace brameTec
             DisplayQuestion();
             // This entry is always filled, since Next only advances after storing an answer. A
             // null value matches no case.
-            switch ((String)this.studentAnswers[currentQuestion])
+            switch (this.studentAnswers[currentQuestion])
             {
                 case "a":
                     this.radioButtonA.Checked = true;

@@ -651,12 +651,12 @@ namespace brameTec {
 
         #region WirelessRouter
         private void mnuConfigureWirelessRouter_Click(object sender, EventArgs e) {
-            WirelessRouterInterface lWirelessRouterInterface = new WirelessRouterInterface(Global.oWirelessRouter[selectedDevice.DeviceID], 0);
+            WirelessRouterInterface lWirelessRouterInterface = new WirelessRouterInterface(Global.oWirelessRouter[selectedDevice.DeviceID], (int)WirelessRouterInterface.TabIndex.General);
             lWirelessRouterInterface.Show();
         }
 
         private void mnuConfigureWirelessClientMACTable_Click(object sender, EventArgs e) {
-            WirelessRouterInterface lWirelessRouterInterface = new WirelessRouterInterface(Global.oWirelessRouter[selectedDevice.DeviceID], 6);
+            WirelessRouterInterface lWirelessRouterInterface = new WirelessRouterInterface(Global.oWirelessRouter[selectedDevice.DeviceID], (int)WirelessRouterInterface.TabIndex.ClientMACTable);
             lWirelessRouterInterface.Show();
         }
         #endregion

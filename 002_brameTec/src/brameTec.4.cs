@@ -65,8 +65,8 @@ namespace brameTec
 
 		private void mnuConfigureWirelessRouterIP_Click(object sender, System.EventArgs e)
 		{
-			WirelessRouterInterface WirelessRouterRoutingConfigForm = new WirelessRouterInterface(Global.oWirelessRouter[selectedDevice.DeviceID], (int)WirelessRouterInterface.TabIndex.IPConfig);
-			WirelessRouterRoutingConfigForm.Show();
+			WirelessRouterInterface WirelessRouterIPConfigForm = new WirelessRouterInterface(Global.oWirelessRouter[selectedDevice.DeviceID], (int)WirelessRouterInterface.TabIndex.IPConfig);
+			WirelessRouterIPConfigForm.Show();
 		}
 
 		private void mnuConfigureWirelessRouterDHCPServer_Click(object sender, System.EventArgs e)
@@ -132,8 +132,8 @@ namespace brameTec
 		{
 			// Clearing goes through a fresh log object, so the reset must act on shared log
 			// storage and not on this instance alone.
-			ActivityLog RouterLog = new ActivityLog();
-			RouterLog.ResetActivityLog();
+			ActivityLog ActivityLogForm = new ActivityLog();
+			ActivityLogForm.ResetActivityLog();
 		}
 	}
 }

@@ -484,10 +484,9 @@ namespace brameTec
 		private void CreateDHCPServer(int x, int y){
 			for(int i=0; i<Global.MAX_SERVER; i++) {
 				if(Global.oDHCPServer[i] == null) {
-					// The second constructor argument is the server type number passed on to
-					// InitialiseDHCPServer. Each server kind uses its own number: DHCP 1, DNS 2,
-					// HTTP 3, SMTP 4.
-					Global.oDHCPServer[i] = new DHCPServer(i, 1);
+					// The second constructor argument is the server type, passed on to
+					// InitialiseDHCPServer.
+					Global.oDHCPServer[i] = new DHCPServer(i, (int)Global.ServerType.DHCP);
 					Global.oDHCPServer[i].Left = x;
 					Global.oDHCPServer[i].Top = y;
 					// Server names join the device type text and the ID, so the type string comes
@@ -495,7 +494,7 @@ namespace brameTec
 					Global.oDHCPServer[i].ComputerName = Global.oDHCPServer[i].DeviceType + Global.oDHCPServer[i].DeviceID;
 					Global.oDHCPServer[i].DomainName = "normeren";
 					Global.oDHCPServer[i].MACAddress = CustomFunction.GetUniqueMACAddress("DHCPServer");
-					InitialiseDHCPServer(i, 1);
+					InitialiseDHCPServer(i, (int)Global.ServerType.DHCP);
 					break;
 				} else {
 					//maximum number of devices
@@ -517,15 +516,13 @@ namespace brameTec
 		private void CreateDNSServer(int x, int y){
 			for(int i=0; i<Global.MAX_SERVER; i++) {
 				if(Global.oDNSServer[i] == null) {
-					// The type number 2 is given both to the constructor and to the initialiser.
-					// Keep the two values in step when changing either one.
-					Global.oDNSServer[i] = new DNSServer(i, 2);
+					Global.oDNSServer[i] = new DNSServer(i, (int)Global.ServerType.DNS);
 					Global.oDNSServer[i].Left = x;
 					Global.oDNSServer[i].Top = y;
 					Global.oDNSServer[i].ComputerName = Global.oDNSServer[i].DeviceType + Global.oDNSServer[i].DeviceID;
 					Global.oDNSServer[i].DomainName = "normeren";
 					Global.oDNSServer[i].MACAddress = CustomFunction.GetUniqueMACAddress("DNSServer");
-					InitialiseDNSServer(i, 2);
+					InitialiseDNSServer(i, (int)Global.ServerType.DNS);
 					break;
 				} else {
 					//maximum number of devices
@@ -547,14 +544,13 @@ namespace brameTec
 		private void CreateHTTPServer(int x, int y){
 			for(int i=0; i<Global.MAX_HTTPSERVER; i++) {
 				if(Global.oHTTPServer[i] == null) {
-					// The type number 3 appears in both the constructor and the initialiser call.
-					Global.oHTTPServer[i] = new HTTPServer(i, 3);
+					Global.oHTTPServer[i] = new HTTPServer(i, (int)Global.ServerType.HTTP);
 					Global.oHTTPServer[i].Left = x;
 					Global.oHTTPServer[i].Top = y;
 					Global.oHTTPServer[i].ComputerName = Global.oHTTPServer[i].DeviceType + Global.oHTTPServer[i].DeviceID;
 					Global.oHTTPServer[i].DomainName = "normeren";
 					Global.oHTTPServer[i].MACAddress = CustomFunction.GetUniqueMACAddress("HTTPServer");
-					InitialiseHTTPServer(i, 3);
+					InitialiseHTTPServer(i, (int)Global.ServerType.HTTP);
 					break;
 				} else {
 					//maximum number of devices
@@ -576,14 +572,13 @@ namespace brameTec
 		private void CreateSMTPServer(int x, int y){
 			for(int i=0; i<Global.MAX_SMTPSERVER; i++) {
 				if(Global.oSMTPServer[i] == null) {
-					// The type number 4 appears in both the constructor and the initialiser call.
-					Global.oSMTPServer[i] = new SMTPServer(i, 4);
+					Global.oSMTPServer[i] = new SMTPServer(i, (int)Global.ServerType.SMTP);
 					Global.oSMTPServer[i].Left = x;
 					Global.oSMTPServer[i].Top = y;
 					Global.oSMTPServer[i].ComputerName = Global.oSMTPServer[i].DeviceType + Global.oSMTPServer[i].DeviceID;
 					Global.oSMTPServer[i].DomainName = "normeren";
 					Global.oSMTPServer[i].MACAddress = CustomFunction.GetUniqueMACAddress("SMTPServer");
-					InitialiseSMTPServer(i, 4);
+					InitialiseSMTPServer(i, (int)Global.ServerType.SMTP);
 					break;
 				} else {
 					//maximum number of devices
@@ -612,14 +607,13 @@ namespace brameTec
 				if(Global.oHTTPIntermediaryProxy[i] == null &&
 					Global.oHTTPIntermediaryGateway[i] == null &&
 					Global.oHTTPIntermediaryTunnel[i] == null) {
-					// The number 1 is used for proxies both here and in InitialiseHTTPProxy.
-					Global.oHTTPIntermediaryProxy[i] = new HTTPIntermediaryProxy(i, 1);
+					Global.oHTTPIntermediaryProxy[i] = new HTTPIntermediaryProxy(i, (int)Global.IntermediaryType.PROXY);
 					Global.oHTTPIntermediaryProxy[i].Left = x;
 					Global.oHTTPIntermediaryProxy[i].Top = y;
 					Global.oHTTPIntermediaryProxy[i].ComputerName = Global.oHTTPIntermediaryProxy[i].DeviceType + Global.oHTTPIntermediaryProxy[i].DeviceID;
 					Global.oHTTPIntermediaryProxy[i].DomainName = "normeren";
 					Global.oHTTPIntermediaryProxy[i].MACAddress = CustomFunction.GetUniqueMACAddress("Proxy");
-					InitialiseHTTPProxy(i, 1);
+					InitialiseHTTPProxy(i, (int)Global.IntermediaryType.PROXY);
 					break;
 				} else {
 					//maximum number of devices
@@ -645,14 +639,13 @@ namespace brameTec
 				if(Global.oHTTPIntermediaryProxy[i] == null &&
 					Global.oHTTPIntermediaryGateway[i] == null &&
 					Global.oHTTPIntermediaryTunnel[i] == null) {
-					// The number 2 is used for gateways both here and in InitialiseHTTPGateway.
-					Global.oHTTPIntermediaryGateway[i] = new HTTPIntermediaryGateway(i, 2);
+					Global.oHTTPIntermediaryGateway[i] = new HTTPIntermediaryGateway(i, (int)Global.IntermediaryType.GATEWAY);
 					Global.oHTTPIntermediaryGateway[i].Left = x;
 					Global.oHTTPIntermediaryGateway[i].Top = y;
 					Global.oHTTPIntermediaryGateway[i].ComputerName = Global.oHTTPIntermediaryGateway[i].DeviceType + Global.oHTTPIntermediaryGateway[i].DeviceID;
 					Global.oHTTPIntermediaryGateway[i].DomainName = "normeren";
 					Global.oHTTPIntermediaryGateway[i].MACAddress = CustomFunction.GetUniqueMACAddress("Gateway");
-					InitialiseHTTPGateway(i, 2);
+					InitialiseHTTPGateway(i, (int)Global.IntermediaryType.GATEWAY);
 					break;
 				} else {
 					//maximum number of devices
@@ -678,13 +671,13 @@ namespace brameTec
 				if(Global.oHTTPIntermediaryProxy[i] == null &&
 					Global.oHTTPIntermediaryGateway[i] == null &&
 					Global.oHTTPIntermediaryTunnel[i] == null) {
-					Global.oHTTPIntermediaryTunnel[i] = new HTTPIntermediaryTunnel(i, 3);
+					Global.oHTTPIntermediaryTunnel[i] = new HTTPIntermediaryTunnel(i, (int)Global.IntermediaryType.TUNNEL);
 					Global.oHTTPIntermediaryTunnel[i].Left = x;
 					Global.oHTTPIntermediaryTunnel[i].Top = y;
 					Global.oHTTPIntermediaryTunnel[i].ComputerName = Global.oHTTPIntermediaryTunnel[i].DeviceType + Global.oHTTPIntermediaryTunnel[i].DeviceID;
 					Global.oHTTPIntermediaryTunnel[i].DomainName = "normeren";
 					Global.oHTTPIntermediaryTunnel[i].MACAddress = CustomFunction.GetUniqueMACAddress("Tunnel");
-					InitialiseHTTPTunnel(i, 3);
+					InitialiseHTTPTunnel(i, (int)Global.IntermediaryType.TUNNEL);
 					break;
 				} else {
 					//maximum number of devices
