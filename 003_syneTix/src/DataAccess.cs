@@ -39,7 +39,7 @@ namespace syneTix
             // OLE DB matches "?" placeholders by position, not by this name, so parameters must be
             // passed in the same order as the placeholders. A null value becomes an empty string
             // rather than a database null.
-            return new OleDbParameter("?", (object)value ?? "");
+            return new OleDbParameter("?", value ?? "");
         }
 
         public DataSet executeQuery(String queryString, String tableName)

@@ -29,8 +29,7 @@ namespace syneTix
 
             // The result table is named "QuizQuestion", so callers must read
             // ds.Tables["QuizQuestion"].
-            DataSet ds = db.executeQuery(q, "QuizQuestion", DataAccess.createParameter(topicID));
-            return ds;
+            return db.executeQuery(q, "QuizQuestion", DataAccess.createParameter(topicID));
            
         }
 
