@@ -1,4 +1,0 @@
-namespace brameTec {
-    partial class brameTec : System.Windows.Forms.Form {
-    }
-}
