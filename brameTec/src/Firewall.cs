@@ -123,7 +123,7 @@ namespace brameTec
             else
             {
                 // Only turning off is logged; turning on just restores the image.
-                ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Firewall turned off.", 1);
+                ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Firewall turned off.", (int)Global.LogType.General);
                 SetImageOff();
             }
         }
@@ -182,7 +182,7 @@ namespace brameTec
                     }
                     else
                     {
-                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Transmission failed!, " + Global.oHostPC[deviceId].ComputerName + " is off", 1);
+                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Transmission failed!, " + Global.oHostPC[deviceId].ComputerName + " is off", (int)Global.LogType.General);
                     }
                     break;
                 case "DNSServer":
@@ -192,7 +192,7 @@ namespace brameTec
                     }
                     else
                     {
-                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Transmission failed!, " + Global.oDNSServer[deviceId].ComputerName + " is off", 1);
+                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Transmission failed!, " + Global.oDNSServer[deviceId].ComputerName + " is off", (int)Global.LogType.General);
                     }
                     break;
                 case "DHCPServer":
@@ -202,7 +202,7 @@ namespace brameTec
                     }
                     else
                     {
-                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Transmission failed!, " + Global.oDHCPServer[deviceId].ComputerName + " is off", 1);
+                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Transmission failed!, " + Global.oDHCPServer[deviceId].ComputerName + " is off", (int)Global.LogType.General);
                     }
                     break;
                 case "HTTPServer":
@@ -212,7 +212,7 @@ namespace brameTec
                     }
                     else
                     {
-                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Transmission failed!, " + Global.oHTTPServer[deviceId].ComputerName + " is off", 1);
+                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Transmission failed!, " + Global.oHTTPServer[deviceId].ComputerName + " is off", (int)Global.LogType.General);
                     }
                     break;
                 case "SMTPServer":
@@ -222,7 +222,7 @@ namespace brameTec
                     }
                     else
                     {
-                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Transmission failed!, " + Global.oSMTPServer[deviceId].ComputerName + " is off", 1);
+                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Transmission failed!, " + Global.oSMTPServer[deviceId].ComputerName + " is off", (int)Global.LogType.General);
                     }
                     break;
                 case "Switch":
@@ -232,7 +232,7 @@ namespace brameTec
                     }
                     else
                     {
-                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Transmission failed!, " + Global.oSwitch[deviceId].DeviceType + " " + Global.oSwitch[deviceId].DeviceID + " is off", 1);
+                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Transmission failed!, " + Global.oSwitch[deviceId].DeviceType + " " + Global.oSwitch[deviceId].DeviceID + " is off", (int)Global.LogType.General);
                     }
                     break;
                 case "Router":
@@ -242,7 +242,7 @@ namespace brameTec
                     }
                     else
                     {
-                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Transmission failed!, " + Global.oRouter[deviceId].DeviceType + " " + Global.oRouter[deviceId].DeviceID + " is off", 1);
+                        ActivityLog.AddToLog(this.DeviceType + " " + this.DeviceID, "Transmission failed!, " + Global.oRouter[deviceId].DeviceType + " " + Global.oRouter[deviceId].DeviceID + " is off", (int)Global.LogType.General);
                     }
                     break;
                 // Firewalls can be cabled to each other, so the receiver may be another firewall.
@@ -253,7 +253,7 @@ namespace brameTec
                     }
                     else
                     {
-                        ActivityLog.AddToLog(this.DeviceType, "Transmission failed!, Firewall " + Global.oFirewall[deviceId].DeviceID + " is off", 1);
+                        ActivityLog.AddToLog(this.DeviceType, "Transmission failed!, Firewall " + Global.oFirewall[deviceId].DeviceID + " is off", (int)Global.LogType.General);
                     }
                     break;
             }
@@ -261,7 +261,7 @@ namespace brameTec
         
  		#endregion
 
-        #region Factoidal methods
+        #region Factory methods
         /// <summary>
         /// This changes the incoming packet and returns that same object. MessageType 2 marks it as
         /// a reply, and the source and destination are swapped so the reply goes back to the
@@ -269,7 +269,7 @@ namespace brameTec
         /// </summary>
         private Packet CreateARPReplyPacket(Packet packet)
         {
-            packet.MessageType = 2;
+            packet.MessageType = (int)Global.MessageType.ReplyMsg;
 
             packet.DestinationIP = packet.SourceIP;
             packet.DestinationMAC = packet.SourceMAC;
@@ -287,7 +287,7 @@ namespace brameTec
             Packet outPacket = new Packet();
 
             outPacket.PacketType = Global.PACKET_ICMP_UNREACHABLE;
-            outPacket.MessageType = 1;
+            outPacket.MessageType = (int)Global.MessageType.SendMsg;
 
             outPacket.DestinationIP = packet.SourceIP;
             outPacket.DestinationMAC = packet.SourceMAC;
@@ -298,7 +298,7 @@ namespace brameTec
         }
         private Packet CreatePingReplyPacket(Packet packet)
         {
-            packet.MessageType = 2;
+            packet.MessageType = (int)Global.MessageType.ReplyMsg;
 
             packet.DestinationIP = packet.SourceIP;
             packet.DestinationMAC = packet.SourceMAC;
@@ -319,7 +319,7 @@ namespace brameTec
             if (externalPortCableId == cableId)
             {
                 // Received packet from the external gateway port
-                ActivityLog.AddToLog("Firewall " + DeviceID, "Inspecting packet.", 1);
+                ActivityLog.AddToLog("Firewall " + DeviceID, "Inspecting packet.", (int)Global.LogType.General);
                 FirewallAction action;
                 // The rule index is only used for logging; -1 means no rule matched, which the
                 // permit branch below relies on.
@@ -329,23 +329,23 @@ namespace brameTec
                 action = ruleSet.GetAction(packet);
                 if (action.Equals(FirewallAction.Drop))
                 {
-                    ActivityLog.AddToLog("Firewall " + DeviceID, String.Format("Applying rule {0}. Inbound packet is dropped.", firstMatchingRule), 1);
+                    ActivityLog.AddToLog("Firewall " + DeviceID, String.Format("Applying rule {0}. Inbound packet is dropped.", firstMatchingRule), (int)Global.LogType.General);
                 }
                 else if (action.Equals(FirewallAction.Deny))
                 {
-                    ActivityLog.AddToLog("Firewall " + DeviceID, String.Format("Applying rule {0}. Inbound packet is denied.", firstMatchingRule), 1);
+                    ActivityLog.AddToLog("Firewall " + DeviceID, String.Format("Applying rule {0}. Inbound packet is denied.", firstMatchingRule), (int)Global.LogType.General);
                     // The refused packet is replaced by a new reply packet, which goes back out on
                     // the external cable it came in on.
                     packet = CreateICMPDestinationUnreachablePacket(packet);
-                    ActivityLog.AddToLog("Firewall " + DeviceID, String.Format("Sending ICMP (Destination Unreachable) reply packet to {0}.", packet.DestinationIP), 1);
+                    ActivityLog.AddToLog("Firewall " + DeviceID, String.Format("Sending ICMP (Destination Unreachable) reply packet to {0}.", packet.DestinationIP), (int)Global.LogType.General);
                     SendPacket(packet, externalPortCableId);
                 }
                 else
                 {
                     if (firstMatchingRule > -1)
-                        ActivityLog.AddToLog("Firewall " + DeviceID, String.Format("Applying rule {0}. Inbound packet is permitted.", firstMatchingRule), 1);
+                        ActivityLog.AddToLog("Firewall " + DeviceID, String.Format("Applying rule {0}. Inbound packet is permitted.", firstMatchingRule), (int)Global.LogType.General);
                     else 
-                        ActivityLog.AddToLog("Firewall " + DeviceID, String.Format("No matching rules. Inbound packet is permitted."), 1);
+                        ActivityLog.AddToLog("Firewall " + DeviceID, String.Format("No matching rules. Inbound packet is permitted."), (int)Global.LogType.General);
                     // A permitted packet is only useful if the internal port is cabled; otherwise
                     // it is logged as lost.
                     if (internalPortCableId > -1)
@@ -359,18 +359,18 @@ namespace brameTec
                             {
                                 // ICMP (Ping) packet
                                 // Reply to the sender because the gateway is the receiver
-                                ActivityLog.AddToLog("Firewall " + DeviceID, "Received ICMP (Ping) request packet from " + packet.SourceIP, 4);
+                                ActivityLog.AddToLog("Firewall " + DeviceID, "Received ICMP (Ping) request packet from " + packet.SourceIP, (int)Global.LogType.ICMPInfo);
                                 packet = CreatePingReplyPacket(packet);
-                                ActivityLog.AddToLog("Firewall " + DeviceID, "Sending ICMP (Ping) reply packet to " + packet.DestinationIP, 4);
+                                ActivityLog.AddToLog("Firewall " + DeviceID, "Sending ICMP (Ping) reply packet to " + packet.DestinationIP, (int)Global.LogType.ICMPInfo);
                                 SendPacket(packet, cableId);
                             }
                             else if (packet.PacketType == Global.PACKET_ARP)
                             {
                                 // ARP packet
                                 // Reply to the ARP request because the packet is intended for the gateway
-                                ActivityLog.AddToLog("Firewall " + DeviceID, "Received ICMP (ARP) request packet from " + packet.SourceIP, 2);
+                                ActivityLog.AddToLog("Firewall " + DeviceID, "Received ICMP (ARP) request packet from " + packet.SourceIP, (int)Global.LogType.ARPInfo);
                                 packet = CreateARPReplyPacket(packet);
-                                ActivityLog.AddToLog("Firewall " + DeviceID, "Sending ICMP (ARP) reply packet to " + packet.DestinationIP, 2);
+                                ActivityLog.AddToLog("Firewall " + DeviceID, "Sending ICMP (ARP) reply packet to " + packet.DestinationIP, (int)Global.LogType.ARPInfo);
                                 SendPacket(packet, cableId);
                             }
                         }
@@ -381,7 +381,7 @@ namespace brameTec
                     }
                     else
                     {
-                        ActivityLog.AddToLog("Firewall " + DeviceID, "Transmission lost. Internal port not connected to another network device.", 1);
+                        ActivityLog.AddToLog("Firewall " + DeviceID, "Transmission lost. Internal port not connected to another network device.", (int)Global.LogType.General);
                     }
                 }
                 
@@ -395,18 +395,18 @@ namespace brameTec
                     {
                         // ICMP (Ping) packet
                         // Reply to the sender because the gateway is the receiver
-                        ActivityLog.AddToLog("Firewall " + DeviceID, "Received ICMP (Ping) request packet from " + packet.SourceIP, 4);
+                        ActivityLog.AddToLog("Firewall " + DeviceID, "Received ICMP (Ping) request packet from " + packet.SourceIP, (int)Global.LogType.ICMPInfo);
                         packet = CreatePingReplyPacket(packet);
-                        ActivityLog.AddToLog("Firewall " + DeviceID, "Sending ICMP (Ping) reply packet to " + packet.DestinationIP, 4);
+                        ActivityLog.AddToLog("Firewall " + DeviceID, "Sending ICMP (Ping) reply packet to " + packet.DestinationIP, (int)Global.LogType.ICMPInfo);
                         SendPacket(packet, cableId);
                     }
                     else if (packet.PacketType == Global.PACKET_ARP)
                     {
                         // ARP packet
                         // Reply to the ARP request because the packet is intended for the gateway
-                        ActivityLog.AddToLog("Firewall " + DeviceID, "Received ICMP (ARP) request packet from " + packet.SourceIP, 2);
+                        ActivityLog.AddToLog("Firewall " + DeviceID, "Received ICMP (ARP) request packet from " + packet.SourceIP, (int)Global.LogType.ARPInfo);
                         packet = CreateARPReplyPacket(packet);
-                        ActivityLog.AddToLog("Firewall " + DeviceID, "Sending ICMP (ARP) reply packet to " + packet.DestinationIP, 2);
+                        ActivityLog.AddToLog("Firewall " + DeviceID, "Sending ICMP (ARP) reply packet to " + packet.DestinationIP, (int)Global.LogType.ARPInfo);
                         SendPacket(packet, cableId);
                     }
                     
@@ -417,13 +417,13 @@ namespace brameTec
                     // mirror the inbound wording.
                     if (externalPortCableId > -1)
                     {
-                        ActivityLog.AddToLog("Firewall " + DeviceID, "Inspecting packet.", 1);
-                        ActivityLog.AddToLog("Firewall " + DeviceID, "Outbound packet is permitted.", 1);
+                        ActivityLog.AddToLog("Firewall " + DeviceID, "Inspecting packet.", (int)Global.LogType.General);
+                        ActivityLog.AddToLog("Firewall " + DeviceID, "Outbound packet is permitted.", (int)Global.LogType.General);
                         SendPacket(packet, this.externalPortCableId);
                     }
                     else
                     {
-                        ActivityLog.AddToLog("Firewall " + DeviceID, "Transmission lost. External port not connected to another network device.", 1);
+                        ActivityLog.AddToLog("Firewall " + DeviceID, "Transmission lost. External port not connected to another network device.", (int)Global.LogType.General);
                     }
                     
                 }

@@ -489,7 +489,7 @@ namespace brameTec
                 SetImage();
             else
             {
-                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Wireless Router turned off, Arp cache is lost", 2);
+                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Wireless Router turned off, Arp cache is lost", (int)Global.LogType.ARPInfo);
                 for (int i = 0; i < Global.MAX_WIRELESSROUTER_PORTS; i++)
                 {
                     ResetARPTable(i);
@@ -626,7 +626,7 @@ namespace brameTec
         /// </summary>
         public void ProcessProbePacket(Packet pPacket, int pID, string pNetworkKey)
         {
-            if (pPacket.MessageType == 2)
+            if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                 pPacket.Success = true;
             else
                 CreateProbeResponse(pPacket, pID, pNetworkKey);
@@ -643,7 +643,7 @@ namespace brameTec
             if (nk == "")  //wireless connection is Open
             {
                 
-                pPacket.MessageType = 2;
+                pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
                 pPacket.DestinationIP = pPacket.SourceIP;
                 pPacket.DestinationMAC = pPacket.SourceMAC;
                 pPacket.SSID = ssid;
@@ -658,20 +658,20 @@ namespace brameTec
                 {
                     MessageBox.Show("Network key is correct");
 
-                    pPacket.MessageType = 2;
+                    pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
                     pPacket.DestinationIP = pPacket.SourceIP;
                     pPacket.DestinationMAC = pPacket.SourceMAC;
                     pPacket.SSID = ssid;
                     pPacket.TimeToLive = 128;
                     pPacket.Success = true;
-                    ActivityLog.AddToLog(DeviceType + DeviceID, "Network key authentication succesful", 12);
+                    ActivityLog.AddToLog(DeviceType + DeviceID, "Network key authentication succesful", (int)Global.LogType.PROBEInfo);
                 }
                 else
                     pPacket.Success = false;
             }
             else if (nk == "Disables" && ssid == pPacket.SSID)
             {
-                pPacket.MessageType = 2;
+                pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
                 pPacket.DestinationIP = pPacket.SourceIP;
                 pPacket.DestinationMAC = pPacket.SourceMAC;
                 pPacket.SSID = ssid;
@@ -681,7 +681,7 @@ namespace brameTec
             else
             {
                 pPacket.Success = false;
-                ActivityLog.AddToLog(DeviceType + DeviceID, "Network key authentication failed", 12);
+                ActivityLog.AddToLog(DeviceType + DeviceID, "Network key authentication failed", (int)Global.LogType.PROBEInfo);
             }
         }
 
@@ -695,15 +695,15 @@ namespace brameTec
         {
             // calling a ping request from my mac address with my ip address
             if (pPacket.DestinationMAC == macAddress && pPacket.DestinationIP == ipAddress)
-                if (pPacket.MessageType == 2) //ping reply packet from other device
+                if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg) //ping reply packet from other device
                 {
-                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received ICMP (Ping) reply packet from " + pPacket.SourceIP, 4);
+                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received ICMP (Ping) reply packet from " + pPacket.SourceIP, (int)Global.LogType.ICMPInfo);
                     pPacket.Success = true;
                 }
                 else //ping request packet from other device
                     CreatePingReply(pPacket, pSourceCable);
             else //broadcast ping packet
-                if (pPacket.MessageType == 2)
+                if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg)
                 {
                     for (int i = 0; i < Global.MAX_WIRELESSWS; i++)
                         if (WirelessWSConnected(i) != -1)
@@ -723,7 +723,7 @@ namespace brameTec
         /// </summary>
         public void CreatePingReply(Packet pPacket, int pSourceCable)
         {
-            ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Preparing to send ICMP (Ping) reply packet", 4);
+            ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Preparing to send ICMP (Ping) reply packet", (int)Global.LogType.ICMPInfo);
             pPacket.DestinationMAC = pPacket.SourceMAC;
             pPacket.DestinationIP = pPacket.SourceIP;
             if (CheckRoutingTable(pPacket))
@@ -740,7 +740,7 @@ namespace brameTec
                         "Ethernet Layer" + Environment.NewLine +
                         "Type: 0x0800 (IP)" + Environment.NewLine +
                         "Source: " + macAddress + Environment.NewLine +
-                        "Destination: " + pPacket.SourceMAC, 4);
+                        "Destination: " + pPacket.SourceMAC, (int)Global.LogType.ICMPInfo);
                 else
                     ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Send ICMP (Ping) reply packet" + Environment.NewLine +
                         "ICMP Layer" + Environment.NewLine +
@@ -753,7 +753,7 @@ namespace brameTec
                         "Ethernet Layer" + Environment.NewLine +
                         "Type: 0x0800 (IP)" + Environment.NewLine +
                         "Source: " + macAddress + Environment.NewLine +
-                        "Destination: " + pPacket.SourceMAC, 4);
+                        "Destination: " + pPacket.SourceMAC, (int)Global.LogType.ICMPInfo);
 
                 // Replies restart TimeToLive at 128.
                 pPacket.TimeToLive = 128;
@@ -767,7 +767,7 @@ namespace brameTec
                     pPacket.SourceIP = ipAddress;
                     pPacket.SourceMAC = macAddress;
                 }
-                pPacket.MessageType = 2;
+                pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
                 // A request that came in over a cable is answered on that same port. One with no
                 // incoming port came over the air, so the reply is offered to every existing
                 // station, connected or not.
@@ -783,7 +783,7 @@ namespace brameTec
             else
             {
                 //Transmission failed, no route to host
-                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed! No route to host", 3);
+                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed! No route to host", (int)Global.LogType.RouteInfo);
             }
         }
 
@@ -796,7 +796,7 @@ namespace brameTec
             if (pPacket.DestinationIP.Substring(0, 4) == "127.")
                 dest = "127.0.0.0";
             else
-                if (pPacket.MessageType == 1) // ARP Request
+                if (pPacket.MessageType == (int)Global.MessageType.SendMsg) // ARP Request
                     dest = CustomFunction.CalculateNetworkID(pPacket.DestinationIP, subnetMask);
                 else
                     dest = CustomFunction.CalculateNetworkID(pPacket.SourceIP, subnetMask);
@@ -809,7 +809,7 @@ namespace brameTec
                 if (RouteTable[i].Destination == dest)
                 {
                     ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Route found in the routing table" + Environment.NewLine +
-                        RouteTable[i].Destination + " | " + RouteTable[i].Netmask + " | " + RouteTable[i].Gateway + " | " + RouteTable[i].Interface, 3);
+                        RouteTable[i].Destination + " | " + RouteTable[i].Netmask + " | " + RouteTable[i].Gateway + " | " + RouteTable[i].Interface, (int)Global.LogType.RouteInfo);
                     // GatewayIP stays empty when the route's gateway is the router's own address.
                     // Callers read an empty GatewayIP as "destination is on a directly attached
                     // network" and resolve the destination IP itself instead of a next hop.
@@ -827,7 +827,7 @@ namespace brameTec
                 if (RouteTable[i].Destination == "0.0.0.0" && RouteTable[i].Netmask == "0.0.0.0" && Array.FindIndex(RouteTable, lRoute => lRoute.Destination == dest) == -1)
                 {
                     ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Route found in the routing table" + Environment.NewLine +
-                        RouteTable[i].Destination + " | " + RouteTable[i].Netmask + " | " + RouteTable[i].Gateway + " | " + RouteTable[i].Interface, 3);
+                        RouteTable[i].Destination + " | " + RouteTable[i].Netmask + " | " + RouteTable[i].Gateway + " | " + RouteTable[i].Interface, (int)Global.LogType.RouteInfo);
                     // A default-route hit always sets GatewayIP, even when that gateway is the
                     // router itself.
                     pPacket.GatewayIP = RouteTable[i].Gateway;
@@ -845,9 +845,9 @@ namespace brameTec
         {
             //if destination ip address = this hosts ip address
             if (pPacket.DestinationIP == ipAddress)
-                if (pPacket.MessageType == 2) // Arp Reply
+                if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg) // Arp Reply
                 {
-                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received ARP_REPLY packet from " + pPacket.SourceIP, 2);
+                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received ARP_REPLY packet from " + pPacket.SourceIP, (int)Global.LogType.ARPInfo);
                     // A sender that arrived on a cable while the router has an address goes into
                     // the port ARP cache. Otherwise it goes into the wireless-station cache.
                     if (incommingPort != -1 && ipAddress != "")
@@ -858,7 +858,7 @@ namespace brameTec
                 }
                 else // Arp Request
                 {
-                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received ARP_REQUEST packet from " + pPacket.SourceIP, 2);
+                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received ARP_REQUEST packet from " + pPacket.SourceIP, (int)Global.LogType.ARPInfo);
                     if (incommingPort != -1 && ipAddress != "")
                         AddToARPTable(incommingPort, pPacket.SourceIP, pPacket.SourceMAC, "dynamic");
                     else
@@ -869,14 +869,14 @@ namespace brameTec
                                             "Source MAC: " + macAddress + Environment.NewLine +
                                             "Source IP: " + ipAddress + Environment.NewLine +
                                             "Destination MAC: FF-FF-FF-FF-FF-FF" + Environment.NewLine +
-                                            "Destination IP: " + pPacket.DestinationIP, 2);
+                                            "Destination IP: " + pPacket.DestinationIP, (int)Global.LogType.ARPInfo);
                     // The request is turned into the reply in place, so the caller reads Success
                     // and SourceMAC from the same object once delivery returns.
                     pPacket.DestinationIP = pPacket.SourceIP;
                     pPacket.DestinationMAC = pPacket.SourceMAC;
                     pPacket.SourceIP = ipAddress;
                     pPacket.SourceMAC = macAddress;
-                    pPacket.MessageType = 2;
+                    pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
                     if (incommingPort != -1)
                         DeliveryPacketToNode(pPacket, incommingPort);
                     else
@@ -888,7 +888,7 @@ namespace brameTec
                     }
                 }
             else //if destination ip address not equal to this hosts ip address
-                if (pPacket.MessageType == 2) //if this is an ARP Reply
+                if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg) //if this is an ARP Reply
                 {
                     for (int i = 0; i < Global.MAX_WIRELESSWS; i++)
                         if (WirelessWSConnected(i) != -1) 
@@ -913,27 +913,27 @@ namespace brameTec
             if (pPacket.DestinationMAC == macAddress)
                 if (pPacket.DestinationIP == ipAddress)
                 {
-                    if (pPacket.MessageType == 2) //TCP reply
+                    if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg) //TCP reply
                     {
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP reply from " + pPacket.SourceIP, 9);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP reply from " + pPacket.SourceIP, (int)Global.LogType.TCPInfo);
                         pPacket.Success = true;
                     }
                     else //TCP request
                     {
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "TCP Persistent Connection established " + pPacket.SourceIP, 9);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "TCP Persistent Connection established " + pPacket.SourceIP, (int)Global.LogType.TCPInfo);
                     }
                     CreateTCPReply(pPacket);
                 }                        
                 else //packet is not destined for this router
                 {
-                    if (pPacket.MessageType == 2) //TCP Reply
+                    if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg) //TCP Reply
                     {
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP reply from " + pPacket.SourceIP, 9);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP reply from " + pPacket.SourceIP, (int)Global.LogType.TCPInfo);
                         pPacket.Success = true;
                     }
                     else //TCP request
                     {
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP reply from " + pPacket.SourceIP, 9);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP reply from " + pPacket.SourceIP, (int)Global.LogType.TCPInfo);
                     }
                     // The next hop is the gateway when the route names one, otherwise the
                     // destination itself. That address is what must be resolved to a MAC.
@@ -954,16 +954,16 @@ namespace brameTec
                                                 "Source IP: " + pPacket.SourceIP + Environment.NewLine +
                                                 "Destination IP: " + pPacket.DestinationIP + Environment.NewLine +
                                                 "Source address: " + pPacket.SourceMAC + Environment.NewLine +
-                                                "Destination address: " + pPacket.DestinationMAC, 9);
+                                                "Destination address: " + pPacket.DestinationMAC, (int)Global.LogType.TCPInfo);
                             
                             DeliveryPacketToNode(pPacket, outgoingPort);
                         }
                         else
-                            ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Unable to determine destination MAC address - " + destination, 2);
+                            ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Unable to determine destination MAC address - " + destination, (int)Global.LogType.ARPInfo);
                     }
                     else
                     {
-                        pPacket.Success = false; ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, route not found", 3);
+                        pPacket.Success = false; ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, route not found", (int)Global.LogType.RouteInfo);
                     }
                 }
                 
@@ -976,20 +976,20 @@ namespace brameTec
         // Received TCP reply packet from the destination address or Gateway
         public void CreateTCPReply(Packet pPacket)
         {
-            ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP request from " + pPacket.SourceIP, 9);
-            ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Preparing to establish TCP connection", 9);
+            ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received TCP request from " + pPacket.SourceIP, (int)Global.LogType.TCPInfo);
+            ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Preparing to establish TCP connection", (int)Global.LogType.TCPInfo);
             pPacket.DestinationMAC = pPacket.SourceMAC;
             pPacket.DestinationIP = pPacket.SourceIP;
             if (CheckRoutingTable(pPacket))
             {
-                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Sending TCP reply to " + pPacket.DestinationIP + " from " + pPacket.SourceIP, 9);
+                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Sending TCP reply to " + pPacket.DestinationIP + " from " + pPacket.SourceIP, (int)Global.LogType.TCPInfo);
                 pPacket.SourceIP = ipAddress;
                 pPacket.SourceMAC = macAddress;
-                pPacket.MessageType = 2;
+                pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
                 DeliveryPacketToNode(pPacket, outgoingPort);
             }
             else//Transmission failed, no route to Host
-                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed! No route to host", 3);
+                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed! No route to host", (int)Global.LogType.RouteInfo);
         }
 
         /// <summary>
@@ -1012,9 +1012,9 @@ namespace brameTec
         private void SendToAllPorts(Packet pPacket, int pSourceCable)
         {
             if (pPacket.DestinationMAC != "FF-FF-FF-FF-FF-FF")
-                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Unable to locate destination MAC Address in memory table" + Environment.NewLine + "forward packet to all ports", 7);
+                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Unable to locate destination MAC Address in memory table" + Environment.NewLine + "forward packet to all ports", (int)Global.LogType.SwitchInfo);
             else
-                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Broadcast detected, forward packet to all ports", 7);
+                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Broadcast detected, forward packet to all ports", (int)Global.LogType.SwitchInfo);
             for (int i = 0; i < Global.MAX_WIRELESSROUTER_PORTS; i++)
                 if (GetCableID(i) != pSourceCable && GetCableID(i) != -1)
                     DeliveryPacketToNode(pPacket, i);
@@ -1028,7 +1028,7 @@ namespace brameTec
             if (enableDHCPService)
                 if (pPacket.DHCPType == "DHCP_DISCOVER")
                 {
-                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "DHCP Discover broadcast packet received", 6);
+                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "DHCP Discover broadcast packet received", (int)Global.LogType.DHCPInfo);
                     RetrieveDHCPIP(pPacket);
                     ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Sending DHCP Offer packet" + Environment.NewLine +
                         "Bootstrap Layer" + Environment.NewLine +
@@ -1051,12 +1051,12 @@ namespace brameTec
                         "Destination: 255.255.255.255" + Environment.NewLine +
                         "Ethernet Layer" + Environment.NewLine +
                         "Source: " + MACAddress + Environment.NewLine +
-                        "Destination: FF-FF-FF-FF-FF-FF", 6);
+                        "Destination: FF-FF-FF-FF-FF-FF", (int)Global.LogType.DHCPInfo);
                     pPacket.SourceMAC = MACAddress;
                     pPacket.SourceIP = IPAddress;
                     pPacket.DestinationMAC = "FF-FF-FF-FF-FF-FF";
                     pPacket.DestinationIP = "255.255.255.255";
-                    pPacket.MessageType = 2;
+                    pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
                     pPacket.Success = true;
 
                     // For a wireless client, pSourceCable is not a cable ID but the index of the
@@ -1069,7 +1069,7 @@ namespace brameTec
                 }
                 else if (pPacket.DHCPType == "DHCP_REQUEST")
                 {
-                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "DHCP Request broadcast packet received", 6);
+                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "DHCP Request broadcast packet received", (int)Global.LogType.DHCPInfo);
                     ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Sending DHCP Ack packet" + Environment.NewLine +
                         "Bootstrap Layer" + Environment.NewLine +
                         "Opcode: 2 (Boot Reply)" + Environment.NewLine +
@@ -1091,7 +1091,7 @@ namespace brameTec
                         "Destination: 255.255.255.255" + Environment.NewLine +
                         "Ethernet Layer" + Environment.NewLine +
                         "Source: " + MACAddress + Environment.NewLine +
-                        "Destination: FF-FF-FF-FF-FF-FF", 6);
+                        "Destination: FF-FF-FF-FF-FF-FF", (int)Global.LogType.DHCPInfo);
                     // The lease is recorded before the packet's source fields are overwritten.
                     // RecordIPLease reads only the DHCP fields and incommingPort, so this order
                     // keeps the client's MAC intact.
@@ -1100,7 +1100,7 @@ namespace brameTec
                     pPacket.SourceIP = IPAddress;
                     pPacket.DestinationMAC = "FF-FF-FF-FF-FF-FF";
                     pPacket.DestinationIP = "255.255.255.255";
-                    pPacket.MessageType = 2;
+                    pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
                     pPacket.Success = true;
                     if (pPacket.SSID == "DHCP")
                         Global.oWirelessWS[pSourceCable].ReceivePacket(pPacket, "");
@@ -1211,11 +1211,11 @@ namespace brameTec
         {
             if (pPacket.DestinationMAC == macAddress && pPacket.DestinationIP == ipAddress)
             {
-                if (pPacket.MessageType == 2) //dns reply packet from other device
-                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received UDP (DNS) reply packet from " + pPacket.SourceIP, 5);
+                if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg) //dns reply packet from other device
+                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received UDP (DNS) reply packet from " + pPacket.SourceIP, (int)Global.LogType.DNSInfo);
                 else //dns request packet from other device
-                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received UDP (DNS) request packet from " + pPacket.SourceIP, 5);
-                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Discard UDP (DNS) packet - router is unable to resolve hostnames", 5);
+                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received UDP (DNS) request packet from " + pPacket.SourceIP, (int)Global.LogType.DNSInfo);
+                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Discard UDP (DNS) packet - router is unable to resolve hostnames", (int)Global.LogType.DNSInfo);
                 pPacket.Success = false;
             }
             else //broadcast a DNS packet
@@ -1252,7 +1252,7 @@ namespace brameTec
             }
             if (pPacket.DHCPIPAddress == "")
             {
-                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "No more IP addresses are free for leasing", 6);
+                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "No more IP addresses are free for leasing", (int)Global.LogType.DHCPInfo);
                 pPacket.DHCPIPAddress = "0.0.0.0";
             }
             pPacket.DHCPSubnet = DHCPSubnet;
@@ -1466,7 +1466,7 @@ namespace brameTec
         public void ProcessTCPPacket(Packet packet, int sourceCableId)
         {
             if (packet.DestinationMAC == macAddress && packet.DestinationIP == ipAddress)
-                ActivityLog.AddToLog(DeviceType + " " + DeviceID, string.Format("Received UDP packet from {0}.", packet.SourceIP), 1);
+                ActivityLog.AddToLog(DeviceType + " " + DeviceID, string.Format("Received UDP packet from {0}.", packet.SourceIP), (int)Global.LogType.General);
             else
             {
                 if (CheckRoutingTable(packet))
@@ -1493,15 +1493,15 @@ namespace brameTec
                                                 "Ethernet Layer" + Environment.NewLine +
                                                 "Type: 0x0800 (IP)" + Environment.NewLine +
                                                 "Source address: " + packet.SourceMAC + Environment.NewLine +
-                                                "Destination address: " + packet.DestinationMAC, 4);
+                                                "Destination address: " + packet.DestinationMAC, (int)Global.LogType.ICMPInfo);
                         DeliveryPacketToNode(packet, outgoingPort);
                     }
                     else
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Unable to determine destination MAC address - " + destination, 2);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Unable to determine destination MAC address - " + destination, (int)Global.LogType.ARPInfo);
                 }
                 else
                 {
-                    packet.Success = false; ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, route not found", 3);
+                    packet.Success = false; ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, route not found", (int)Global.LogType.RouteInfo);
                 }
             }
         }
@@ -1513,7 +1513,7 @@ namespace brameTec
         public void ProcessICMPUnreachablePacket(Packet packet, int sourceCableId)
         {
             if (packet.DestinationMAC == macAddress && packet.DestinationIP == ipAddress)
-                ActivityLog.AddToLog(DeviceType + " " + DeviceID, string.Format("Received ICMP (Destination Unreachable) packet from {0}.", packet.SourceIP), 1);
+                ActivityLog.AddToLog(DeviceType + " " + DeviceID, string.Format("Received ICMP (Destination Unreachable) packet from {0}.", packet.SourceIP), (int)Global.LogType.General);
             else
             {
                 if (CheckRoutingTable(packet))
@@ -1540,15 +1540,15 @@ namespace brameTec
                                                 "Ethernet Layer" + Environment.NewLine +
                                                 "Type: 0x0800 (IP)" + Environment.NewLine +
                                                 "Source address: " + packet.SourceMAC + Environment.NewLine +
-                                                "Destination address: " + packet.DestinationMAC, 4);
+                                                "Destination address: " + packet.DestinationMAC, (int)Global.LogType.ICMPInfo);
                         DeliveryPacketToNode(packet, outgoingPort);
                     }
                     else
-                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Unable to determine destination MAC address - " + destination, 2);
+                        ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Unable to determine destination MAC address - " + destination, (int)Global.LogType.ARPInfo);
                 }
                 else
                 {
-                    packet.Success = false; ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, route not found", 3);
+                    packet.Success = false; ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed!, route not found", (int)Global.LogType.RouteInfo);
                 }
             }
         }
@@ -1557,9 +1557,9 @@ namespace brameTec
         public virtual void ProcessTracertPacket(Packet pPacket, int pSourceCable)
         {
             if (pPacket.DestinationMAC == macAddress && pPacket.DestinationIP == ipAddress)
-                if (pPacket.MessageType == 2) //tracert reply packet from other device
+                if (pPacket.MessageType == (int)Global.MessageType.ReplyMsg) //tracert reply packet from other device
                 {
-                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received ICMP (Tracert) reply packet from " + pPacket.SourceIP, 4);
+                    ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received ICMP (Tracert) reply packet from " + pPacket.SourceIP, (int)Global.LogType.ICMPInfo);
                     pPacket.Success = true;
                 }
                 else //tracert request packet from other device
@@ -1578,7 +1578,7 @@ namespace brameTec
         /// </summary>
         public void CreateTracertReply(Packet pPacket)
         {
-            ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received ICMP (Tracert) packet from " + pPacket.SourceIP, 4);
+            ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Received ICMP (Tracert) packet from " + pPacket.SourceIP, (int)Global.LogType.ICMPInfo);
 
             string sipaddress = pPacket.DestinationIP, smacaddress = pPacket.DestinationMAC;
             pPacket.DestinationMAC = pPacket.SourceMAC;
@@ -1596,13 +1596,13 @@ namespace brameTec
                         "Ethernet Layer" + Environment.NewLine +
                         "Type: 0x0800 (IP)" + Environment.NewLine +
                         "Source: " + macAddress + Environment.NewLine +
-                        "Destination: " + pPacket.SourceMAC, 4);
+                        "Destination: " + pPacket.SourceMAC, (int)Global.LogType.ICMPInfo);
 
                 pPacket.ModifyTraceTable((pPacket.GetTraceTableCount() - 1), sipaddress);
                 pPacket.TimeToLive = 128;
                 pPacket.SourceIP = sipaddress;
                 pPacket.SourceMAC = smacaddress;
-                pPacket.MessageType = 2;
+                pPacket.MessageType = (int)Global.MessageType.ReplyMsg;
                 DeliveryPacketToNode(pPacket, incommingPort);
             }
             else
@@ -1610,7 +1610,7 @@ namespace brameTec
                 // Removing the hop added by ProcessTracertPacket keeps the trace table free of a
                 // router that could not answer.
                 pPacket.DeleteFromTraceTable(pPacket.GetTraceTableCount() - 1);
-                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed! No route to host", 3);
+                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Transmission failed! No route to host", (int)Global.LogType.RouteInfo);
             }
 
         }
@@ -1630,7 +1630,7 @@ namespace brameTec
                 if (ArpTable[i].IPAddress == pDestinationIP)
                 {
                     ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Found MAC adddress in ARP Cache" + Environment.NewLine +
-                                                pDestinationIP + " -> " + macAddress, 2);
+                                                pDestinationIP + " -> " + macAddress, (int)Global.LogType.ARPInfo);
                     pPacket.DestinationMAC = ArpTable[i].MACAddress;
                     arpEntryExist = true;
                     break;
@@ -1640,7 +1640,7 @@ namespace brameTec
             // If the gateway not exist in the Arp cahce, router need to make an arp request
             if (!arpEntryExist)
             {
-                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Unable to find MAC Address in ARP Cache for "+pDestinationIP, 2);
+                ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Unable to find MAC Address in ARP Cache for "+pDestinationIP, (int)Global.LogType.ARPInfo);
                 ActivityLog.AddToLog(DeviceType + " " + DeviceID, "Sending ARP_REQUEST through port "+incommingPort + Environment.NewLine +
                                                     "Arp Layer" + Environment.NewLine +
                                                     "Hard size = 6, Prot Size = 4, Opcode = 1" + Environment.NewLine +
@@ -1652,12 +1652,12 @@ namespace brameTec
                                                     "Ethernet Layer" + Environment.NewLine +
                                                     "Type: 0x0806 (ARP)" + Environment.NewLine +
                                                     "Source: " + pPacket.SourceMAC + Environment.NewLine +
-                                                    "Destination: FF-FF-FF-FF-FF-FF (Broadcast)", 2);
+                                                    "Destination: FF-FF-FF-FF-FF-FF (Broadcast)", (int)Global.LogType.ARPInfo);
                 // A fresh packet is built so that the original packet's addressing is left
                 // unchanged when the lookup fails.
                 Packet packet = new Packet();
                 packet.PacketType = Global.PACKET_ARP;
-                packet.MessageType = 1;
+                packet.MessageType = (int)Global.MessageType.SendMsg;
                 packet.SourceIP = ipAddress;
                 packet.SourceMAC = macAddress;
                 packet.DestinationIP = pDestinationIP;
@@ -1728,7 +1728,7 @@ namespace brameTec
                 if (!ipFound)
                 {
                     ActivityLog.AddToLog(DeviceType + " " + DeviceID, "IP does not exists in ARP cache" + Environment.NewLine +
-                        "Adding " + pIP + " : " + pMAC + " to ARP cache", 2);
+                        "Adding " + pIP + " : " + pMAC + " to ARP cache", (int)Global.LogType.ARPInfo);
                     for (int i = 0; i < Global.MAX_ARP_ENTRIES; i++)
                     {
                         if (ArpTable[i].IPAddress == "")
@@ -1762,7 +1762,7 @@ namespace brameTec
                 if (!ipFound)
                 {
                     ActivityLog.AddToLog(Name, "IP does not exists in ARP cache" + Environment.NewLine +
-                        "Adding " + pIP + " : " + pMAC + " to ARP cache", 2);
+                        "Adding " + pIP + " : " + pMAC + " to ARP cache", (int)Global.LogType.ARPInfo);
                     for (int i = 0; i < Global.MAX_ARP_ENTRIES; i++)
                     {
                         if (WirelessWSArpTable[i].IPAddress == "")

@@ -106,14 +106,14 @@ namespace brameTec
             WirelessRouter wirelessRouter = Global.oWirelessRouter[System.Convert.ToInt32(availableRouterTable[pRow, 3])];
             if (wirelessRouter == null || !wirelessRouter.DeviceOn)
             {
-                ActivityLog.AddToLog(ComputerName, "Unable to join " + availableRouterTable[pRow, 0] + ", the wireless router is off", 12);
+                ActivityLog.AddToLog(ComputerName, "Unable to join " + availableRouterTable[pRow, 0] + ", the wireless router is off", (int)Global.LogType.PROBEInfo);
                 return false;
             }
 
-            ActivityLog.AddToLog(ComputerName, "Sending probe request" + System.Environment.NewLine + "SSID: " + availableRouterTable[pRow, 0] + System.Environment.NewLine + "Source: " + MACAddress + System.Environment.NewLine + "Destination: FF-FF-FF-FF-FF-FF", 12);
+            ActivityLog.AddToLog(ComputerName, "Sending probe request" + System.Environment.NewLine + "SSID: " + availableRouterTable[pRow, 0] + System.Environment.NewLine + "Source: " + MACAddress + System.Environment.NewLine + "Destination: FF-FF-FF-FF-FF-FF", (int)Global.LogType.PROBEInfo);
             Packet lProbe = new Packet(this);
             lProbe.PacketType = (int)Global.PacketType.PROBE;
-            lProbe.MessageType = 1;
+            lProbe.MessageType = (int)Global.MessageType.SendMsg;
             lProbe.SSID = availableRouterTable[pRow, 0];
             lProbe.SourceIP = IPAddress;
             lProbe.SourceMAC = MACAddress;
@@ -123,7 +123,7 @@ namespace brameTec
             wirelessRouter.ReceivePacket(lProbe, DeviceID, pNetworkKey);
             if (!lProbe.Success)
             {
-                ActivityLog.AddToLog(ComputerName, "Unable to join " + availableRouterTable[pRow, 0] + ", the network key was refused", 12);
+                ActivityLog.AddToLog(ComputerName, "Unable to join " + availableRouterTable[pRow, 0] + ", the network key was refused", (int)Global.LogType.PROBEInfo);
                 return false;
             }
 
@@ -132,14 +132,14 @@ namespace brameTec
                 if (availableRouterTable[i, 2] == "Connected")
                     availableRouterTable[i, 2] = "Disconnected";
             availableRouterTable[pRow, 2] = "Connected";
-            ActivityLog.AddToLog(ComputerName, "Joined wireless network " + availableRouterTable[pRow, 0], 12);
+            ActivityLog.AddToLog(ComputerName, "Joined wireless network " + availableRouterTable[pRow, 0], (int)Global.LogType.PROBEInfo);
             // The DHCP exchange of switching on, now that there is a router to send it through.
             if (EnableIPDHCP)
                 DeviceOnChanged(true);
             if (IPAddress == "")
             {
                 availableRouterTable[pRow, 2] = "Disconnected";
-                ActivityLog.AddToLog(ComputerName, "Unable to join " + availableRouterTable[pRow, 0] + ", no IP address", 12);
+                ActivityLog.AddToLog(ComputerName, "Unable to join " + availableRouterTable[pRow, 0] + ", no IP address", (int)Global.LogType.PROBEInfo);
                 return false;
             }
             wirelessRouter.AddWirelessClientMACEntry(ComputerName, IPAddress, MACAddress, DeviceID.ToString());
@@ -157,7 +157,7 @@ namespace brameTec
                 if (availableRouterTable[i, 0] == pSSID && availableRouterTable[i, 2] == pStatus)
                 {
                     availableRouterTable[i, 2] = "Disconnected";
-                    ActivityLog.AddToLog(ComputerName, "Disconnected from wireless network " + pSSID, 12);
+                    ActivityLog.AddToLog(ComputerName, "Disconnected from wireless network " + pSSID, (int)Global.LogType.PROBEInfo);
                 }
         }
 
@@ -172,7 +172,7 @@ namespace brameTec
         {
             if (pPacket.PacketType == (int)Global.PacketType.PROBE)
             {
-                ActivityLog.AddToLog(ComputerName, "Received probe response from " + pPacket.SSID, 12);
+                ActivityLog.AddToLog(ComputerName, "Received probe response from " + pPacket.SSID, (int)Global.LogType.PROBEInfo);
                 pPacket.Success = true;
             }
             else
