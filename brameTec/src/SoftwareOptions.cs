@@ -7,7 +7,7 @@ namespace brameTec
 	/// <summary>
 	/// The advance options that Storage keeps in options.cfg. OK checks the numbers, refusing bad
 	/// input with a message, and writes them to the file. The running simulator keeps the sizes its
-	/// tables were built with (see Global.2.cs), so the options take effect at the next start.
+	/// tables were built with (see Global.cs), so the options take effect at the next start.
 	/// </summary>
 	public class SoftwareOptions : System.Windows.Forms.Form
 	{
